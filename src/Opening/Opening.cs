@@ -1,0 +1,3 @@
+namespace MeldaFen;
+
+delegate nint WindowProc(nint hwnd, uint message, nint wParam, nint lParam);
