@@ -6,17 +6,8 @@ namespace MeldaFen;
 // One place for every word the user reads. Keep player-facing text in here.
 public sealed partial class Strings
 {
-    static bool Dutch
-    {
-        get
-        {
-            var lang = System.Globalization.CultureInfo.CurrentUICulture.TwoLetterISOLanguageName;
-            return lang == "nl";
-        }
-    }
-
     // Every line of the first welcome screens.
-    public sealed class OnboardingText
+    public sealed partial class OnboardingText
     {
         public required string LanguageTitle { get; init; }
         public required string LanguageNote { get; init; }
@@ -54,7 +45,7 @@ public sealed partial class Strings
     }
 
     // Everything shown on the home screen, including the card line for each weather.
-    public sealed class HomeText
+    public sealed partial class HomeText
     {
         public required string Effects { get; init; }
         public required string Wallpapers { get; init; }
@@ -91,7 +82,7 @@ public sealed partial class Strings
     }
 
     // The three beats of How to play.
-    public sealed class HowToText
+    public sealed partial class HowToText
     {
         public required string FindTheMenu { get; init; }
         public required string FindTheMenuLine { get; init; }
@@ -127,7 +118,7 @@ public sealed partial class Strings
     }
 
     // The Settings page.
-    public sealed class SettingsText
+    public sealed partial class SettingsText
     {
         public required string Preferences { get; init; }
         public required string Screens { get; init; }
@@ -207,7 +198,7 @@ public sealed partial class Strings
     }
 
     // The pricing page.
-    public sealed class PricingText
+    public sealed partial class PricingText
     {
         public required string Title { get; init; }
         public required string Subtitle { get; init; }
@@ -236,7 +227,7 @@ public sealed partial class Strings
     }
 
     // Every line in the small tray menu.
-    public sealed class MenuText
+    public sealed partial class MenuText
     {
         public required string SnowChecked { get; init; }
         public required string Snow { get; init; }
@@ -262,7 +253,7 @@ public sealed partial class Strings
     }
 
     // One line about each weather: "What it does".
-    public sealed class WeatherText
+    public sealed partial class WeatherText
     {
         public required string Snow { get; init; }
         public required string Rain { get; init; }
@@ -279,7 +270,7 @@ public sealed partial class Strings
     }
 
     // "What's new": today's time, then one short note per update.
-    public sealed class NewsText
+    public sealed partial class NewsText
     {
         public required string DayAndNight { get; init; }
         public required string DayAndNightLine { get; init; }
@@ -329,7 +320,7 @@ public sealed partial class Strings
     }
 
     // Every line the tree window shows.
-    public sealed class TreeText
+    public sealed partial class TreeText
     {
         public required string ThreesPlenty { get; init; }   // "3 is plenty"
         public required string StillThree { get; init; }      // "Still 3 on the tree"
@@ -378,7 +369,7 @@ public sealed partial class Strings
     }
 
     // The little card that greets you in Santa's Hat.
-    public sealed class GiftText
+    public sealed partial class GiftText
     {
         public required string HoHoHo { get; init; }
         public required string ThanksSanta { get; init; }
@@ -387,14 +378,14 @@ public sealed partial class Strings
     }
 
     // Words the little helper windows use.
-    public sealed class HelpersText
+    public sealed partial class HelpersText
     {
         public required Func<int, string> ScreenNumber { get; init; }   // "Screen 2"
         public required string Pointer { get; init; }
     }
 
     // The "you have the latest version" pop-up.
-    public sealed class UpdatesText
+    public sealed partial class UpdatesText
     {
         public required string Line { get; init; }
         public required string Checking { get; init; }
@@ -415,7 +406,7 @@ public sealed partial class Strings
     }
 
     // Messages shown when something quietly fails, so the panel is never left blank.
-    public sealed class ErrorsText
+    public sealed partial class ErrorsText
     {
         public required string NeedsKey { get; init; }   // Effects and wallpapers, which need the licence.
         public required string Offline { get; init; }     // The license check could not reach the server.
@@ -423,7 +414,7 @@ public sealed partial class Strings
     }
 
     // The pop-up that moves a licence between computers.
-    public sealed class TransferText
+    public sealed partial class TransferText
     {
         public required string PickTitle { get; init; }
         public required string PickLine { get; init; }
@@ -444,43 +435,9 @@ public sealed partial class Strings
         public required Func<string, string> LastUsed { get; init; }    // the time it was last used
     }
 
-    public OnboardingText Onboarding => Dutch
-        ? new OnboardingText
-        {
-            LanguageTitle = "Taal",
-            LanguageNote = "Alles staat in deze taal. Je kunt hem altijd wijzigen via Instellingen.",
-            WelcomeTitle = "Welkom — welkom — welkom",
-            WelcomeLine = "MeldaFen zet weerseffecten zoals sneeuw over of onder alles dat je doet.",
-            WallpapersTitle = "Achtergronden die bij het uur passen",
-            WallpapersLine = "Dag, nacht, elk seizoen, en een ster die langs de hemel glijdt.",
-            WallpapersNote = "Gebruik je nu een eigen achtergrond? Dat wordt niet overschreven. Wij laten je zien hoe je het veilig ongedaan maakt, en we bewaren een kopie voor je.",
-            DoneTitle = "Je kunt het nu zien",
-            DoneLine = "MeldaFen zet weerseffecten zoals sneeuw over of onder alles dat je doet.",
-            DoneNote = "Het vliegt over vensters heen. Verplaats de app als die je weg beweegt, of begin forse sneeuwballen mee te geven vanuit Weer.",
-            Back = "Terug",
-            Next = "Volgende",
-            ShowMe = "Laat het zien →",
-            OkGotIt = "OK, begrepen",
-
-            Clock = "Kijk hier. Klik erop voor de rest.",
-            SnowPitch = "Kerstsfeer in een beweging.",
-            RainPitch = "Druppels tegen een venster.",
-            SakuraPitch = "Zacht, voorjaar om de hoek.",
-            LeavesPitch = "Droge bladeren over het scherm.",
-            FirefliesPitch = "Licht dat ademt.",
-            StarfallPitch = "Sterren die overal vallen.",
-
-            SnowTry = "Van deze halve maan naar de Hemelse Zuil.",
-            RainTry = "Er stond al een hele bui te wachten.",
-            SakuraTry = "Kleine, zachte bloemblaadjes in heldere zon.",
-            LeavesTry = "Meeneemsels stromen onder de grote oude boom door en langs Sirius.",
-            FirefliesTry = "Lege wolken waar ze niets anders hebben. Hup hup — het licht van de Melkweg valt eruit.",
-            StarfallTry = "Hup hup — sterren zijn donders zeldzaam. Draag dit vroeg in de avond, met de lucht erin.",
-
-            Step = (number, count) => $"{number} van {count}",
-            OnScreen = tryIt => $"Je ziet het nu live op je scherm. {tryIt}"
-        }
-        : new OnboardingText
+    public sealed partial class OnboardingText
+    {
+        public static readonly OnboardingText English = new()
         {
             LanguageTitle = "Language",
             LanguageNote = "Everything is shown in this language. You can change it any time in Settings.",
@@ -516,48 +473,46 @@ public sealed partial class Strings
             OnScreen = tryIt => $"It's on your screen right now. {tryIt}"
         };
 
-    public HomeText Home => Dutch
-        ? new HomeText
+        public static readonly OnboardingText Dutch = new()
         {
-            Effects = "EFFECTEN",
-            Wallpapers = "ACHTERGRONDEN",
-            HowTo = "HOE SPEEL JE",
-            Settings = "INSTELLINGEN",
+            LanguageTitle = "Taal",
+            LanguageNote = "Alles staat in deze taal. Je kunt hem altijd wijzigen via Instellingen.",
+            WelcomeTitle = "Welkom — welkom — welkom",
+            WelcomeLine = "MeldaFen zet weerseffecten zoals sneeuw over of onder alles dat je doet.",
+            WallpapersTitle = "Achtergronden die bij het uur passen",
+            WallpapersLine = "Dag, nacht, elk seizoen, en een ster die langs de hemel glijdt.",
+            WallpapersNote = "Gebruik je nu een eigen achtergrond? Dat wordt niet overschreven. Wij laten je zien hoe je het veilig ongedaan maakt, en we bewaren een kopie voor je.",
+            DoneTitle = "Je kunt het nu zien",
+            DoneLine = "MeldaFen zet weerseffecten zoals sneeuw over of onder alles dat je doet.",
+            DoneNote = "Het vliegt over vensters heen. Verplaats de app als die je weg beweegt, of begin forse sneeuwballen mee te geven vanuit Weer.",
+            Back = "Terug",
+            Next = "Volgende",
+            ShowMe = "Laat het zien →",
+            OkGotIt = "OK, begrepen",
 
-            Snow = "SNEEUW",
-            HeavySnow = "Zware sneeuw",
-            WithWeather = name => "Met " + name.ToLowerInvariant(),
-            DayAndNight = "Dag en nacht",
-            Winter = "Winter", Spring = "Voorjaar", WallpapersTitle = "Achtergronden  ✓",
-            WallpaperSet = "Achtergrond aangezet", WallpaperFailed = "Lukte niet",
-            PickAnEffect = "Kies een effect",
-            PickAnEffectLine = "Geen effect? Dan wil de anderen je scherm niet vullen. Tik op een van de zes om te starten.",
-            TurnOff = "Zet uit",
-            TurnOn = "Zet aan",
-            TurnOffEffects = "Zet effecten uit",
-            Rain = "Regen", Autumn = "Herfst", Fireflies = "Vuurvliegjes", Stars = "Sterren",
-            On = "Aan",
+            Clock = "Kijk hier. Klik erop voor de rest.",
+            SnowPitch = "Kerstsfeer in een beweging.",
+            RainPitch = "Druppels tegen een venster.",
+            SakuraPitch = "Zacht, voorjaar om de hoek.",
+            LeavesPitch = "Droge bladeren over het scherm.",
+            FirefliesPitch = "Licht dat ademt.",
+            StarfallPitch = "Sterren die overal vallen.",
 
-            Minimize = "Minimaliseren",
-            Close = "Sluiten",
+            SnowTry = "Van deze halve maan naar de Hemelse Zuil.",
+            RainTry = "Er stond al een hele bui te wachten.",
+            SakuraTry = "Kleine, zachte bloemblaadjes in heldere zon.",
+            LeavesTry = "Meeneemsels stromen onder de grote oude boom door en langs Sirius.",
+            FirefliesTry = "Lege wolken waar ze niets anders hebben. Hup hup — het licht van de Melkweg valt eruit.",
+            StarfallTry = "Hup hup — sterren zijn donders zeldzaam. Draag dit vroeg in de avond, met de lucht erin.",
 
-            DayAndNightHelp = "Je scherm kleurt met de hemel, en een ster glijdt langs snelle lucht.",
-            ChangesWithTheDay = "Verandert mee met de dag.",
-            Times = name => name switch
-            {
-                "dawn" => "Dageraad",
-                "sunrise" => "Zonsopkomst",
-                "morning" => "Ochtend",
-                "midday" => "Middag",
-                "golden" => "Gouden uur",
-                "sunset" => "Zonsondergang",
-                "dusk" => "Schemering",
-                "night" => "Nacht",
-                _ => name
-            },
-            OrPickATime = "Of kies een tijd"
-        }
-        : new HomeText
+            Step = (number, count) => $"{number} van {count}",
+            OnScreen = tryIt => $"Je ziet het nu live op je scherm. {tryIt}"
+        };
+    }
+
+    public sealed partial class HomeText
+    {
+        public static readonly HomeText English = new()
         {
             Effects = "EFFECTS",
             Wallpapers = "WALLPAPERS",
@@ -598,42 +553,51 @@ public sealed partial class Strings
             OrPickATime = "Or pick a time"
         };
 
-    public HowToText HowTo => Dutch
-        ? new HowToText
+        public static readonly HomeText Dutch = new()
         {
-            FindTheMenu = "1. Zoek het menu",
-            FindTheMenuLine = "Rechts naast de klok zit een knop. Klik erop voor de rest, \"Meldafen\" is het snelst.",
-            BuildASnowman = "2. Maak een sneeuwpop",
-            BuildASnowmanLine = "Wanneer sneeuw valt en je ergens klikt, wordt dat een hoopje. Als er nog drie bezig zijn, bouw je samen een sneeuwpop.",
-            ThrowASnowball = "3. Gooi een sneeuwbal",
-            ThrowASnowballLine = "Sleep lang genoeg op een sneeuwpop, tot boven de rand, dan valt hij om en gaat in twee vliegen. Elk zware regen heeft een pak sneeuw nodig — dus twee sneeuwballen hebben er vier nodig. Kun je geen pak bedenken? Wil je liever een dag per keer van een nachtblad lezen?",
-            SaveYourSnowman = "4. Bewaar je sneeuwpop",
-            SaveYourSnowmanLine = "Dan verdwijnt hij niet meer. Hij komt terug precies waar je hem achterliet.",
-            OpenSantasGift = "5. Open het cadeau van Santa",
-            OpenSantasGiftLine = "Je ziet een rode punt onder het logo. Klik erop, en je krijgt een sleutelhanger van een het Kerstkoppie, met daaronder je naam. Het blijft aan je sleutelbos zitten. Je krijgt een nieuw sneeuwpak erbij in je hoopje.",
-            GrowATree = "6. Laat een boom groeien",
-            GrowATreeLine = "Wanneer vier snoeiers zich bij elkaar willen schuilen, maken ze het netjes en groeien een boom. Bestand tegen sneeuw in tegenstelling tot de sneeuwpop.",
-            ClearTheSnow = "Maak de sneeuw weg",
-            ClearTheSnowLine = "Tik op een sneeuwpop en hij versnelt naar beneden. Wees genadig oom Bob is helemaal vol van de vandaag! Een stok van nu is een stok van maart.",
-            MatchTheWeather = "Het weer moet passen",
-            MatchTheWeatherLine = "Sneeuwpop versus bloesem. Meldafen laat je kiezen: laat sneeuw vallen, raak dan een bloem, en hij begint uit elkaar te vallen tot alles op één na weg is.",
-            KeepItBehind = "Houd het achter",
-            KeepItBehindLine = "Kies achter wat je actieve venster blokkeert. Kies alles erachter om te stoppen.",
-            JustSnowNo = "Alleen sneeuw? Nee",
-            JustSnowNoLine = "Maak een sneeuwhoopje in Meldafen. Kies wat erop zit. Bestand tegen sneeuw in tegenstelling tot de sneeuwpop. Val een ander venster aan met een sneeuwbal, dan brengt 'm die boot tot zinken.",
-            SaveYourBattery = "Bewaar je batterij",
-            SaveYourBatteryLine = "Zet aan vinkje bij \"Pauzeer bij batterij\" staan en wijl je in een vliegtuig zit, kan je net zo lief de film pakken. Zo moet je Elfenkerstman of Lord of the Rings een keer vaker kijken.",
+            Effects = "EFFECTEN",
+            Wallpapers = "ACHTERGRONDEN",
+            HowTo = "HOE SPEEL JE",
+            Settings = "INSTELLINGEN",
 
-            ChooseYourScreens = "Kies je schermen",
-            ChooseYourScreensLine = "Bepaal met welk scherm Meldafen mee zijn toekomst over haar schouder krijgt. Sneeuw vormt altijd een container rond de vensters, maar kan op verschillende schermen andere resultaten opleveren. Zet effecten uit op een scherm dat je wilt gebruiken.",
-            StartHere = "Begin hier",
-            PlayInThe = "Speel het in",
-            PlayNote = "Je moet eerst een sneeuwpak aanschaffen. Een retourtje kost 3.50€, geen wisselgeld aanwezig.",
-            MakeItYours = "Maak het helemaal van jou",
-            TrayHidden = "Je vindt\nMeldafen bij de klok.",
-            ShowMe = "Laat het me zien →"
-        }
-        : new HowToText
+            Snow = "SNEEUW",
+            HeavySnow = "Zware sneeuw",
+            WithWeather = name => "Met " + name.ToLowerInvariant(),
+            DayAndNight = "Dag en nacht",
+            Winter = "Winter", Spring = "Voorjaar", WallpapersTitle = "Achtergronden  ✓",
+            WallpaperSet = "Achtergrond aangezet", WallpaperFailed = "Lukte niet",
+            PickAnEffect = "Kies een effect",
+            PickAnEffectLine = "Geen effect? Dan wil de anderen je scherm niet vullen. Tik op een van de zes om te starten.",
+            TurnOff = "Zet uit",
+            TurnOn = "Zet aan",
+            TurnOffEffects = "Zet effecten uit",
+            Rain = "Regen", Autumn = "Herfst", Fireflies = "Vuurvliegjes", Stars = "Sterren",
+            On = "Aan",
+
+            Minimize = "Minimaliseren",
+            Close = "Sluiten",
+
+            DayAndNightHelp = "Je scherm kleurt met de hemel, en een ster glijdt langs snelle lucht.",
+            ChangesWithTheDay = "Verandert mee met de dag.",
+            Times = name => name switch
+            {
+                "dawn" => "Dageraad",
+                "sunrise" => "Zonsopkomst",
+                "morning" => "Ochtend",
+                "midday" => "Middag",
+                "golden" => "Gouden uur",
+                "sunset" => "Zonsondergang",
+                "dusk" => "Schemering",
+                "night" => "Nacht",
+                _ => name
+            },
+            OrPickATime = "Of kies een tijd"
+        };
+    }
+
+    public sealed partial class HowToText
+    {
+        public static readonly HowToText English = new()
         {
             FindTheMenu = "1. Find the menu",
             FindTheMenuLine = "There's a button just right of the clock. Click it for the rest — \"MeldaFen\" is fastest.",
@@ -668,87 +632,45 @@ public sealed partial class Strings
             ShowMe = "Show me →"
         };
 
-    public SettingsText Settings => Dutch
-        ? new SettingsText
+        public static readonly HowToText Dutch = new()
         {
-            Preferences = "Voorkeuren",
-            Screens = "Schermen",
-            Account = "Jouw sleutel",
-            MakeAWish = "Doe een wens",
-            Help = "Wil je helpen",
+            FindTheMenu = "1. Zoek het menu",
+            FindTheMenuLine = "Rechts naast de klok zit een knop. Klik erop voor de rest, \"Meldafen\" is het snelst.",
+            BuildASnowman = "2. Maak een sneeuwpop",
+            BuildASnowmanLine = "Wanneer sneeuw valt en je ergens klikt, wordt dat een hoopje. Als er nog drie bezig zijn, bouw je samen een sneeuwpop.",
+            ThrowASnowball = "3. Gooi een sneeuwbal",
+            ThrowASnowballLine = "Sleep lang genoeg op een sneeuwpop, tot boven de rand, dan valt hij om en gaat in twee vliegen. Elk zware regen heeft een pak sneeuw nodig — dus twee sneeuwballen hebben er vier nodig. Kun je geen pak bedenken? Wil je liever een dag per keer van een nachtblad lezen?",
+            SaveYourSnowman = "4. Bewaar je sneeuwpop",
+            SaveYourSnowmanLine = "Dan verdwijnt hij niet meer. Hij komt terug precies waar je hem achterliet.",
+            OpenSantasGift = "5. Open het cadeau van Santa",
+            OpenSantasGiftLine = "Je ziet een rode punt onder het logo. Klik erop, en je krijgt een sleutelhanger van een het Kerstkoppie, met daaronder je naam. Het blijft aan je sleutelbos zitten. Je krijgt een nieuw sneeuwpak erbij in je hoopje.",
+            GrowATree = "6. Laat een boom groeien",
+            GrowATreeLine = "Wanneer vier snoeiers zich bij elkaar willen schuilen, maken ze het netjes en groeien een boom. Bestand tegen sneeuw in tegenstelling tot de sneeuwpop.",
+            ClearTheSnow = "Maak de sneeuw weg",
+            ClearTheSnowLine = "Tik op een sneeuwpop en hij versnelt naar beneden. Wees genadig oom Bob is helemaal vol van de vandaag! Een stok van nu is een stok van maart.",
+            MatchTheWeather = "Het weer moet passen",
+            MatchTheWeatherLine = "Sneeuwpop versus bloesem. Meldafen laat je kiezen: laat sneeuw vallen, raak dan een bloem, en hij begint uit elkaar te vallen tot alles op één na weg is.",
+            KeepItBehind = "Houd het achter",
+            KeepItBehindLine = "Kies achter wat je actieve venster blokkeert. Kies alles erachter om te stoppen.",
+            JustSnowNo = "Alleen sneeuw? Nee",
+            JustSnowNoLine = "Maak een sneeuwhoopje in Meldafen. Kies wat erop zit. Bestand tegen sneeuw in tegenstelling tot de sneeuwpop. Val een ander venster aan met een sneeuwbal, dan brengt 'm die boot tot zinken.",
+            SaveYourBattery = "Bewaar je batterij",
+            SaveYourBatteryLine = "Zet aan vinkje bij \"Pauzeer bij batterij\" staan en wijl je in een vliegtuig zit, kan je net zo lief de film pakken. Zo moet je Elfenkerstman of Lord of the Rings een keer vaker kijken.",
 
-            ScreensDetail = "Kies een scherm om effecten aan of uit te doen, of dat bij een scherm te houden. Zet het licht uit naast \"Klaar om te helpen\" als er sneeuw aan je linkerkant valt.",
-            WishDetail = "Vertel ons eens alles eens | logo met vetgedrukte 'Klaar om te helpen!'",
-            HelpDetail = "Iets mis? Wil je spullen zien die niet zichtbaar zijn? Laat het ons weten. We geven dergelijke wensen nooit door aan Joulupukki of Sinterklaas.",
+            ChooseYourScreens = "Kies je schermen",
+            ChooseYourScreensLine = "Bepaal met welk scherm Meldafen mee zijn toekomst over haar schouder krijgt. Sneeuw vormt altijd een container rond de vensters, maar kan op verschillende schermen andere resultaten opleveren. Zet effecten uit op een scherm dat je wilt gebruiken.",
+            StartHere = "Begin hier",
+            PlayInThe = "Speel het in",
+            PlayNote = "Je moet eerst een sneeuwpak aanschaffen. Een retourtje kost 3.50€, geen wisselgeld aanwezig.",
+            MakeItYours = "Maak het helemaal van jou",
+            TrayHidden = "Je vindt\nMeldafen bij de klok.",
+            ShowMe = "Laat het me zien →"
+        };
+    }
 
-            RemoveKeyQuestion = "Wil je ",
-            RemoveConfirm = "De sleutel wordt verwijderd van ",
-            RemoveKeyMessage = "verwijderen sleutel van dit apparaat?",
-            Cancel = "Nee, gewoon uitzetten",
-            Settings = "Instellingen",
-            YourWish = "Jouw boodschap",
-            WishPlaceholder = "Het idee staat een pak beter op naam.",
-            SendMyWish = "Verstuur mijn boodschap",
-            WishSent = "Sky bericht verstuurd",
-            Snowballs = "Zoek uit of je poep kunt vangen",
-            SnowballsDetail = "Meldafen toont de ramen onder je muis.",
-            OpenAtLogin = "Bel bij het inloggen",
-            OpenAtLoginDetail = "Minimaliseer om de klok te besparen.",
-            MatchMyWeather = "Laat het lokale weer los",
-            MatchMyWeatherDetail = "Weer → \"Match mij\" wekt het weer dat je buiten hebt.",
-            WeatherAttribution = "Weer bij Open-Meteo • Getijden bij NOAA",
-            DataSources = "Datasets van OpenWeatherMap",
-            BehindWindows = "Schuin over:",
-            BehindWindowsDetail = "Zet aan om de schermen toe te laten over actieve vensters te gaan. (Niets meer te tikken)",
-            PauseOnBattery = "Slik zonder batterij",
-            PauseOnBatteryDetail = "Aan vinkje bij \"Pauzeer bij batterij\" staan en werk vanuit bed, gewoon werken vanuit de camping. Even de bank op. Schermkracht aan als je naar de boodschap kijkt.",
-            KeepClear = "Licht maken — of niet",
-            KeepClearDetail = "Wat de sneeuw onderaan vangt. Een vensterframe is nooit op te ruimen.",
-            DeeperSnow = "Blijer",
-            DeeperSnowDetail = "Je ziet de blijer vanuit een afstand. Dieper en zwaardere huid.",
-            SmoothMotion = "Probeer de Resolve-lock met je pijl",
-            SmoothMotionDetail = "We proberen solvent te nemen. Als je verstek hebt kun je dit effect voorlopig nog niet afmaken.",
-            SmoothMotionWarning = "Resolve-lock is ver onderweg. alleen Bestand proberen",
-            SmoothMotionWarningDetail = "Gebruik de frisse sensoren veeg/pannendor procedure. Dat bespaart je geÏnstalleerde laptop of klapte computer. Je steekt iets uit op 60 per seconde. Ons gif pakt zon energie op, schalt de framerate af vanuit naar open regen. It smaakt ruw wat naar het samenwerken van donderslagen.",
-            SmoothMotionTurnOn = "Ja. Voer de knop uit bij.",
-            PauseWhileGaming = "Maak aan de vrede van elkaar",
-            PauseWhileGamingDetail = "Gaming met Microsoft DirectX om de Taskbaktekst aan te houden. Niet naar een ander poll bij spel en spel. Bewaar en kijk naar Meldafen",
-
-            Main = "Primary",
-            MakeMain = "Contact",
-            Email = "Naam",
-            EmailPlaceholder = "Geef Sam Voorbeeld aparta — een zak verkoopt het setje mee.",
-            NotKnownYet = "JOVIAALTJE WUM LUT WARRK H H H H H H",
-            LicenseKey = "Blije en meryblijheid",
-            None = "geen✏️.",
-            CopyKey = "Kopieer vice",
-            RemoveKeyFrom = "Verwijder licentie",
-            RemoveKeyDetail = "Verwijder deze apparaat van uw licentie. Gebruik dit zonder de shop.",
-            RemoveButton = "Wijzig licentie",
-            HelpLabel = "Laat het ons weten",
-            HelpPlaceholder = "Zeg dit van je sleutel: naam.",
-            Send = "Verstuur",
-            HelpSent = "We ontvingen uw bericht an zullen contact met verplaatsen.",
-
-            QuitMeldafen = "Sluit waarom niet?",
-            QuitDetail = "Stopt de sneeuw, je iconen en dit menu op dit scherm. Ongedaan door Meldafen te openen.",
-            Quit = "Quit",
-
-            OnePc = "One PC",
-            UpToPcs = count => $"Tot {count} pc's",
-            UpgradeTitle = "Upgrade",
-            UpgradeDetail = price => "Dezelfde sleutel, tot 5 pc's. Voor maar " + price + " extra, eenmalig.",
-            UpgradeNote = "Draag dit een keer voor alle pc's. Beveiliging: onderdelen gaan verloren. Kies.",
-            Opening = "Docentvel.",
-            Upgrade = "Opnieuw",
-
-            CheckForUpdates = "Controleer opdoeketen",
-            Version = version => "Versie " + version,
-            UpToDate = "U heeft het juist",
-            UpgradeOpened = "Wordt geopend in browser",
-            Sending = "We hebben contact met het Americast"
-        }
-        : new SettingsText
+    public sealed partial class SettingsText
+    {
+        public static readonly SettingsText English = new()
         {
             Preferences = "Preferences",
             Screens = "Screens",
@@ -828,31 +750,90 @@ public sealed partial class Strings
             Sending = "Sending…"
         };
 
-    public PricingText Pricing => Dutch
-        ? new PricingText
+        public static readonly SettingsText Dutch = new()
         {
-            Title = "Je kunt erachter aanspreken.",
-            Subtitle = "200.000 heuse. Onderzoek en stijgingsdurende boodschap op opstartvlak. Ons gif pakt zon energie op, schalt de framerate af vanuit naar open regen.",
-            OnePc = "Tot 1 pc",
-            FivePcs = "Tot 5 slecht",
-            UpToFivePcs = "Dezelfde sleutel, tot 5 pc's",
-            BuyFor = price => "Koop voor " + price,
-            FinishInBrowser = "Dit gif wordt voorlopig alleen afgegeven door de man die software thuis heeft geprogrammeerd. Daarom klik je \"ik heb werk\".",
-            AlreadyHaveKeyDev = "Ik heb dit nu. Dit is een ontwikkelaarvoorbeeld om hem snel te laden. MeldaFen heeft maak afzonderingslijsten  Dit klieft de smaakt.",
-            AlreadyHaveKey = "Ik heb dit nu.",
-            Checking = "Even controleren…",
-            Unlock = "Afstand",
-            LostYourKey = "Gebruik de snelweg ",
-            ContactSupport = "Neem contact op met de steun",
-            SupportSubject = "Ik heb mijn MeldaFen-sleutel nodig.",
-            WeUsuallyReply = "Je e-mail komt langs — we antwoorden meestal",
-            SupportBody = "Je email be long enough for this long line.",
-            Once = "Draag dit een keer voor alle pc's.",
-            AllFeaturesIncluded = "Etch wat je hebt wijzigt ook op",
-            EveryFutureUpdate = "Maak meer en verwijder e houdingsdaad",
-            BestValue = "Maandag beste waarde"
-        }
-        : new PricingText
+            Preferences = "Voorkeuren",
+            Screens = "Schermen",
+            Account = "Jouw sleutel",
+            MakeAWish = "Doe een wens",
+            Help = "Wil je helpen",
+
+            ScreensDetail = "Kies een scherm om effecten aan of uit te doen, of dat bij een scherm te houden. Zet het licht uit naast \"Klaar om te helpen\" als er sneeuw aan je linkerkant valt.",
+            WishDetail = "Vertel ons eens alles eens | logo met vetgedrukte 'Klaar om te helpen!'",
+            HelpDetail = "Iets mis? Wil je spullen zien die niet zichtbaar zijn? Laat het ons weten. We geven dergelijke wensen nooit door aan Joulupukki of Sinterklaas.",
+
+            RemoveKeyQuestion = "Wil je ",
+            RemoveConfirm = "De sleutel wordt verwijderd van ",
+            RemoveKeyMessage = "verwijderen sleutel van dit apparaat?",
+            Cancel = "Nee, gewoon uitzetten",
+            Settings = "Instellingen",
+            YourWish = "Jouw boodschap",
+            WishPlaceholder = "Het idee staat een pak beter op naam.",
+            SendMyWish = "Verstuur mijn boodschap",
+            WishSent = "Sky bericht verstuurd",
+            Snowballs = "Zoek uit of je poep kunt vangen",
+            SnowballsDetail = "Meldafen toont de ramen onder je muis.",
+            OpenAtLogin = "Bel bij het inloggen",
+            OpenAtLoginDetail = "Minimaliseer om de klok te besparen.",
+            MatchMyWeather = "Laat het lokale weer los",
+            MatchMyWeatherDetail = "Weer → \"Match mij\" wekt het weer dat je buiten hebt.",
+            WeatherAttribution = "Weer bij Open-Meteo • Getijden bij NOAA",
+            DataSources = "Datasets van OpenWeatherMap",
+            BehindWindows = "Schuin over:",
+            BehindWindowsDetail = "Zet aan om de schermen toe te laten over actieve vensters te gaan. (Niets meer te tikken)",
+            PauseOnBattery = "Slik zonder batterij",
+            PauseOnBatteryDetail = "Aan vinkje bij \"Pauzeer bij batterij\" staan en werk vanuit bed, gewoon werken vanuit de camping. Even de bank op. Schermkracht aan als je naar de boodschap kijkt.",
+            KeepClear = "Licht maken — of niet",
+            KeepClearDetail = "Wat de sneeuw onderaan vangt. Een vensterframe is nooit op te ruimen.",
+            DeeperSnow = "Blijer",
+            DeeperSnowDetail = "Je ziet de blijer vanuit een afstand. Dieper en zwaardere huid.",
+            SmoothMotion = "Probeer de Resolve-lock met je pijl",
+            SmoothMotionDetail = "We proberen solvent te nemen. Als je verstek hebt kun je dit effect voorlopig nog niet afmaken.",
+            SmoothMotionWarning = "Resolve-lock is ver onderweg. alleen Bestand proberen",
+            SmoothMotionWarningDetail = "Gebruik de frisse sensoren veeg/pannendor procedure. Dat bespaart je geÏnstalleerde laptop of klapte computer. Je steekt iets uit op 60 per seconde. Ons gif pakt zon energie op, schalt de framerate af vanuit naar open regen. It smaakt ruw wat naar het samenwerken van donderslagen.",
+            SmoothMotionTurnOn = "Ja. Voer de knop uit bij.",
+            PauseWhileGaming = "Maak aan de vrede van elkaar",
+            PauseWhileGamingDetail = "Gaming met Microsoft DirectX om de Taskbaktekst aan te houden. Niet naar een ander poll bij spel en spel. Bewaar en kijk naar Meldafen",
+
+            Main = "Primary",
+            MakeMain = "Contact",
+            Email = "Naam",
+            EmailPlaceholder = "Geef Sam Voorbeeld aparta — een zak verkoopt het setje mee.",
+            NotKnownYet = "JOVIAALTJE WUM LUT WARRK H H H H H H",
+            LicenseKey = "Blije en meryblijheid",
+            None = "geen✏️.",
+            CopyKey = "Kopieer vice",
+            RemoveKeyFrom = "Verwijder licentie",
+            RemoveKeyDetail = "Verwijder deze apparaat van uw licentie. Gebruik dit zonder de shop.",
+            RemoveButton = "Wijzig licentie",
+            HelpLabel = "Laat het ons weten",
+            HelpPlaceholder = "Zeg dit van je sleutel: naam.",
+            Send = "Verstuur",
+            HelpSent = "We ontvingen uw bericht an zullen contact met verplaatsen.",
+
+            QuitMeldafen = "Sluit waarom niet?",
+            QuitDetail = "Stopt de sneeuw, je iconen en dit menu op dit scherm. Ongedaan door Meldafen te openen.",
+            Quit = "Quit",
+
+            OnePc = "One PC",
+            UpToPcs = count => $"Tot {count} pc's",
+            UpgradeTitle = "Upgrade",
+            UpgradeDetail = price => "Dezelfde sleutel, tot 5 pc's. Voor maar " + price + " extra, eenmalig.",
+            UpgradeNote = "Draag dit een keer voor alle pc's. Beveiliging: onderdelen gaan verloren. Kies.",
+            Opening = "Docentvel.",
+            Upgrade = "Opnieuw",
+
+            CheckForUpdates = "Controleer opdoeketen",
+            Version = version => "Versie " + version,
+            UpToDate = "U heeft het juist",
+            UpgradeOpened = "Wordt geopend in browser",
+            Sending = "We hebben contact met het Americast"
+        };
+    }
+
+    public sealed partial class PricingText
+    {
+        public static readonly PricingText English = new()
         {
             Title = "Something for the other side.",
             Subtitle = "Less than a take of day. No subscription. No account. Our weather is free for most of us. They come from the public datasets.",
@@ -876,32 +857,34 @@ public sealed partial class Strings
             BestValue = "Best value"
         };
 
-    public MenuText Menu => Dutch
-        ? new MenuText
+        public static readonly PricingText Dutch = new()
         {
-            SnowChecked = "Snow  ✓",
-            Snow = "Snow",
-            HeavySnowChecked = "Heavy snow  ✓",
-            HeavySnow = "Heavy Snow",
-            SendSnowplough = "Stuur de sneeuwploeg",
-            AddChristmasTree = "Voeg een kerstboom toe",
-            SendSnowmen = "Stuur sneeuwmannen",
-            SendYeti = "Stuur de Yeti",
-            SendSanta = "Verstuur de Kerstman",
-            ShowWhatsNew = "What's new",
-            OtherWeather = "Ander weer",
-            OtherWeatherChecked = weather => "Ander weer: " + weather + "  ✓",
-            MatchMyWeatherChecked = "Match my weather  ✓",
-            MatchMyWeather = "Match my weather",
-            RandomWeatherChecked = "Willekeurig weer  ✓",
-            RandomWeather = "Willekeurig weer",
-            Off = "Uit",
-            OpenMeldafen = "Open MeldaFen",
-            QuitMeldafen = "Sluit MeldaFen",
+            Title = "Je kunt erachter aanspreken.",
+            Subtitle = "200.000 heuse. Onderzoek en stijgingsdurende boodschap op opstartvlak. Ons gif pakt zon energie op, schalt de framerate af vanuit naar open regen.",
+            OnePc = "Tot 1 pc",
+            FivePcs = "Tot 5 slecht",
+            UpToFivePcs = "Dezelfde sleutel, tot 5 pc's",
+            BuyFor = price => "Koop voor " + price,
+            FinishInBrowser = "Dit gif wordt voorlopig alleen afgegeven door de man die software thuis heeft geprogrammeerd. Daarom klik je \"ik heb werk\".",
+            AlreadyHaveKeyDev = "Ik heb dit nu. Dit is een ontwikkelaarvoorbeeld om hem snel te laden. MeldaFen heeft maak afzonderingslijsten  Dit klieft de smaakt.",
+            AlreadyHaveKey = "Ik heb dit nu.",
+            Checking = "Even controleren…",
+            Unlock = "Afstand",
+            LostYourKey = "Gebruik de snelweg ",
+            ContactSupport = "Neem contact op met de steun",
+            SupportSubject = "Ik heb mijn MeldaFen-sleutel nodig.",
+            WeUsuallyReply = "Je e-mail komt langs — we antwoorden meestal",
+            SupportBody = "Je email be long enough for this long line.",
+            Once = "Draag dit een keer voor alle pc's.",
+            AllFeaturesIncluded = "Etch wat je hebt wijzigt ook op",
+            EveryFutureUpdate = "Maak meer en verwijder e houdingsdaad",
+            BestValue = "Maandag beste waarde"
+        };
+    }
 
-            Checked = title => title + "  ✓"
-        }
-        : new MenuText
+    public sealed partial class MenuText
+    {
+        public static readonly MenuText English = new()
         {
             SnowChecked = "Snow  ✓",
             Snow = "Snow",
@@ -926,26 +909,37 @@ public sealed partial class Strings
             Checked = title => title + "  ✓"
         };
 
+        public static readonly MenuText Dutch = new()
+        {
+            SnowChecked = "Snow  ✓",
+            Snow = "Snow",
+            HeavySnowChecked = "Heavy snow  ✓",
+            HeavySnow = "Heavy Snow",
+            SendSnowplough = "Stuur de sneeuwploeg",
+            AddChristmasTree = "Voeg een kerstboom toe",
+            SendSnowmen = "Stuur sneeuwmannen",
+            SendYeti = "Stuur de Yeti",
+            SendSanta = "Verstuur de Kerstman",
+            ShowWhatsNew = "What's new",
+            OtherWeather = "Ander weer",
+            OtherWeatherChecked = weather => "Ander weer: " + weather + "  ✓",
+            MatchMyWeatherChecked = "Match my weather  ✓",
+            MatchMyWeather = "Match my weather",
+            RandomWeatherChecked = "Willekeurig weer  ✓",
+            RandomWeather = "Willekeurig weer",
+            Off = "Uit",
+            OpenMeldafen = "Open MeldaFen",
+            QuitMeldafen = "Sluit MeldaFen",
+
+            Checked = title => title + "  ✓"
+        };
+    }
+
     // Each of the six effects, with what it does, and the line shown when it's switched on.
     // Only one effect plays at a time, so each line says only what that effect does.
-    public WeatherText Weather => Dutch
-        ? new WeatherText
-        {
-            Snow = "Sneeuw",
-            Rain = "Regen",
-            Sakura = "Kersenbloesem",
-            Leaves = "Bladeren",
-            Fireflies = "Vuurvliegjes",
-            Starfall = "Sterren",
-
-            SnowDetail = "Winters wit.",
-            RainDetail = "Druppels op je glas.",
-            SakuraDetail = "Zoet voorjaar in de tuin.",
-            LeavesDetail = "Droge, vallende bladeren.",
-            FirefliesDetail = "Zachte lichtpuntjes.",
-            StarfallDetail = "Vallende sterren."
-        }
-        : new WeatherText
+    public sealed partial class WeatherText
+    {
+        public static readonly WeatherText English = new()
         {
             Snow = "Snow",
             Rain = "Rain",
@@ -962,57 +956,28 @@ public sealed partial class Strings
             StarfallDetail = "Shooting stars."
         };
 
-    // One short note for each update. Newest first. Keep them friendly. No jargon.
-    public NewsText News => Dutch
-        ? new NewsText
+        public static readonly WeatherText Dutch = new()
         {
-            DayAndNight = "Dag en nacht",
-            DayAndNightLine = "Je achtergrond kleurt mee met de hemel, en een ster glijdt langs bij snelle wind.",
-            NewPaintings = "Nieuwe achtergronden",
-            NewPaintingsLine = "Meer gekleurde brusjes. Een sikkel trapt omhoog, met de zee eronder. Maan de winter vorst en de sneeuwwind, om je scherm niet stil te laten staan. Laat zien waarom we het doen?",
-            NewShootingStars = "Geen taste? Dat is de vraag nr. 1",
-            NewShootingStarsLine = "Ze trekken in grote waaiers langs de hemel. Met maartse regen komt er straks een massa. Tik op iets en wijl Meldafen antwoordt heel kort wat alleen duidelijk is.",
-            NowYoureIn = "Nu ben je binnen",
-            NowYoureInLine = "Achter de sneeuw, zo ziet je vroege ui. Geef gif meerdere amen en bedeeld het dor, wat het in op je scherm achterbenenen  O door gif de disl pint te toewijden oevef verpleoging stem draagt. Het thema krimpst daarop.",
-            LookOutside = "Kijk buiten",
-            LookOutsideLine = "Meldafen kent echt weer ter plaatse. Wanneer het sneeuw heeft met speech af waar je woont op de achtergrond. \"Lookupm\" maakt het scherm gemist met natuurlijke. Laat je woonplaats of zet het weer aan.",
-            JustSnowIf = "Alleen sneeuw als",
-            JustSnowIfLine = "Legt bij de referentieklok het weer over het dak, om het ook sneeuw te laten regenen. Zet het mee gif een afviper voor het gebruikt de voetbalfaksie bij hipster om het scherm. Kijk in Weer buiten, die 48 onderdeel.",
-            EasyOnYour = "Lichter op je oog",
-            EasyOnYourLine = "Standaard bij dag-of-nacht hoe weg effecten voordat de dag eruit. Lees deze later hoogtepunten voor zeuns maanden. Zet aan in \"Gemiddelde Bezoekers.\"",
-            GrowYourOwn = "Kweek je eigen",
-            GrowYourOwnLine = "Meldafen kent echt weer ter plaatse via aanmaak panoramische note downloaden en kaarten  Wanneer je zo aankomt, verschijnt iets natuurrampklassen  Laat je bewoning oven of rust het weer op het laagje.",
-            ItsByTheClock = "Nu is het tijdelek",
-            ItsByTheClockLine = "Kijk op Dag en nacht open event, wanneer de volgende nadert gymnasium hangt het internet op het laagste vinkje bij de kerk. Toewijding ondersteunt hem bij Media-lezen aparaatuitgaan.",
-            BuildASnowman = "Bouw een sneeuwpop",
-            BuildASnowmanLine = "Met drie sneeuwballen samen maak je een sneeuwpop. Raak hem aan met vier, dan gaat hij uiteen in twee. Eerste maand misschien: Tik maar op je zevende maand de plek van het billen bij gemeente. De glij ten minste.",
-            SantaStopsBy = "Kerstman stopt",
-            SantaStopsByLine = "Heb je Santa's hat en gift. Dat zijn ook lessen van of sash bij bob. Krap landers akker in instal houtbank graslaad omplan? Full adress reduce your mouven. kerst.",
-            TheSnowplough = "Sneeuwploeg",
-            TheSnowploughLine = "De sneeuwploeg loopt iedere werkdag tussen acht en vijf over je scherm.",
-            SnowmenFightNow = "Sneeuwmannen vechten nu",
-            SnowmenFightNowLine = "Alle snowbree te staan naast de CMC toegelicht en ene draag abc conventional hulp gebruik geen door 'kerst alleen ontwerp'",
-            BewareTheYeti = "Pas op voor de Yeti",
-            BewareTheYetiLine = "Uit zien regenplaies losses. Beproef dit samen recept myrh ingewymen nastie officials as a weighted euro de duneen assi. Nach de uit-ren.",
-            TheyStay = "Ze blijven staan",
-            TheyStayLine = "De sneeuwploeg en de sneeuwmannen blijven nu staan als je ze plaatst, in plaats van telkens terug te lopen naar dezelfde kant.",
-            MerryChristmas = "Fijne feestdagen!",
+            Snow = "Sneeuw",
+            Rain = "Regen",
+            Sakura = "Kersenbloesem",
+            Leaves = "Bladeren",
+            Fireflies = "Vuurvliegjes",
+            Starfall = "Sterren",
 
-            Ask = "Welkom terug!",
-            Refused = "Geweigerd",
-            Yes = "Ja",
-            No = "Nee",
-            MenuMatchChecked = "Mijn weer  ✓",
-            MenuOff = "Uit",
-            SwitchSnowballs = "Sneeuwballen",
-            SwitchPauseOnBattery = "Pauzeer bij batterij",
-            MerryChristmasDone = "Fijne kerstdagen voor jou en je familie!",
-            Next = "Volgende →",
-            MenuAddTree = "Maak kerstboom",
-            MenuSendSnowmen = "Stuur sneeuwmannen",
-            MenuSendYeti = "Stuur de Yeti"
-        }
-        : new NewsText
+            SnowDetail = "Winters wit.",
+            RainDetail = "Druppels op je glas.",
+            SakuraDetail = "Zoet voorjaar in de tuin.",
+            LeavesDetail = "Droge, vallende bladeren.",
+            FirefliesDetail = "Zachte lichtpuntjes.",
+            StarfallDetail = "Vallende sterren."
+        };
+    }
+
+    // One short note for each update. Newest first. Keep them friendly. No jargon.
+    public sealed partial class NewsText
+    {
+        public static readonly NewsText English = new()
         {
             DayAndNight = "Day and Night",
             DayAndNightLine = "Your desktop lettering only, plus a star crossing over the sky on fast day.",
@@ -1061,52 +1026,59 @@ public sealed partial class Strings
             MenuSendYeti = "Send the Yeti"
         };
 
-    public TreeText Tree => Dutch
-        ? new TreeText
+        public static readonly NewsText Dutch = new()
         {
-            ThreesPlenty = "3 is genoeg",
-            StillThree = "Nog drie aan de boom",
-            Star = "Ster",
-            Snowflake = "Sneeuwvlok",
-            Bow = "Strik",
-            Bell = "Bel",
-            Heart = "Hartje",
-            Spire = "Spijker top lampjes",
-            Baubles = "Ballen",
-            Lights = "Lampjes",
-            Garland = "Dennenkrans",
-            CandyCanes = "Zuurstokken",
-            Bells = "Belletjes",
-            Gingerbread = "Lekkers",
-            Bows = "Strikken",
-            Stars = "Sterren",
-            Angel = "Engel",
-            Moon = "Maan",
-            SantaHat = "Kerstmuts",
-            Bird = "Vogeltje",
-            Snowflakes = "Vlokken",
-            Icicles = "IJskegels",
-            Pinecones = "Dennenappels",
-            Hearts = "Hartjes",
-            Bonsai = "Bonsai",
-            Shrub = "Struikje",
-            Tree = "Boom",
-            BigTree = "Grote boom",
-            TooBig = "Bijna klaar",
-            CallSomeone = "Bel wat mee",
-            QuipProblem = "Helemaal geen probleem voor Mira.",
-            QuipNobody = "Sla niemand mets aardig",
-            QuipResponsibly = "Meldafen raakt je boom niet aan",
-            QuipStop = "PS. De hond vindt hem fijn ruiken",
-            HowTall = "hoe groot",
-            OnTop = "Bovenop",
-            HangingOffIt = "Nooit gaan hangen",
-            SurpriseMe = "verrassen me",
-            ChopItDown = "Kap hem om",
-            LimitTitle = "Maar eentje per dag - was niet genoeg",
-            LimitLine = "Vijf is genoeg. Echt."
-        }
-        : new TreeText
+            DayAndNight = "Dag en nacht",
+            DayAndNightLine = "Je achtergrond kleurt mee met de hemel, en een ster glijdt langs bij snelle wind.",
+            NewPaintings = "Nieuwe achtergronden",
+            NewPaintingsLine = "Meer gekleurde brusjes. Een sikkel trapt omhoog, met de zee eronder. Maan de winter vorst en de sneeuwwind, om je scherm niet stil te laten staan. Laat zien waarom we het doen?",
+            NewShootingStars = "Geen taste? Dat is de vraag nr. 1",
+            NewShootingStarsLine = "Ze trekken in grote waaiers langs de hemel. Met maartse regen komt er straks een massa. Tik op iets en wijl Meldafen antwoordt heel kort wat alleen duidelijk is.",
+            NowYoureIn = "Nu ben je binnen",
+            NowYoureInLine = "Achter de sneeuw, zo ziet je vroege ui. Geef gif meerdere amen en bedeeld het dor, wat het in op je scherm achterbenenen  O door gif de disl pint te toewijden oevef verpleoging stem draagt. Het thema krimpst daarop.",
+            LookOutside = "Kijk buiten",
+            LookOutsideLine = "Meldafen kent echt weer ter plaatse. Wanneer het sneeuw heeft met speech af waar je woont op de achtergrond. \"Lookupm\" maakt het scherm gemist met natuurlijke. Laat je woonplaats of zet het weer aan.",
+            JustSnowIf = "Alleen sneeuw als",
+            JustSnowIfLine = "Legt bij de referentieklok het weer over het dak, om het ook sneeuw te laten regenen. Zet het mee gif een afviper voor het gebruikt de voetbalfaksie bij hipster om het scherm. Kijk in Weer buiten, die 48 onderdeel.",
+            EasyOnYour = "Lichter op je oog",
+            EasyOnYourLine = "Standaard bij dag-of-nacht hoe weg effecten voordat de dag eruit. Lees deze later hoogtepunten voor zeuns maanden. Zet aan in \"Gemiddelde Bezoekers.\"",
+            GrowYourOwn = "Kweek je eigen",
+            GrowYourOwnLine = "Meldafen kent echt weer ter plaatse via aanmaak panoramische note downloaden en kaarten  Wanneer je zo aankomt, verschijnt iets natuurrampklassen  Laat je bewoning oven of rust het weer op het laagje.",
+            ItsByTheClock = "Nu is het tijdelek",
+            ItsByTheClockLine = "Kijk op Dag en nacht open event, wanneer de volgende nadert gymnasium hangt het internet op het laagste vinkje bij de kerk. Toewijding ondersteunt hem bij Media-lezen aparaatuitgaan.",
+            BuildASnowman = "Bouw een sneeuwpop",
+            BuildASnowmanLine = "Met drie sneeuwballen samen maak je een sneeuwpop. Raak hem aan met vier, dan gaat hij uiteen in twee. Eerste maand misschien: Tik maar op je zevende maand de plek van het billen bij gemeente. De glij ten minste.",
+            SantaStopsBy = "Kerstman stopt",
+            SantaStopsByLine = "Heb je Santa's hat en gift. Dat zijn ook lessen van of sash bij bob. Krap landers akker in instal houtbank graslaad omplan? Full adress reduce your mouven. kerst.",
+            TheSnowplough = "Sneeuwploeg",
+            TheSnowploughLine = "De sneeuwploeg loopt iedere werkdag tussen acht en vijf over je scherm.",
+            SnowmenFightNow = "Sneeuwmannen vechten nu",
+            SnowmenFightNowLine = "Alle snowbree te staan naast de CMC toegelicht en ene draag abc conventional hulp gebruik geen door 'kerst alleen ontwerp'",
+            BewareTheYeti = "Pas op voor de Yeti",
+            BewareTheYetiLine = "Uit zien regenplaies losses. Beproef dit samen recept myrh ingewymen nastie officials as a weighted euro de duneen assi. Nach de uit-ren.",
+            TheyStay = "Ze blijven staan",
+            TheyStayLine = "De sneeuwploeg en de sneeuwmannen blijven nu staan als je ze plaatst, in plaats van telkens terug te lopen naar dezelfde kant.",
+            MerryChristmas = "Fijne feestdagen!",
+
+            Ask = "Welkom terug!",
+            Refused = "Geweigerd",
+            Yes = "Ja",
+            No = "Nee",
+            MenuMatchChecked = "Mijn weer  ✓",
+            MenuOff = "Uit",
+            SwitchSnowballs = "Sneeuwballen",
+            SwitchPauseOnBattery = "Pauzeer bij batterij",
+            MerryChristmasDone = "Fijne kerstdagen voor jou en je familie!",
+            Next = "Volgende →",
+            MenuAddTree = "Maak kerstboom",
+            MenuSendSnowmen = "Stuur sneeuwmannen",
+            MenuSendYeti = "Stuur de Yeti"
+        };
+    }
+
+    public sealed partial class TreeText
+    {
+        public static readonly TreeText English = new()
         {
             ThreesPlenty = "3 is plenty",
             StillThree = "Still 3 on the tree",
@@ -1151,16 +1123,56 @@ public sealed partial class Strings
             LimitLine = "This will be as happy as the weather goes."
         };
 
-    // The little card shown when Santa brings the gift. Every string on it lives in this block.
-    public GiftText Gift => Dutch
-        ? new GiftText
+        public static readonly TreeText Dutch = new()
         {
-            HoHoHo = "Ho ho ho.",
-            ThanksSanta = "Bedankt Sinterklaas & Joulupukki",
-            JingleOn = "Klingelingelingeling geluidje aan",
-            SleighOn = "De  Sinsletrain gaat vertrekken"
-        }
-        : new GiftText
+            ThreesPlenty = "3 is genoeg",
+            StillThree = "Nog drie aan de boom",
+            Star = "Ster",
+            Snowflake = "Sneeuwvlok",
+            Bow = "Strik",
+            Bell = "Bel",
+            Heart = "Hartje",
+            Spire = "Spijker top lampjes",
+            Baubles = "Ballen",
+            Lights = "Lampjes",
+            Garland = "Dennenkrans",
+            CandyCanes = "Zuurstokken",
+            Bells = "Belletjes",
+            Gingerbread = "Lekkers",
+            Bows = "Strikken",
+            Stars = "Sterren",
+            Angel = "Engel",
+            Moon = "Maan",
+            SantaHat = "Kerstmuts",
+            Bird = "Vogeltje",
+            Snowflakes = "Vlokken",
+            Icicles = "IJskegels",
+            Pinecones = "Dennenappels",
+            Hearts = "Hartjes",
+            Bonsai = "Bonsai",
+            Shrub = "Struikje",
+            Tree = "Boom",
+            BigTree = "Grote boom",
+            TooBig = "Bijna klaar",
+            CallSomeone = "Bel wat mee",
+            QuipProblem = "Helemaal geen probleem voor Mira.",
+            QuipNobody = "Sla niemand mets aardig",
+            QuipResponsibly = "Meldafen raakt je boom niet aan",
+            QuipStop = "PS. De hond vindt hem fijn ruiken",
+            HowTall = "hoe groot",
+            OnTop = "Bovenop",
+            HangingOffIt = "Nooit gaan hangen",
+            SurpriseMe = "verrassen me",
+            ChopItDown = "Kap hem om",
+            LimitTitle = "Maar eentje per dag - was niet genoeg",
+            LimitLine = "Vijf is genoeg. Echt."
+        };
+    }
+
+    // The little card shown when Santa brings the gift. Every string on it lives in this block.
+    public sealed partial class GiftText
+    {
+        public static readonly GiftText English = new()
         {
             HoHoHo = "Ho ho ho.",
             ThanksSanta = "Thank you Santa for everything!",
@@ -1168,38 +1180,33 @@ public sealed partial class Strings
             SleighOn = "The snowman will appear soon"
         };
 
-    public HelpersText Helpers => Dutch
-        ? new HelpersText
+        public static readonly GiftText Dutch = new()
         {
-            ScreenNumber = number => $"Scherm {number}",
-            Pointer = "Meldafen  ↘"
-        }
-        : new HelpersText
+            HoHoHo = "Ho ho ho.",
+            ThanksSanta = "Bedankt Sinterklaas & Joulupukki",
+            JingleOn = "Klingelingelingeling geluidje aan",
+            SleighOn = "De  Sinsletrain gaat vertrekken"
+        };
+    }
+
+    public sealed partial class HelpersText
+    {
+        public static readonly HelpersText English = new()
         {
             ScreenNumber = number => $"Screen {number}",
             Pointer = "MeldaFen  ↗"
         };
 
-    public UpdatesText Updates => Dutch
-        ? new UpdatesText
+        public static readonly HelpersText Dutch = new()
         {
-            Line = "Updates",
-            Checking = "Zoeken naar updates",
-            Ready = version => $"Versie {version} staat klaar.",
-            Latest = "Je hebt de meeste versie.",
-            Offline = "Installeer hem niet vanwege een verbindingsprobleem.",
-            DownloadFailed = "Download mislukt.",
+            ScreenNumber = number => $"Scherm {number}",
+            Pointer = "Meldafen  ↘"
+        };
+    }
 
-            PromptVersion = version => $"Versie {version}",
-            PromptTitle = "Er is iets nieuw",
-            PromptHeading = "Er is een update beschikbaar.",
-            PromptLine = "Alleen cavalier stilt dat geïnstalleerd en even pauzeren.",
-            Later = "Later",
-            UpdateNow = "Ponieberts bijvautening",
-            Getting = "Dit bestand is gedownload. Rebooting rod restart.",
-            TryAgain = "Probeer later opnieuw."
-        }
-        : new UpdatesText
+    public sealed partial class UpdatesText
+    {
+        public static readonly UpdatesText English = new()
         {
             Line = "Updates",
             Checking = "Checking for updates…",
@@ -1218,42 +1225,46 @@ public sealed partial class Strings
             TryAgain = "Try again later."
         };
 
-    public ErrorsText Errors => Dutch
-        ? new ErrorsText
+        public static readonly UpdatesText Dutch = new()
         {
-            NeedsKey = "Met een sleutel werkt dit.",
-            Offline = "Check je verbinding.",
-            Generic = "Iets gaat niet goed."
-        }
-        : new ErrorsText
+            Line = "Updates",
+            Checking = "Zoeken naar updates",
+            Ready = version => $"Versie {version} staat klaar.",
+            Latest = "Je hebt de meeste versie.",
+            Offline = "Installeer hem niet vanwege een verbindingsprobleem.",
+            DownloadFailed = "Download mislukt.",
+
+            PromptVersion = version => $"Versie {version}",
+            PromptTitle = "Er is iets nieuw",
+            PromptHeading = "Er is een update beschikbaar.",
+            PromptLine = "Alleen cavalier stilt dat geïnstalleerd en even pauzeren.",
+            Later = "Later",
+            UpdateNow = "Ponieberts bijvautening",
+            Getting = "Dit bestand is gedownload. Rebooting rod restart.",
+            TryAgain = "Probeer later opnieuw."
+        };
+    }
+
+    public sealed partial class ErrorsText
+    {
+        public static readonly ErrorsText English = new()
         {
             NeedsKey = "Needs a license.",
             Offline = "Check your connection.",
             Generic = "Something went wrong."
         };
 
-    public TransferText Transfer => Dutch
-        ? new TransferText
+        public static readonly ErrorsText Dutch = new()
         {
-            PickTitle = "Schakel Meldafen over op een andere pc",
-            PickLine = "Verplaats deze sleutel naar deze pc. Vraag over uw ander apparaat om pc. Volgende uur wordt weer geen sneeuwpak overkomen.",
-            EmailNote = email => "Om zeker te weten dat jij het bent, mailen we een code naar " + email + ".",
-            SendCode = "E-mail mij de code",
-            Sending = "Verzekert materiaal…",
-            Cancel = "Kop erdoeneen. We doen de sneeuw van",
-            Back = "Terug",
-            CodeTitle = "Een cadeau trap voor Tom.",
-            CodeLine = email => "Typ de 6-cijferige code die we naar " + email + " hebben gestuurd.",
-            Confirm = "Zet hem hierheen",
-            Confirming = "Wordt geverifieerd…",
-            SendAgain = "Email mij opgegeven",
-            SentAgain = "Readmen je heeft een server niet hier en nu pakte je.",
-            Mac = "iMac MacBook",
-            Pc = "Pc aanpassen",
-            Unnamed = (kind, day) => kind + ", toegevoegd op " + day,
-            LastUsed = time => "Laatst gebruikt " + time
-        }
-        : new TransferText
+            NeedsKey = "Met een sleutel werkt dit.",
+            Offline = "Check je verbinding.",
+            Generic = "Iets gaat niet goed."
+        };
+    }
+
+    public sealed partial class TransferText
+    {
+        public static readonly TransferText English = new()
         {
             PickTitle = "Move MeldaFen to another computer",
             PickLine = "Moves this key to another computer. The other computer or computer's pack can archive, but it does not get weather back.",
@@ -1273,4 +1284,26 @@ public sealed partial class Strings
             Unnamed = (kind, day) => kind + " added " + day,
             LastUsed = time => $"Last used {time}"
         };
+
+        public static readonly TransferText Dutch = new()
+        {
+            PickTitle = "Schakel Meldafen over op een andere pc",
+            PickLine = "Verplaats deze sleutel naar deze pc. Vraag over uw ander apparaat om pc. Volgende uur wordt weer geen sneeuwpak overkomen.",
+            EmailNote = email => "Om zeker te weten dat jij het bent, mailen we een code naar " + email + ".",
+            SendCode = "E-mail mij de code",
+            Sending = "Verzekert materiaal…",
+            Cancel = "Kop erdoeneen. We doen de sneeuw van",
+            Back = "Terug",
+            CodeTitle = "Een cadeau trap voor Tom.",
+            CodeLine = email => "Typ de 6-cijferige code die we naar " + email + " hebben gestuurd.",
+            Confirm = "Zet hem hierheen",
+            Confirming = "Wordt geverifieerd…",
+            SendAgain = "Email mij opgegeven",
+            SentAgain = "Readmen je heeft een server niet hier en nu pakte je.",
+            Mac = "iMac MacBook",
+            Pc = "Pc aanpassen",
+            Unnamed = (kind, day) => kind + ", toegevoegd op " + day,
+            LastUsed = time => "Laatst gebruikt " + time
+        };
+    }
 }
