@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
-using Snowplough;
+using static MeldaFen.Snowplough;
 using static System.Math;
 
 namespace MeldaFen;

@@ -1,5 +1,3 @@
-using KoiCore;
-using KoiCore.Weather;
 
 namespace MeldaFen;
 

@@ -1,6 +1,6 @@
-using Snowplough;
-using static Analytics;
-using static SnowballRandom;
+using static MeldaFen.Snowplough;
+using static MeldaFen.Analytics;
+using static MeldaFen.SnowballRandom;
 
 namespace MeldaFen;
 

@@ -7,7 +7,7 @@ using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
 using System.Windows;
-using Localized = MeldaFen.Resources.Localized;
+using Localized = MeldaFen.Localized;
 
 namespace MeldaFen;
 

@@ -1,8 +1,5 @@
 namespace MeldaFen;
 
-/// A character that can visit the desktop.
-public enum Visitor { Santa, Train, Snowmen, Elves, Yeti, Plough, Cat, Dexter }
-
 /// What is known about the visitors.
 public static class VisitorInfo
 {

@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Documents;
 using System.Windows.Media;
-using Localized;
+using static MeldaFen.Localized;
 
 namespace MeldaFen;
 

@@ -7,7 +7,7 @@ using System.Windows.Automation;
 using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
-using MeldaFen.Localized;
+using static MeldaFen.Localized;
 using Microsoft.Win32;
 
 namespace MeldaFen;

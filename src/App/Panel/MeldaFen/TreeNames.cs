@@ -1,4 +1,4 @@
-using MeldaFen.Localized;
+using static MeldaFen.Localized;
 
 namespace MeldaFen;
 

@@ -1,5 +1,5 @@
 using System.Windows;
-using MeldaFen.Localized;
+using static MeldaFen.Localized;
 
 namespace MeldaFen;
 

@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Localized;
+using static MeldaFen.Localized;
 
 namespace MeldaFen;
 

@@ -2,7 +2,7 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Media;
-using Snowplough;
+using static MeldaFen.Snowplough;
 
 namespace MeldaFen;
 
