@@ -51,6 +51,26 @@ internal sealed partial class WeatherWatch
         _timer.Start();
     }
 
+    /// <summary>
+    /// Once a second: how many weather windows show, whether something covers the display, and
+    /// one report when weather is wanted but its windows stay missing for a minute.
+    /// </summary>
+    void Tick()
+    {
+        var (ofMeldaFen, visible) = Count();
+        _visible = visible;
+        _covered = FullScreen();
+        if (_settings.ShownWeather is not { } weather || _covered || visible > 0)
+        {
+            _missingSince = null;
+            return;
+        }
+        _missingSince ??= DateTime.UtcNow;
+        if (_missingTold || DateTime.UtcNow - _missingSince < TimeSpan.FromMinutes(1)) return;
+        _missingTold = true;
+        Analytics.Capture("weather windows missing", new() { ["windows"] = ofMeldaFen, ["weather"] = weather.RawValue() });
+    }
+
     /// <summary>How many weather windows this process has, and how many of them are visible.</summary>
     static (int OfMeldaFen, int Visible) Count()
     {
