@@ -647,7 +647,7 @@ public sealed class SnowController : IDisposable
                 return true;
             }
             var alpha = 1.0;
-            if ((style & Native.WsExLayered) != 0 && SnowNative.GetLayeredWindowAttributes(hwnd, out _, out var opacity, out var attributes) && (attributes & Native.LwaAlpha) != 0)
+            if ((style & Native.WsExLayered) != 0 && SnowNative.GetLayeredWindowAttributes(hwnd, out var _, out var opacity, out var attributes) && (attributes & Native.LwaAlpha) != 0)
             {
                 alpha = opacity / 255.0;
             }

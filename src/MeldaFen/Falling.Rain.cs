@@ -4,7 +4,7 @@ using Vortice.Direct3D11;
 namespace MeldaFen;
 
 /// <summary>One overlay-sized field of falling rain, lit by the shared renderer.</summary>
-public sealed class Rainfall : IFalling
+public sealed class Rainfall : IFalling, IDisposable
 {
     private readonly Gpu _gpu = EffectMath.RequireGpu();
     private readonly RainField _field;

@@ -4,7 +4,7 @@ using Vortice.Direct3D11;
 namespace MeldaFen;
 
 /// <summary>One overlay-sized field of falling petals, drawn by the shared renderer.</summary>
-public sealed class Blossom : IFalling
+public sealed class Blossom : IFalling, IDisposable
 {
     private readonly Gpu _gpu = EffectMath.RequireGpu();
     private readonly SakuraField _field;

@@ -4,7 +4,7 @@ using Vortice.Direct3D11;
 namespace MeldaFen;
 
 /// <summary>One display's fireflies, drawn by the shared renderer.</summary>
-public sealed class Glow : IFalling
+public sealed class Glow : IFalling, IDisposable
 {
     private readonly Gpu _gpu = EffectMath.RequireGpu();
     private readonly FireflyField _field;
@@ -38,7 +38,7 @@ public sealed class Glow : IFalling
 }
 
 /// <summary>One display's shooting stars, drawn by the shared renderer.</summary>
-public sealed class Stars : IFalling
+public sealed class Stars : IFalling, IDisposable
 {
     private readonly Gpu _gpu = EffectMath.RequireGpu();
     private readonly StarfallField _field;

@@ -57,8 +57,8 @@ public sealed class Snowfall : IFalling, IDisposable
 
     public void Draw(ID3D11RenderTargetView target, int width, int height)
     {
-        var parts = SnowRenderer.Parts.Recented | SnowRenderer.Parts.Cap | SnowRenderer.Parts.Ridge | SnowRenderer.Parts.Face | SnowRenderer.Parts.Ledges;
-        if (Split) parts &= ~SnowRenderer.Parts.Face;
+        var parts = SnowRenderer.Parts.All;
+        if (Split) parts &= ~SnowRenderer.Parts.Above;
         _renderer.Draw(_field, target, width, height, 1f, _frames, parts);
     }
 

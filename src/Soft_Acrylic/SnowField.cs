@@ -197,7 +197,7 @@ public sealed class SnowField {
     public float FlakeShare = 1f;
 
     /// <summary>Smallest and largest amount a drift spills over an end before it falls.</summary>
-    public static readonly (float, float) SpillSizes = (2f, 20f);
+    public static readonly (float Start, float End) SpillSizes = (2f, 20f);
 
     /// <summary>A grain or lump of snow in flight.</summary>
     struct Grain {
@@ -224,7 +224,7 @@ public sealed class SnowField {
     /// <summary>Starts the field with its ground and a sky already full of flakes.</summary>
     public SnowField(float width, float height, bool reduceMotion) {
         (Width, Height, _reduceMotion) = (width, height, reduceMotion);
-        Ground = new SnowDrift(Vector2.Zero, width, GroundDepth, top: false, 0f);
+        Ground = new SnowDrift(Vector2.Zero, width, GroundDepth, opensAtEnds: false, 0f);
         _drifts.Add(Ground);
 
         // The clock starts at a random point, so each run's wind differs; Now counts from here.
@@ -761,7 +761,7 @@ public sealed class SnowField {
     /// <summary>Throws off half of random columns of an agitated drift.</summary>
     void Shake(SnowDrift drift, Vector2 carried, float dt) {
         var rate = MathF.Min(0.8f, 0.06f * (drift.Agitation - Shaking));
-        for (var shaken = (int)(drift.Count * rate * dt * 2 + SnowRandom.Unit()), i = 0; i < shaken; i++) {
+        for (int shaken = (int)(drift.Count * rate * dt * 2 + SnowRandom.Unit()), i = 0; i < shaken; i++) {
             var column = SnowRandom.Below(drift.Count);
             var height = drift.Height(column);
             if (height > 0.2f) {
