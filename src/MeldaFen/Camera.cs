@@ -145,6 +145,7 @@ internal static class DeskNative
     private const uint SWP_NOACTIVATE = 0x0010;
     private const uint SWP_NOOWNERZORDER = 0x0200;
     private const uint MONITORINFOF_PRIMARY = 1;
+    public const uint ToolWindow = SnowballNative.WsExToolWindow;
 
     public static POINT Cursor() => GetCursorPos(out var point) ? point : default;
 
