@@ -183,6 +183,11 @@ internal sealed class YetiPanel : SnowballWindow {
                 eyes = -2.7 + Math.Sin(time * 16) * 0.25;
                 bang = Math.Abs(Math.Sin(time * 9)) * 9;
                 break;
+            case Stance.Shrug:
+                bob = 1.3;
+                eyes = -1.3;
+                height = 1.03;
+                break;
             case Stance.Sad:
                 bob = 0.05;
                 eyes = -0.05;
@@ -458,5 +463,6 @@ internal sealed class YetiPanel : SnowballWindow {
         Aim,
         Threw,
         Down,
+        Shrug,
     }
 }

@@ -26,6 +26,14 @@ sealed class SendModel
     public Friend Friend      { get; private set; }
     public IReadOnlyList<Friend> Friends { get; }
 
+    // Asked for a friend up front, the picker is skipped once the note is written.
+    public SendModel( IReadOnlyList<Friend> friends, Friend asked, bool askName )
+    {
+        Friends = friends;
+        Friend  = asked;
+        Now     = askName ? Step.Name : Step.Note;
+    }
+
     // The name is trimmed and cut to 30 characters; the saving is one
     // request and the window waits in it.
     public event Action Changed;

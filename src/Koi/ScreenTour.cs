@@ -47,7 +47,7 @@ internal static class ScreenTour
 
     /// <summary>Every screen once with how to go across it - alternate down the stack, sweeping
     /// each row the way it faces - starting how the caller is facing.</summary>
-    public static List<(Screen screen, double way)> Passes(IReadOnlyList<Screen> screens, double way)
+    public static List<(Screen Screen, double Way)> Passes(IReadOnlyList<Screen> screens, double way)
     {
         var order = new List<(Screen, double)>();
         foreach (var row in Rows(screens))

@@ -166,8 +166,8 @@ internal sealed partial class SnowmanFight
         var dock = afk(screen) ? screen.Dock : null;
 
         var middle = screen.Frame.MinX + screen.Frame.Width / 2;
-        var minX = dock?.Left ?? middle - GroundReach;
-        var maxX = dock?.Right ?? middle + GroundReach;
+        var minX = dock?.MinX ?? middle - GroundReach;
+        var maxX = dock?.MaxX ?? middle + GroundReach;
 
         // Never while that screen is being ploughed - hitting a plough usually finishes
         // the fighting, and the other screens take a while to clear that man too.
@@ -179,8 +179,8 @@ internal sealed partial class SnowmanFight
         _turn++;
         if (!sent) _visits.NoteCame();
 
-        var floor = dock?.Floor - 1 ?? screen.Frame.MinY;
-        var tallest = dock is { } d ? Math.Min(Math.Max((d.Floor - screen.Frame.MinY) * DockShare, Shortest), Tallest) : Tallest;
+        var floor = dock?.Bottom - 1 ?? screen.Frame.MinY;
+        var tallest = dock is { } d ? Math.Min(Math.Max((d.Bottom - screen.Frame.MinY) * DockShare, Shortest), Tallest) : Tallest;
 
         // Never the same story twice in a row.
         var variant = sentVariant ?? Pick(Enum.GetValues<Variant>().Where(v => v != _lastVariant).ToArray());
@@ -214,7 +214,7 @@ internal sealed partial class SnowmanFight
     }
 
     /// <summary>One to see - it is not a screen someone is sitting at.</summary>
-    internal static bool afk(Snowplough.Screen s) => s.Dock is { } d && d.Right - d.Left >= NarrowestDock;
+    internal static bool afk(Snowplough.Screen s) => s.Dock is { } d && d.MaxX - d.MinX >= NarrowestDock;
 
     /// <summary>How a man winds up. He pulls back, throws through, and feels it for a little while after.</summary>
     private sealed record ThrowStyle(double PullBack, double Through, double WindLean, double FollowLean, double Speed, double HandHeight, double Arc)
@@ -617,6 +617,37 @@ internal sealed partial class SnowmanFight
 
             // Up and over, landing on its side well short of the screen's middle - easy to trip over a flag.
             _tossedFlag.Place(Pose(10, 12, bout.Scale, bout.Scale, at * 7 * way, x - left + way * 55 * at, height * (1 - at) + Arc(at) * 55));
+        }
+
+        /// <summary>What is left of a man who crumbled - his mound, and his hat: knocked off, lying there, or on the other's head.</summary>
+        private void ShowAftermath(int i, Bout bout, FighterPose[] poses, double left)
+        {
+            var me = bout.Men[i];
+            var pose = poses[i];
+            var s = bout.Size(i);
+            var mound = bout.MoundSize(i);
+            _mounds[i].Opacity = mound > 0 ? 1 : 0;
+            _mounds[i].Place(Pose(31, 0, pose.Way * s * Math.Max(mound, 0.01), s * Math.Max(mound, 0.01), 0, pose.X - left, 0));
+
+            var hat = _flyingHats[i];
+            if (me.HatFrom is not { } from)
+            {
+                hat.Opacity = 0;
+                return;
+            }
+            if (me.WornBy is { } w)
+            {
+                var wearer = poses[w];
+                var ws = bout.Size(w);
+                hat.Opacity = wearer.Visible ? 1 : 0;
+                hat.Place(Pose(12, 8, wearer.Way * ws, ws, -0.1 * wearer.Way, wearer.X - left, wearer.Lift + 57 * ws * wearer.Squash));
+                return;
+            }
+
+            // Off the back of his head, over, and down on its side.
+            var at = Clamped((bout.Age - from) / Bout.HatTime);
+            hat.Opacity = 1 - bout.Fading;
+            hat.Place(Pose(12, 8, pose.Way * s, s, pose.Way * (Ease(at) * 1.7 - 0.1), pose.X - left - pose.Way * 34 * s * at, Mix(50.5, 8, Ease(at)) * s + Arc(at) * 26 * s));
         }
 
         private void MoveSpecks(double dt)

@@ -427,6 +427,37 @@ internal sealed partial class SnowmanFight
             Root.Children.Add(_bubble);
         }
 
+        /// <summary>Stand the man as the pose says - where, which way, how bent, and what is in his hands and on his face.</summary>
+        public void Apply(FighterPose pose, double size, double left)
+        {
+            Root.Opacity = pose.Visible ? 1 : 0;
+            if (!pose.Visible) return;
+            var wide = pose.Wide ?? 1 + (1 - pose.Squash) / 2;
+            Root.Place(Pose(Middle, 0, pose.Way * size * wide, size * pose.Squash, -pose.Lean * pose.Way, pose.X - left, pose.Lift));
+            _front.Place(Pose(5, 1, 1, 1, pose.Front, Middle + 6, ShoulderY));
+            _back.Place(Pose(5, 1, 1, 1, pose.Back, Middle - 6, ShoulderY));
+            if (_shownFace != pose.Look)
+            {
+                _shownFace = pose.Look;
+                Art.Paint(_face, Art.Faces[(int)pose.Look]);
+            }
+            _hat.Opacity = pose.Hat ? 1 : 0;
+            _held.Opacity = pose.Holding ? 1 : 0;
+            _flag.Opacity = pose.Flag ? 1 : 0;
+
+            // Signs and the bubble are turned back round, so they read the right way either way he faces.
+            if (pose.Sign is { } sign && sign != _shownEmote)
+            {
+                _shownEmote = sign;
+                Art.Paint(_emote, Art.Emotes[(int)sign]);
+            }
+            _emote.Opacity = pose.Sign is null ? 0 : 1;
+            _emote.Place(Pose(7, 0, pose.Way, 1, 0, Middle + 8, Tall + 2));
+            var bubble = Math.Max(pose.Bubble, 0.01);
+            _bubble.Opacity = pose.Bubble > 0 ? 1 : 0;
+            _bubble.Place(Pose(Tallest, 0, pose.Way * bubble, bubble, 0, Middle, Tall + 4));
+        }
+
         private static void StampBall(DrawingContext context, double radius, double y, bool buttons) => Art.Stamp(context, Art.Ball(radius, buttons), Middle - radius - 1, y - radius - 1);
     }
 }

@@ -229,6 +229,63 @@ internal sealed partial class SnowmanFight
             }
         }
 
+        /// <summary>Carry a move on by one frame - true once it is done and the next can start.</summary>
+        private bool Tick(int i, Move move, double dt)
+        {
+            var me = Men[i];
+            var c = me.Clock;
+            switch (move.Kind)
+            {
+                case MoveKind.Walk:
+                    var left = move.To - me.X;
+                    var step = Speed(move.Gait) * me.Pace * dt;
+                    if (move.Gait == Gait.Run) Sweat(i);
+                    if (Math.Abs(left) <= step)
+                    {
+                        me.Walked += Math.Abs(left);
+                        me.X = move.To;
+                        return true;
+                    }
+                    me.X += Math.Sign(left) * step;
+                    me.Walked += step;
+                    return false;
+                case MoveKind.Turn: return true;
+                case MoveKind.Rise: return c >= 0.45;
+                case MoveKind.Jump: return c >= 0.3;
+                case MoveKind.Scoop: return c >= me.ScoopTime;
+                case MoveKind.WindUp: return c >= me.WindTime;
+                case MoveKind.Release: return c >= 0.26;
+                case MoveKind.Brace:
+                    // Until the ball thrown at him has come down - whether it came before he braced or not.
+                    if (!me.Targeted || Flights.Any(f => f.Target == i)) return false;
+                    me.Targeted = false;
+                    return true;
+                case MoveKind.DropBall: return c >= 0.24;
+                case MoveKind.Shove: return c >= 0.2;
+                case MoveKind.Stumble:
+                    me.X = Mix(me.From, move.To, Ease(c / PoofAt));
+                    if (c < PoofAt) return false;
+                    Effects.Add(new Effect.Puff(me.X, 4, 12, 90));
+                    return true;
+                case MoveKind.GetUp: return c >= 0.38;
+                case MoveKind.Crumble:
+                    if (c < HatTime) return false;
+                    me.PileAt = Age;
+                    me.Gone = true;
+                    Effects.Add(new Effect.Burst(me.X, 20 * Size(i)));
+                    return true;
+                case MoveKind.FlagOut or MoveKind.FlagAway: return c >= 0.25;
+                case MoveKind.Build:
+                    WallHeight = Clamped(c / move.Time);
+                    return c >= move.Time;
+                case MoveKind.GrabHat:
+                    if (c >= 0.25) Men[1 - i].WornBy = i;
+                    return c >= 0.5;
+                case MoveKind.Dive: return c >= 0.38;
+                default: return c >= move.Time;
+            }
+        }
+
         private void Sweat(int i)
         {
             var me = Men[i];

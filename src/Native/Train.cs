@@ -280,7 +280,7 @@ internal sealed partial class Train
             if (wiped)
             {
                 run.Tossed = true;
-                pose.HoldsNote = false;
+                pose = pose with { HoldsNote = false };
                 var dropX = run.Center + run.Way * TrainPanel.RoofElf;
                 DropNote?.Invoke(note, delivery.From, new SnowballVector(dropX, run.Floor + TrainPanel.RoofHeight));
             }
@@ -518,6 +518,139 @@ internal sealed partial class Train
         }
         pose = pose with { Elf = elf };
     }
+
+    /// <summary>
+    /// The elf's part at a stop he was called for: he hops off and waits beside
+    /// the train for the answer; then he fetches what is sent from where it
+    /// stands, hops aboard with it and sets it down, or walks back and boards;
+    /// then the train leaves.
+    /// </summary>
+    private void Station(Run run, ref TrainPanel.Moment pose, double now)
+    {
+        var sooner = now - run.PhaseAt;
+        var elf = new TrainPanel.ElfPose(TrainPanel.CarrierRest, TrainPanel.Deck, false, false, true, false);
+        switch (run.Phase)
+        {
+            case Phase.Stopped:
+                var off = HopOffAt + HopFor;
+                var stood = off + (TrainPanel.Stand - 18) / WalkSpeed;
+                if (sooner < HopOffAt)
+                {
+                }
+                else if (sooner < off)
+                {
+                    elf = elf with
+                    {
+                        X = Ease(TrainPanel.CarrierRest, -18, sooner, HopOffAt, off),
+                        Y = Ease(TrainPanel.Deck, 0, sooner, HopOffAt, off) + Hop(sooner, HopOffAt, off),
+                        Hopping = true,
+                    };
+                }
+                else if (sooner < stood)
+                {
+                    elf = elf with { X = Ease(-18, -TrainPanel.Stand, sooner, off, stood), Y = 0, Walking = true };
+                }
+                else
+                {
+                    elf = elf with { X = -TrainPanel.Stand, Y = 0 };
+                    run.Phase = Phase.Waiting;
+                    run.PhaseAt = now;
+                }
+                break;
+            case Phase.Waiting:
+                elf = elf with { X = -TrainPanel.Stand, Y = 0 };
+                if (!run.Announced)
+                {
+                    run.Announced = true;
+                    Ready?.Invoke(new SnowballVector(run.StandX, run.Floor), run.Screen);
+                }
+                break;
+            case Phase.Fetching:
+                var at = (run.FetchX - run.Tail) * run.Way;
+                var reached = Math.Abs(at + TrainPanel.Stand) / WalkSpeed;
+                var grabbed = reached + GrabFor;
+                var back = grabbed + Math.Abs(at + 18) / WalkSpeed;
+                var up = back + HopFor;
+                var set = up + SetFor;
+                if (sooner < reached)
+                {
+                    elf = elf with { X = Ease(-TrainPanel.Stand, at, sooner, 0, reached), Y = 0, Walking = true, FacingOut = at < -TrainPanel.Stand };
+                }
+                else if (sooner < grabbed)
+                {
+                    elf = elf with
+                    {
+                        X = at,
+                        Y = Hop(sooner, reached, grabbed),
+                        Hopping = Hopping(sooner, reached, grabbed),
+                        FacingOut = at < -TrainPanel.Stand,
+                    };
+                    if (!run.Took)
+                    {
+                        run.Took = true;
+                        CarryPoint = new SnowballVector(run.FetchX, run.Floor + GroundLift);
+                        Took?.Invoke();
+                    }
+                }
+                else if (sooner < back)
+                {
+                    elf = elf with
+                    {
+                        X = Ease(at, -18, sooner, grabbed, back),
+                        Y = 0,
+                        Walking = true,
+                        Carrying = true,
+                        FacingOut = at > -18,
+                        Lift = Ease(0, 1, sooner, grabbed, grabbed + GrabFor),
+                    };
+                }
+                else if (sooner < up)
+                {
+                    elf = HopOn(elf, sooner, back, up) with { Carrying = true };
+                }
+                else if (sooner < set)
+                {
+                    elf = elf with { Carrying = true, Setting = Ease(0, 1, sooner, up, set) };
+                }
+                else
+                {
+                    run.Landed = true;
+                    Landed?.Invoke(new SnowballVector(run.Tail + TrainPanel.CargoAt, run.Floor + TrainPanel.Deck), run.Screen);
+                    run.Phase = Phase.Leaving;
+                    run.PhaseAt = now;
+                }
+                break;
+            case Phase.Boarding:
+                if (sooner < BoardAt)
+                {
+                    elf = elf with { X = Ease(-TrainPanel.Stand, -18, sooner, 0, BoardAt), Y = 0, Walking = true, FacingOut = false };
+                }
+                else if (sooner < BoardedAt)
+                {
+                    elf = HopOn(elf, sooner, BoardAt, BoardedAt);
+                }
+                else
+                {
+                    run.Phase = Phase.Leaving;
+                    run.PhaseAt = now;
+                }
+                break;
+        }
+        pose = pose with
+        {
+            Elf = elf,
+            DropSince = run.LoadedAt is { } loaded ? now - loaded : null,
+        };
+    }
+
+    /// <summary>Up from beside the car onto it, to where he rides.</summary>
+    private static TrainPanel.ElfPose HopOn(TrainPanel.ElfPose elf, double t, double begin, double end) => elf with
+    {
+        X = Ease(-18, TrainPanel.CarrierRest, t, begin, end),
+        Y = Ease(0, TrainPanel.Deck, t, begin, end) + Hop(t, begin, end),
+        Hopping = true,
+        FacingOut = false,
+    };
 
     private static Run Make(
         Frame screen,

@@ -292,7 +292,7 @@ internal sealed class Elves
         }
 
         var hat = new SnowmanHat?[] { null, SnowmanHat.TopHat, SnowmanHat.Bobble }[Random.Shared.Next(3)];
-        var face = SnowballRandom.Coin() ? SnowmanFace.Smile : SnowmanFace.Grin;
+        var face = SnowballRandom.Coin() ? SnowmanFace.Classic : SnowmanFace.Happy;
         var arm = SnowballRandom.Coin() ? SnowmanArms.Sticks : SnowmanArms.Mittens;
         var outfit = new SnowmanOutfit?[] { SnowmanOutfit.Scarf, SnowmanOutfit.BowTie, null }[Random.Shared.Next(3)];
         var look = new SnowmanLook(hat, face, arm, outfit);

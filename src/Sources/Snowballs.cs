@@ -1576,7 +1576,7 @@ public sealed class Snowballs
 			CloseBubble();
 		};
 		_trees.Picker = PickTree;
-		_trees.Sender = id => SendFromCard(new SendModel.Picked(TreeCargo: true, id));
+		_trees.Sender = id => SendFromCard(new SendModel.Picked(Tree: true, id));
 		if (Friends.Shared is { } friends)
 		{
 			friends.Summon = friend => SummonTrain(friend);

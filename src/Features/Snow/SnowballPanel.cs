@@ -7,7 +7,7 @@ sealed class SnowballPanel : SnowballWindow
 {
     public SnowballView View { get; }
 
-    public SnowballPanel(ulong seed) : this(new(seed)) { }
+    public SnowballPanel(ulong seed) : this(new SnowballView(seed)) { }
 
     SnowballPanel(SnowballView view) : base(view, 10, 10)
     {

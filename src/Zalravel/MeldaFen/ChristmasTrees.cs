@@ -758,7 +758,7 @@ internal sealed class ChristmasTrees
     }
 
     /// <summary>Holding a tree in transit at a point, or none.</summary>
-    public void Carry(int? id, SnowballVector? point)
+    public void Carry(int? id, SnowballVector? point = null)
     {
         _carryPoint = point;
         foreach (Tree tree in _trees)
