@@ -12,6 +12,11 @@ public class StringsTests
     [InlineData(Language.De)]
     [InlineData(Language.Fr)]
     [InlineData(Language.Ko)]
+    [InlineData(Language.Ru)]
+    [InlineData(Language.Pt)]
+    [InlineData(Language.It)]
+    [InlineData(Language.Tr)]
+    [InlineData(Language.Pl)]
     public void EveryTextClassHasItsOwnText(Language language)
     {
         Strings english = Languages.Strings(Language.En), picked = Languages.Strings(language);
@@ -28,4 +33,14 @@ public class StringsTests
             }
         }
     }
+
+    // Polish counts its computers with the plural rule: one "komputera", then "komputerów".
+    [Theory]
+    [InlineData(1, "Do 1 komputera")]
+    [InlineData(2, "Do 2 komputerów")]
+    [InlineData(5, "Do 5 komputerów")]
+    [InlineData(12, "Do 12 komputerów")]
+    [InlineData(22, "Do 22 komputerów")]
+    public void PolishCountsComputers(int count, string expected) =>
+        Assert.Equal(expected, Languages.Strings(Language.Pl).Settings.UpToPcs(count));
 }
