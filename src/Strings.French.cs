@@ -21,7 +21,7 @@ public sealed partial class Strings
             ShowMe = "Montre-moi →",
             OkGotIt = "OK, compris",
 
-            Clock = "Regarde ici. Clique pour voir le reste.",
+            Clock = "9:41",
             SnowPitch = "Noël en une seule chute de neige.",
             RainPitch = "Une averse contre tes fenêtres.",
             SakuraPitch = "Tout doux, le printemps est tout proche.",

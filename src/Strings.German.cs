@@ -21,7 +21,7 @@ public sealed partial class Strings
             ShowMe = "Zeig mal →",
             OkGotIt = "OK, verstanden",
 
-            Clock = "Schau hier. Klick drauf für den Rest.",
+            Clock = "9:41",
             SnowPitch = "Weihnachten in einem einzigen Schneefall.",
             RainPitch = "Ein Schauer an deinen Fenstern.",
             SakuraPitch = "Sanft, der Frühling gleich um die Ecke.",

@@ -21,7 +21,7 @@ public sealed partial class Strings
             ShowMe = "見てみる →",
             OkGotIt = "OK、わかりました",
 
-            Clock = "ここを見て。クリックするとほかのことも。",
+            Clock = "9:41",
             SnowPitch = "クリスマスを、ひと降りで。",
             RainPitch = "窓をたたく、ひと雨。",
             SakuraPitch = "やわらかな春が、すぐそこに。",

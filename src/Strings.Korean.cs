@@ -21,7 +21,7 @@ public sealed partial class Strings
             ShowMe = "보여 주세요 →",
             OkGotIt = "네, 알겠어요",
 
-            Clock = "여기를 보세요. 클릭하면 나머지도 나와요.",
+            Clock = "9:41",
             SnowPitch = "한 번의 눈으로 찾아오는 크리스마스.",
             RainPitch = "창문을 두드리는 소나기.",
             SakuraPitch = "부드럽게, 봄이 바로 코앞에.",

@@ -25,7 +25,7 @@ public sealed partial class Strings
             ShowMe = "Muéstrame →",
             OkGotIt = "Vale, entendido",
 
-            Clock = "Mira aquí. Haz clic para ver el resto.",
+            Clock = "9:41",
             SnowPitch = "La Navidad en una sola nevada.",
             RainPitch = "Un chaparrón contra tus ventanas.",
             SakuraPitch = "Suave, la primavera a la vuelta de la esquina.",
