@@ -18,6 +18,23 @@ sealed partial class QuoteCard : SnowballWindow {
 
     public QuoteCard(Quote quote, SnowballVector above, Frame screen, string? badge = null) : this(quote, above, screen, Card(quote, badge)) { }
 
+    /// Fades in above the point, kept inside the screen; goes on a click or once it has been read.
+    QuoteCard(Quote quote, SnowballVector above, Frame screen, FrameworkElement card)
+        : base(card, card.DesiredSize.Width, card.DesiredSize.Height) {
+        IgnoresMouse = false;
+        double width = card.DesiredSize.Width, height = card.DesiredSize.Height;
+        double x = Math.Min(Math.Max(above.X - width / 2, screen.MinX + 12), screen.MaxX - width - 12);
+        double y = Math.Min(above.Y + 40 - Room, screen.MaxY - height - 12);
+        Place(new Frame(x, y, width, height));
+        _closing = new System.Windows.Threading.DispatcherTimer { Interval = TimeSpan.FromSeconds(6 + quote.Text.Length / 25.0) };
+        _closing.Tick += OnClosingTick;
+        card.MouseLeftButtonUp += OnCardClicked;
+        Opacity = 0;
+        OrderFront();
+        BeginAnimation(OpacityProperty, new DoubleAnimation(1, TimeSpan.FromSeconds(0.3)));
+        _closing.Start();
+    }
+
     readonly System.Windows.Threading.DispatcherTimer _closing;
     bool _closed;
 

@@ -62,7 +62,7 @@ internal sealed class YetiPanel : SnowballWindow {
                     SnowballPaint.Line(path, spot + way * 3.5, 34);
                 }
             });
-            context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 2, flat: true), smile);
+            context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 2, round: false), smile);
 
             // In front of him, holding a snowball.
             Arm(FrontShoulder, holding: true);
@@ -285,7 +285,7 @@ internal sealed class YetiPanel : SnowballWindow {
 
     private static void FillFur(DrawingContext context, Geometry shape, double top, double bottom) {
         // An outline, then a light ramp over it.
-        context.DrawGeometry(null, SnowballPaint.Stroke(Outline, 2.2, flat: true), shape);
+        context.DrawGeometry(null, SnowballPaint.Stroke(Outline, 2.2, round: false), shape);
         var blue = new LinearGradientBrush(
             SnowballPaint.Stops((SnowballPaint.Rgb(1.00, 1.00, 1.00), 0), (SnowballPaint.Rgb(0.96, 0.98, 1.00), 0.6), (SnowballPaint.Rgb(0.82, 0.88, 0.99), 1)));
         blue.MappingMode = BrushMappingMode.Absolute;
@@ -302,8 +302,8 @@ internal sealed class YetiPanel : SnowballWindow {
                 SnowballPaint.Quad(path, 32 + side * 16.5, 50.5, 32 + side * 15.5, 46.5);
             }
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.74, 0.58, 0.38), 7.4, flat: true), horns);
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(1.00, 0.89, 0.66), 5.2, flat: true), horns);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.74, 0.58, 0.38), 7.4, round: false), horns);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(1.00, 0.89, 0.66), 5.2, round: false), horns);
 
         // The round, tufted body with a few tufts on top of the head.
         FillFur(context, Fluffy(32, 26, 23.5, 22, 22, [(27.5, 49.5, 3.6), (32, 51.5, 4.4), (36.5, 49.5, 3.6)]), 54, 1);
@@ -324,7 +324,7 @@ internal sealed class YetiPanel : SnowballWindow {
             SnowballPaint.Quad(path, 32, 21.2, 30.2, 19.2);
             SnowballPaint.Quad(path, 35.4, 21.8, 33.8, 19.2);
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 1.3, flat: true), smile);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 1.3, round: false), smile);
 
         var spark = SnowballPaint.Shape(path => {
             SnowballPaint.Begin(path, 33.2, 20.2, closed: true);
@@ -349,7 +349,7 @@ internal sealed class YetiPanel : SnowballWindow {
                 SnowballPaint.Quad(path, spot + 4.4, 26.4, spot, 33);
             }
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.09, 0.11, 0.24), 2.1, flat: true), arcs);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.09, 0.11, 0.24), 2.1, round: false), arcs);
     }
 
     private static void DrawSadEyes(DrawingContext context) {
@@ -360,7 +360,7 @@ internal sealed class YetiPanel : SnowballWindow {
                 SnowballPaint.Line(path, spot + way * 3.0, 37.2);
             }
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 1.5, flat: true), brows);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 1.5, round: false), brows);
         SnowballPaint.Oval(context, EyeSpots[0] - 4.2, 23, 1.4, 2, SnowballPaint.Solid(0.50, 0.78, 1.00, 0.95));
     }
 
@@ -384,7 +384,7 @@ internal sealed class YetiPanel : SnowballWindow {
             SnowballPaint.Begin(path, 18, 32, closed: false);
             SnowballPaint.Line(path, 18, 4);
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.50, 0.33, 0.18), 3, flat: true), handle);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.50, 0.33, 0.18), 3, round: false), handle);
 
         // The blade, then its bright edge.
         var head = SnowballPaint.Shape(path => {
@@ -442,7 +442,7 @@ internal sealed class YetiPanel : SnowballWindow {
     private static void DrawBang(DrawingContext context) {
         var red = SnowballPaint.Solid(0.96, 0.27, 0.22);
         var white = SnowballPaint.Solid(1, 1, 1);
-        context.DrawRoundedRectangle(null, SnowballPaint.Stroke(white, 3, flat: true), new(4.6, 10.5, 6.8, 17.5), 3.2, 3.2);
+        context.DrawRoundedRectangle(null, SnowballPaint.Stroke(white, 3, round: false), new(4.6, 10.5, 6.8, 17.5), 3.2, 3.2);
         SnowballPaint.Oval(context, 8, 4.5, 5.2, 5.2, white);
         SnowballPaint.Rounded(context, 4.6, 10.5, 6.8, 17.5, 3.2, red);
         SnowballPaint.Oval(context, 8, 4.5, 3.7, 3.7, red);

@@ -21,7 +21,7 @@ internal sealed class SnowmanCard : SnowballWindow
     {
         _height = view.Fit;
         IgnoresMouse = false; // chips take taps in all the card's space
-        _clicks = new OutsideClicks(close, holdOpen: false);
+        _clicks = new OutsideClicks(close, anywhere: false);
     }
 
     public void Beside(Frame snowman, Frame screen)
@@ -151,7 +151,7 @@ internal sealed class SnowmanCardView : Grid
         _card.Height = Fit;
         Wardrobe.Shared.Changed += Unlocked;
         Unloaded += (_, _) => Wardrobe.Shared.Changed -= Unlocked;
-        Wardrobe.Shared.Refresh(force: false);
+        Wardrobe.Shared.Refresh(now: false);
     }
 
     public double Fit { get; }

@@ -50,11 +50,11 @@ internal sealed class Sketch(DrawingContext context)
 
     public void Clip(Geometry path) { _context.PushClip(path); _pushes++; }
 
-    public void At(double x, double y, Action draw, double turn = 0, double scale = 1)
+    public void At(double x, double y, Action draw, double angle = 0, double scale = 1)
     {
         Save();
         Translate(x, y);
-        if (turn != 0) Rotate(turn);
+        if (angle != 0) Rotate(angle);
         if (scale != 1) Scale(scale);
         draw();
         Restore();
@@ -70,7 +70,7 @@ internal sealed class Sketch(DrawingContext context)
 
     public void Fill(Geometry path, Color color) => _context.DrawGeometry(new SolidColorBrush(color), null, path);
     public void Fill(Geometry path, Brush brush) => _context.DrawGeometry(brush, null, path);
-    public void Stroke(Geometry path, Color color, double width) => _context.DrawGeometry(null, Pen(color, width), path);
+    public void Stroke(Geometry path, Color color, double width = 1) => _context.DrawGeometry(null, Pen(color, width), path);
 
     public void Box(double x, double y, double width, double height, Color color) => _context.DrawRectangle(new SolidColorBrush(color), null, new Rect(x, y, width, height));
     public void Dot(double x, double y, double r, Color color) => _context.DrawEllipse(new SolidColorBrush(color), null, new Point(x, y), r, r);

@@ -28,7 +28,7 @@ internal static class DecorationIcons
                 TreeArt.Tree(canvas, shape, 42);
                 TreeArt.Decor(canvas, look, shape, 42);
                 TreeArt.Lights(canvas, shape, 0);
-            }, locked: true);
+            }, upright: true);
             _tree = image ?? new DrawingImage();
             return _tree;
         }
@@ -38,7 +38,7 @@ internal static class DecorationIcons
     public static ImageSource Image(Decoration kind)
     {
         if (Cache.TryGetValue(kind, out var image)) return image;
-        var drawn = DecorationArt.Picture(kind, 2) ?? new DrawingImage();
+        var drawn = DecorationArt.Picture(kind, 2) ?? (ImageSource)new DrawingImage();
         Cache[kind] = drawn;
         return drawn;
     }

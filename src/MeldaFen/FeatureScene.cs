@@ -18,7 +18,7 @@ internal static class FeatureScene
                 var tidy = new StackPanel { Orientation = Orientation.Horizontal };
                 var man = PageCompany.Picture(TourArt.Snowman(new SnowmanLook(
                     SnowmanHat.Santa, SnowmanFace.Classic, SnowmanArms.CandyCane,
-                    SnowmanOutfit.Scarf), body: 21, body2: 15.5, head: 11.5), 130);
+                    SnowmanOutfit.Scarf), bottom: 21, body: 15.5, head: 11.5), 130);
                 man.VerticalAlignment = VerticalAlignment.Bottom;
                 var tree = PageCompany.Picture(DecorationIcons.Tree, 150);
                 tree.VerticalAlignment = VerticalAlignment.Bottom;
@@ -37,7 +37,7 @@ internal static class FeatureScene
                 track.Children.Add(strip);
                 var goer = PageCompany.Picture(TourArt.Snowman(new SnowmanLook(
                     SnowmanHat.Bobble, SnowmanFace.Classic, SnowmanArms.Waving,
-                    SnowmanOutfit.StripedScarf), body: 21, body2: 15.5, head: 11.5), 50);
+                    SnowmanOutfit.StripedScarf), bottom: 21, body: 15.5, head: 11.5), 50);
                 track.Children.Add(PageCompany.Place(goer, HorizontalAlignment.Left, VerticalAlignment.Bottom,
                     new Thickness(14, 0, 0, 12)));
                 stage.Children.Add(PageCompany.Place(track, HorizontalAlignment.Right, VerticalAlignment.Bottom,

@@ -20,6 +20,12 @@ internal sealed partial class SnowmanFight
     /// </summary>
     private static class Art
     {
+        // SnowballPaint's path steps by their simple names, which the fight's own Begin would otherwise take.
+        static void Begin(StreamGeometryContext path, double x, double y, bool closed) => path.Begin(x, y, closed);
+        static void Line(StreamGeometryContext path, double x, double y) => path.Line(x, y);
+        static void Quad(StreamGeometryContext path, double x, double y, double controlX, double controlY) => path.Quad(x, y, controlX, controlY);
+        static void Cubic(StreamGeometryContext path, double x, double y, double x1, double y1, double x2, double y2) => path.Cubic(x, y, x1, y1, x2, y2);
+
         public static Drawing Picture(Action<DrawingContext> draw)
         {
             var group = new DrawingGroup();

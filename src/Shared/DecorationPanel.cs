@@ -1,3 +1,4 @@
+using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -695,6 +696,9 @@ sealed partial class DecorationPanel : Window
     (Point, double, double)? _turning;                       // turn-drag: pivot, its angle at press, Turn at press
     (Side, Point, RECT, Strand, Strand Current)? _pulling;   // side-pull: which end, press point, bounds, original, current
     double _drawnAt;
+
+    /// Moving, sizing, turning or pulling: a press that is still held.
+    public bool Dragging => _drag != null || _sizing != null || _turning != null || _pulling != null;
 
     Side? SideAt(Point point)
     {

@@ -57,10 +57,10 @@ internal sealed class SnowballView : SnowballStage
         var pad = Pad(decor, radius);
         var fit = radius / drawnRadius;
         var framing = 2 * (radius + pad) / (2 * (drawnRadius + Pad(decor, drawnRadius)));
-        _back.Place(SnowballPaint.Pose(pivotX: 0, pivotY: 0, scaleX: framing, scaleY: framing, angle: 0, moveX: 0, moveY: 0));
-        _front.Place(SnowballPaint.Pose(pivotX: 0, pivotY: 0, scaleX: framing, scaleY: framing, angle: 0, moveX: 0, moveY: 0));
-        _body.Place(SnowballPaint.Pose(pivotX: 0, pivotY: 0, scaleX: fit, scaleY: fit, angle: 0, moveX: pad, moveY: pad));
-        _specks.Place(SnowballPaint.Pose(pivotX: drawnRadius, pivotY: drawnRadius, scaleX: fit, scaleY: fit, angle: angle, moveX: pad + radius, moveY: pad + radius));
+        _back.Place(SnowballPaint.Pose(anchorX: 0, anchorY: 0, scaleX: framing, scaleY: framing, angle: 0, x: 0, y: 0));
+        _front.Place(SnowballPaint.Pose(anchorX: 0, anchorY: 0, scaleX: framing, scaleY: framing, angle: 0, x: 0, y: 0));
+        _body.Place(SnowballPaint.Pose(anchorX: 0, anchorY: 0, scaleX: fit, scaleY: fit, angle: 0, x: pad, y: pad));
+        _specks.Place(SnowballPaint.Pose(anchorX: drawnRadius, anchorY: drawnRadius, scaleX: fit, scaleY: fit, angle: angle, x: pad + radius, y: pad + radius));
     }
 
     private void Draw(double radius, Decor decor, SnowmanLook look)

@@ -1110,7 +1110,7 @@ public sealed class SettingsTab : UserControl
 
     private static Switch OnOff(string name, bool on, Action<bool> toggled)
     {
-        var flip = new Switch(legible: true) { On = on };
+        var flip = new Switch(big: true) { On = on };
         AutomationProperties.SetName(flip, name);
         flip.Toggled += toggled;
         return flip;

@@ -1,5 +1,14 @@
 namespace MeldaFen;
 
+using System.ComponentModel;
+using System.Windows.Automation;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using static System.Windows.VerticalAlignment;
+using static System.Windows.Controls.Orientation;
+using static System.Windows.Visibility;
+
 /// <summary>
 /// A grid of effect tiles; picking one plays it, picking it again stops it. Snow and rain carry their two variants
 /// under their tiles, and the rain tile carries the rainbow switch.
@@ -30,13 +39,13 @@ internal sealed class EffectsTab : UserControl {
 
         _turnOff = Ui.Button(Localized.L.Home.TurnOffEffects, "QuietButton", _settings.TurnOff);
         _turnOff.VerticalAlignment = Top;
-        _turnOff.HorizontalAlignment = Right;
+        _turnOff.HorizontalAlignment = HorizontalAlignment.Right;
         _turnOff.Margin = new(0, -11, 0, 0);
 
         var heading = new StackPanel();
         heading.Children.Add(Ui.SectionTitle(Localized.L.Home.PickAnEffect));
 
-        var hint = Ui.Label(Localized.L.Home.PickAnEffectLine, brush: "SecondaryBrush");
+        var hint = Ui.Label(Localized.L.Home.PickAnEffectLine, 12, ink: "SecondaryBrush");
         hint.Margin = new(0, 4, 0, 0);
         heading.Children.Add(hint);
 
@@ -68,7 +77,7 @@ internal sealed class EffectsTab : UserControl {
             Icon = ScreenWeatherInfo.RawValue(weather),
             Side = 34,
             Weight = 1.7,
-            HorizontalAlignment = Center,
+            HorizontalAlignment = HorizontalAlignment.Center,
             VerticalAlignment = Center,
             Effect = Ui.Shadow(Colors.Black, 0.35, 8),
         };
@@ -107,7 +116,7 @@ internal sealed class EffectsTab : UserControl {
             cell.Children.Add(_storm);
         }
         else {
-            var caption = Ui.Label(ScreenWeatherInfo.Detail(weather), 11, brush: "SecondaryBrush");
+            var caption = Ui.Label(ScreenWeatherInfo.Detail(weather), 11, ink: "SecondaryBrush");
             caption.TextWrapping = TextWrapping.Wrap;
             caption.TextTrimming = TextTrimming.CharacterEllipsis;
             caption.Height = caption.LineHeight * 2;
@@ -142,7 +151,7 @@ internal sealed class EffectsTab : UserControl {
         var chip = new Border {
             Padding = new(9, 4, 4, 4), Margin = new(8), CornerRadius = new(15),
             Background = Brand.Solid(Colors.Black, 0.45),
-            HorizontalAlignment = Right, VerticalAlignment = Bottom, Child = row,
+            HorizontalAlignment = HorizontalAlignment.Right, VerticalAlignment = Bottom, Child = row,
         };
         return chip;
     }

@@ -1,5 +1,12 @@
 namespace MeldaFen;
 
+using System.Windows.Automation;
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Media;
+using static System.Windows.VerticalAlignment;
+using static System.Windows.Controls.Orientation;
+using static System.Windows.Visibility;
 using System.Windows.Media.Animation;
 using Keys = HomeView.Tab;
 
@@ -8,7 +15,7 @@ internal sealed class TabBar : Border {
 
     private const double Seconds = 0.28;
 
-    private readonly Border _pill = new() { Height = 30, CornerRadius = new(15), HorizontalAlignment = Left, VerticalAlignment = Center };
+    private readonly Border _pill = new() { Height = 30, CornerRadius = new(15), HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = Center };
     private readonly TranslateTransform _slide = new();
     private readonly StackPanel _row = new() { Orientation = Horizontal };
     private readonly Dictionary<Keys, Button> _items = [];
@@ -23,12 +30,12 @@ internal sealed class TabBar : Border {
     public TabBar(Keys selection, Action<Keys> picked) {
         _selection = selection;
         _picked = picked;
-        HorizontalAlignment = Left;
+        HorizontalAlignment = HorizontalAlignment.Left;
 
         _pill.SetResourceReference(BackgroundProperty, "Ink10");
 
         foreach (var tab in Enum.GetValues<Keys>()) {
-            var title = Ui.Plain(HomeView.Title(tab));
+            var title = Ui.Plain(HomeView.Title(tab), 13);
             title.VerticalAlignment = Center;
             title.Margin = new(11, 0, 11, 0);
 
@@ -80,7 +87,7 @@ internal sealed class TabBar : Border {
             Child = new TextBlock {
                 Text = "1",
                 FontSize = 10, FontWeight = FontWeights.Bold, Foreground = Brushes.White,
-                HorizontalAlignment = Center, VerticalAlignment = Center,
+                HorizontalAlignment = HorizontalAlignment.Center, VerticalAlignment = Center,
             },
         };
         row.Children.Add(_badge);

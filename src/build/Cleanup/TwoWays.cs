@@ -1,5 +1,10 @@
 namespace MeldaFen;
 
+using System.Windows;
+using System.Windows.Controls;
+using static System.Windows.VerticalAlignment;
+using static System.Windows.Controls.Orientation;
+
 /// <summary>
 /// Two joined options side by side. Picking one reports which was picked and then runs the follow-up.
 /// </summary>
@@ -24,7 +29,7 @@ internal sealed class TwoWays : Grid {
         var row = new StackPanel { Orientation = Horizontal, Children = { _light, _heavy } };
         var rail = new Border {
             Padding = new(2), CornerRadius = new(13),
-            HorizontalAlignment = Left, VerticalAlignment = Top,
+            HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = Top,
             Child = row,
         };
         rail.SetResourceReference(BackgroundProperty, "Ink07");

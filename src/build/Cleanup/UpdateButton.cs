@@ -1,5 +1,9 @@
 namespace MeldaFen;
 
+using System.Windows;
+using System.Windows.Controls;
+using static System.Windows.VerticalAlignment;
+
 /// <summary>
 /// The settings page's check-for-updates button. Asking replaces it with the result line for a few seconds, a check
 /// mark when the app is up to date, then the button comes back.
@@ -30,7 +34,7 @@ internal sealed class UpdateButton : ContentControl {
         // A plain line where the button was; the latest version reads as a check mark.
         var result = Ui.Label(
             Updates.Line == Localized.L.Updates.Latest ? $"✓  {Localized.L.Settings.UpToDate}" : Updates.Line,
-            size: 12, weight: FontWeights.Medium, brush: "SecondaryBrush"
+            size: 12, weight: FontWeights.Medium, ink: "SecondaryBrush"
         );
         result.VerticalAlignment = Center;
         result.TextTrimming = TextTrimming.CharacterEllipsis;

@@ -93,7 +93,7 @@ sealed class ScreenSaverTab : UserControl
     {
         var title = new StackPanel();
         title.Children.Add(Ui.SectionTitle(Localized.L.Saver.Title));
-        title.Children.Add(Ui.Label(Localized.L.Saver.Line, 12, kind: "SecondaryBrush").Self(l =>
+        title.Children.Add(Ui.Label(Localized.L.Saver.Line, 12, ink: "SecondaryBrush").Self(l =>
         {
             l.TextWrapping = TextWrapping.Wrap;
             l.Margin = new(0, 4, 0, 0);
@@ -180,7 +180,7 @@ sealed class ScreenSaverTab : UserControl
 
         var words = new StackPanel { Margin = new(12, 0, 12, 0), VerticalAlignment = VerticalAlignment.Center };
         words.Children.Add(Ui.Label(title, 13, FontWeights.SemiBold, "InkBrush"));
-        words.Children.Add(Ui.Label(help, 11, kind: "SecondaryBrush").Self(l =>
+        words.Children.Add(Ui.Label(help, 11, ink: "SecondaryBrush").Self(l =>
         {
             l.TextWrapping = TextWrapping.Wrap;
             l.Margin = new(0, 2, 0, 0);

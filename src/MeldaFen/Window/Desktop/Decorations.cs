@@ -139,7 +139,7 @@ internal sealed class Decorations
         // Tinsel hangs along the top, so it wants the top band; the other ornaments
         // may go anywhere below it.
         double top, bottom;
-        if (kind == Decoration.Tinsel)
+        if (kind == Decoration.Lights)
         {
             top = work.Top + halfHeight + 4 * scale;
             bottom = top + 120 * scale;

@@ -99,7 +99,7 @@ internal sealed class TrainPanel : SnowballWindow
         using (var context = _rod.RenderOpen())
         {
             var span = plan.Drivers[1] - plan.Drivers[0] + 14;
-            context.DrawRoundedRectangle(SnowballPaint.Solid(0.82, 0.82, 0.86), SnowballPaint.Stroke(SnowballPaint.Solid(0.3, 0.3, 0.34), 0.8, joins: false), new(-span / 2, -2, span, 4), 2, 2);
+            context.DrawRoundedRectangle(SnowballPaint.Solid(0.82, 0.82, 0.86), SnowballPaint.Stroke(SnowballPaint.Solid(0.3, 0.3, 0.34), 0.8, round: false), new(-span / 2, -2, span, 4), 2, 2);
         }
         kids.Add(_rod);
 
@@ -241,7 +241,7 @@ internal sealed class TrainPanel : SnowballWindow
         var at = Behind + Length / 2 + plan.RoofElfX;
         _roofElf.Place(at, plan.RoofHeight + hum, -1, 1, 0);
         var hold = pose.HoldsNote;
-        _roofElf.Show(pose.Time, moving: false, dropping: false, waving: !hold && (int)(pose.Time / 4) % 2 == 0, carrying: hold, hop: false, landing: null, raise: null);
+        _roofElf.Show(pose.Time, walking: false, carrying: hold, waving: !hold && (int)(pose.Time / 4) % 2 == 0, holdingUp: false, hopping: false);
         _note.Opacity = pose.HoldsNote ? 1 : 0;
         var bob = Math.Sin(pose.Time * 2.5) * 0.08;
         _note.Place(SnowballPaint.Pose(12, 0, 1, 1, 0.2 + bob, at - 13 + bob * 10, plan.RoofHeight + 46 + hum));
@@ -253,7 +253,7 @@ internal sealed class TrainPanel : SnowballWindow
         var chimney = plan.Chimney;
         _smoke.Step(elapsed, pose.Moving, pose.Venting, new(Behind + chimney.X, chimney.Y), new(Behind + plan.Cylinders.X, plan.Cylinders.Y));
         var context = _puffs.RenderOpen();
-        try { _smoke.Draw(context); return true; } finally { context.Dispose(); }
+        try { _smoke.Draw(context); return true; } finally { context.Close(); }
     }
 
     #region Shared bits
@@ -261,7 +261,7 @@ internal sealed class TrainPanel : SnowballWindow
     private static void Line(DrawingContext context, Brush brush, double width, params (double, double)[] points)
     {
         var geometry = SnowballPaint.Shape(path => { SnowballPaint.Begin(path, points[0].Item1, points[0].Item2, closed: false); for (var i = 1; i < points.Length; i++) SnowballPaint.Line(path, points[i].Item1, points[i].Item2); });
-        context.DrawGeometry(null, SnowballPaint.Stroke(brush, width, joins: true), geometry);
+        context.DrawGeometry(null, SnowballPaint.Stroke(brush, width, round: true), geometry);
     }
 
     private static void Fill(DrawingContext context, Brush brush, params (double, double)[] points)
@@ -330,7 +330,7 @@ internal sealed class TrainPanel : SnowballWindow
         SnowballPaint.Rounded(context, 150, 12, 120, 8, 2, Iron);
         SnowballPaint.Rounded(context, 152, 18, 116, 56, 5, Green);
         SnowballPaint.Box(context, 152, 18, 116, 10, DeepGreen);
-        context.DrawRoundedRectangle(null, SnowballPaint.Stroke(Gold, 1.6, joins: true), new(156, 22, 108, 48), 4, 4);
+        context.DrawRoundedRectangle(null, SnowballPaint.Stroke(Gold, 1.6, round: true), new(156, 22, 108, 48), 4, 4);
         foreach (var window in new[] { 166.0, 196, 226 })
         {
             SnowballPaint.Rounded(context, window, 38, 22, 22, 4, Glass);
@@ -386,7 +386,7 @@ internal sealed class TrainPanel : SnowballWindow
         Line(context, DeepRed, 2, (x + 28, 44), (x + 28, 72));
         SnowballPaint.Rounded(context, x - 4, 84, 64, 10, 4, DeepRed);
         SnowLine(context, x - 2, x + 58, 94, 4);
-        context.DrawRoundedRectangle(null, SnowballPaint.Stroke(Gold, 1.6, joins: true), new(x + 6, 22, 44, 60), 4, 4);
+        context.DrawRoundedRectangle(null, SnowballPaint.Stroke(Gold, 1.6, round: true), new(x + 6, 22, 44, 60), 4, 4);
         var cylinderLeft = x + 52;
         var cylinderWidth = end - cylinderLeft - 8;
         SnowballPaint.Rounded(context, cylinderLeft, 24, cylinderWidth, 50, 14, DeepRed);
@@ -402,7 +402,7 @@ internal sealed class TrainPanel : SnowballWindow
         SnowballPaint.Rounded(context, smokeX - 13, 98, 26, 6, 2, Gold);
         SnowballPaint.Rounded(context, cylinderLeft + 24, 70, 18, 12, 6, Gold);
         SnowballPaint.Oval(context, cylinderLeft + 33, 82, 7, 5, Gold);
-        context.DrawEllipse(null, SnowballPaint.Stroke(Green, 5, joins: true), new(front - 13, 47), 9, 9);
+        context.DrawEllipse(null, SnowballPaint.Stroke(Green, 5, round: true), new(front - 13, 47), 9, 9);
         foreach (var (x1, y1) in (ReadOnlySpan<(double, double)>)[(0, 9), (9, 0), (0, -9), (-9, 0)]) SnowballPaint.Oval(context, front - 13 + x1, 47 + y1, 1.8, 1.8, Red);
         SnowballPaint.Oval(context, front - 13, 38, 3.4, 2.2, Red);
         Fill(context, Iron, (front - 8, 2), (front + 8, 2), (front - 2, 24), (front - 8, 24));
@@ -415,7 +415,7 @@ internal sealed class TrainPanel : SnowballWindow
                 SnowballPaint.Line(path, front + 7 - i * 2.8, row);
             }
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.55, 0.55, 0.6), 1.2, joins: true), pane);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.55, 0.55, 0.6), 1.2, round: true), pane);
         SnowLine(context, cylinderLeft + 4, front - 4, 73, 3);
         Line(context, Gold, 1.4, (cylinderLeft + 52, 74), (cylinderLeft + 52, 84));
         Fill(context, Gold, (cylinderLeft + 48, 74), (cylinderLeft + 56, 74), (cylinderLeft + 54, 82), (cylinderLeft + 50, 82));
@@ -425,13 +425,13 @@ internal sealed class TrainPanel : SnowballWindow
     public static void SnowLine(DrawingContext context, double from, double to, double y, double thick)
     {
         var geometry = SnowballPaint.Shape(path => { SnowballPaint.Begin(path, from, y, closed: false); for (var x = from; x < to;) { var step = Math.Min(to, x + 9); SnowballPaint.Quad(path, step, y, (x + step) / 2, y + 2.2); x = step; } });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowWhite, thick, joins: true), geometry);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowWhite, thick, round: true), geometry);
     }
 
     private static void Garland(DrawingContext context, double from, double to, double y, Brush rope)
     {
         var geometry = SnowballPaint.Shape(path => { SnowballPaint.Begin(path, from, y, closed: false); for (var x = from; x < to;) { var step = Math.Min(to, x + 24); SnowballPaint.Quad(path, step, y, (x + step) / 2, y - 6); x = step; } });
-        context.DrawGeometry(null, SnowballPaint.Stroke(rope, 2.6, joins: true), geometry);
+        context.DrawGeometry(null, SnowballPaint.Stroke(rope, 2.6, round: true), geometry);
         // Bulbs along the rope, red and gold by turns
         var lit = 0;
         for (var x = from + 12; x < to; x += 24)
@@ -493,7 +493,7 @@ internal sealed class TrainPanel : SnowballWindow
                 SnowballPaint.Line(path, radius + Math.Cos(angle) * (radius - 2), radius + Math.Sin(angle) * (radius - 2));
             }
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(Gold, radius > 10 ? 2 : 1.4, joins: true), spokes);
+        context.DrawGeometry(null, SnowballPaint.Stroke(Gold, radius > 10 ? 2 : 1.4, round: true), spokes);
         SnowballPaint.Oval(context, radius, radius, radius * 0.25, radius * 0.25, Gold);
     }
 

@@ -18,7 +18,7 @@ internal static class TreeIcons
     {
         if (Cache.TryGetValue(name, out var image))
             return image;
-        var result = TreeArt.Image(new Size(Side, Side), 2, draw, animated: true) ?? new DrawingImage();
+        var result = TreeArt.Image(new Size(Side, Side), 2, draw, upright: true) ?? (ImageSource)new DrawingImage();
         Cache[name] = result;
         return result;
     }
