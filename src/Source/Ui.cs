@@ -255,4 +255,11 @@ public static class Ui
     element.Loaded += (_, _) => start();
     element.Unloaded += (_, _) => stop();
   }
+
+  /// Changes an element where it is made, and hands it on.
+  public static T Self<T>(this T item, Action<T> change)
+  {
+    change(item);
+    return item;
+  }
 }
