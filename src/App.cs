@@ -49,6 +49,7 @@ public sealed class App : Application
         }
 
         Languages.Current = Languages.Saved ?? Languages.System;
+        Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/MeldaFen;component/Resources.xaml", UriKind.Relative) });
         Theme.Apply(true);
 
         var settings = new AppSettings();

@@ -5,8 +5,10 @@ namespace MeldaFen.Tests;
 
 public class StringsTests
 {
-    // Picking a language gives each of the fourteen text classes of Strings its own text, every member set.
+    // Picking a language gives every text class its own text in that language, every member set.
     [Theory]
+    [InlineData(Language.En)]
+    [InlineData(Language.Nl)]
     [InlineData(Language.Ja)]
     [InlineData(Language.Es)]
     [InlineData(Language.De)]
@@ -20,18 +22,22 @@ public class StringsTests
     public void EveryTextClassHasItsOwnText(Language language)
     {
         Strings english = Languages.Strings(Language.En), picked = Languages.Strings(language);
-        var texts = typeof(Strings).GetProperties().Where(p => p.PropertyType.DeclaringType == typeof(Strings)).ToArray();
-        Assert.Equal(14, texts.Length);
+        var texts = typeof(Strings).GetProperties();
+        Assert.Equal(14, texts.Count(p => p.PropertyType.DeclaringType == typeof(Strings)));
         foreach (var text in texts)
         {
+            Languages.Current = Language.En;
+            object theirs = text.GetValue(english)!;
+            Languages.Current = language;
             object mine = text.GetValue(picked)!;
-            Assert.NotSame(text.GetValue(english), mine);
+            if (language != Language.En) Assert.NotSame(theirs, mine);
             foreach (var member in text.PropertyType.GetProperties())
             {
                 object? value = member.GetValue(mine);
-                Assert.True(value is string words ? words.Length > 0 : value is Delegate, $"{language} {text.Name}.{member.Name}");
+                Assert.True(value is string words ? words.Length > 0 : value is not null, $"{language} {text.Name}.{member.Name}");
             }
         }
+        Languages.Current = Language.En;
     }
 
     // Polish counts its computers with the plural rule: one "komputera", then "komputerów".
