@@ -1,3 +1,5 @@
+using System.IO;
+
 namespace MeldaFen;
 
 /// <summary>Where the app's files are: what ships beside the program, and what it writes for this user.</summary>
