@@ -1,15 +1,18 @@
 using System.Diagnostics;
 using System.IO;
 using System.Runtime.InteropServices;
+using System.Windows.Threading;
 using Microsoft.Win32;
 
 namespace MeldaFen;
 
 /// <summary>
-/// Which game, if any, is in front: a program running full screen through Direct3D, or one
-/// Windows' game bar knows as a game filling a whole screen.
+/// Tells the settings, once a second, which game is in front: a program running full screen
+/// through Direct3D, or one Windows' game bar knows as a game filling a whole screen. A game
+/// that leaves the front is let go a few seconds later, and a game the user turns the weather
+/// back on for keeps it.
 /// </summary>
-internal static class GameWatch
+public sealed class GameWatch
 {
     /// <summary>A game in front, by the name of its program.</summary>
     public sealed record Found(string Name);
@@ -25,7 +28,54 @@ internal static class GameWatch
     /// <summary>Where the game bar keeps the programs it has found to be games.</summary>
     private const string Games = @"System\GameConfigStore\Children";
 
-    public static Found? Front()
+    private static readonly TimeSpan LetGo = TimeSpan.FromSeconds(3);
+
+    private readonly AppSettings _settings;
+    private readonly DispatcherTimer _timer = new() { Interval = TimeSpan.FromSeconds(1) };
+
+    /// <summary>Games the weather was turned back on for while they were in front.</summary>
+    private readonly HashSet<string> _kept = new(StringComparer.OrdinalIgnoreCase);
+    private DateTime? _goneSince;
+
+    public GameWatch(AppSettings settings)
+    {
+        _settings = settings;
+        settings.PropertyChanged += (_, e) =>
+        {
+            if (e.PropertyName is not (nameof(AppSettings.Weather) or nameof(AppSettings.MatchWeather)
+                    or nameof(AppSettings.RandomWeather) or nameof(AppSettings.MatchSeason))
+                || !settings.WeatherOn || settings.Game is not { } game) return;
+            _kept.Add(game.Name);
+            settings.Game = null;
+        };
+        _timer.Tick += (_, _) =>
+        {
+            try { Tick(); } catch { }
+        };
+        _timer.Start();
+    }
+
+    private void Tick()
+    {
+        if (!_settings.PauseWhileGaming)
+        {
+            _settings.Game = null;
+            return;
+        }
+        if (Front() is { } found && !_kept.Contains(found.Name))
+        {
+            _goneSince = null;
+            _settings.Game = found;
+            return;
+        }
+        if (_settings.Game is null) return;
+        _goneSince ??= DateTime.UtcNow;
+        if (DateTime.UtcNow - _goneSince < LetGo) return;
+        _goneSince = null;
+        _settings.Game = null;
+    }
+
+    private static Found? Front()
     {
         var window = GetForegroundWindow();
         if (window == 0) return null;
