@@ -11,18 +11,22 @@
 //   "files": ["wheel-lake.jpg", "preview-lake.jpg"]}]}. Each name becomes {name, url, size, sha256},
 //   with the size and SHA-256 read from the file at every listing; a listed file that is not there is
 //   left out. Everything else is 404.
+// It runs on ASP.NET Core's own server (Kestrel), which binds 127.0.0.1 on any system without admin rights.
 using System.Collections.Concurrent;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
 using System.Text.Json.Nodes;
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Http;
+using Microsoft.Extensions.Logging;
 
 namespace MeldaFen.Stubs;
 
 public sealed class LicenseSite : IDisposable
 {
-    private readonly HttpListener _listener = new();
+    private readonly WebApplication _app;
 
     private readonly string _folder;
 
@@ -39,18 +43,13 @@ public sealed class LicenseSite : IDisposable
     {
         _folder = Path.GetFullPath(folder);
 
-        if (port == 0)
-        {
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-        }
-
-        Address = new Uri($"http://127.0.0.1:{port}/");
-        _listener.Prefixes.Add(Address.AbsoluteUri);
-        _listener.Start();
-        _ = Listen();
+        var builder = WebApplication.CreateSlimBuilder();
+        builder.Logging.ClearProviders();
+        builder.WebHost.ConfigureKestrel(kestrel => kestrel.Listen(IPAddress.Loopback, port));
+        _app = builder.Build();
+        _app.Run(Answer);
+        _app.StartAsync().GetAwaiter().GetResult();
+        Address = new Uri(_app.Urls.Single() + "/");
     }
 
     public static int Main(string[] args)
@@ -67,32 +66,13 @@ public sealed class LicenseSite : IDisposable
         return 0;
     }
 
-    private async Task Listen()
-    {
-        while (_listener.IsListening)
-        {
-            HttpListenerContext context;
-
-            try
-            {
-                context = await _listener.GetContextAsync();
-            }
-            catch (Exception) when (!_listener.IsListening)
-            {
-                return;
-            }
-
-            _ = Task.Run(() => Answer(context));
-        }
-    }
-
-    private async Task Answer(HttpListenerContext context)
+    private async Task Answer(HttpContext context)
     {
         var request = context.Request;
-        var path = request.Url!.AbsolutePath.TrimStart('/');
-        _asked.Enqueue(request.HttpMethod + " " + path);
+        var path = request.Path.Value!.TrimStart('/');
+        _asked.Enqueue(request.Method + " " + path);
 
-        var (status, type, body) = request.HttpMethod switch
+        var (status, type, body) = request.Method switch
         {
             "POST" when path == "api/license/check" => (200, "application/json", Json(new JsonObject { ["active"] = false })),
             "POST" => (403, "application/json", Json(new JsonObject { ["error"] = "This key is not accepted." })),
@@ -101,23 +81,10 @@ public sealed class LicenseSite : IDisposable
             _ => (404, "text/plain", "Not found"u8.ToArray()),
         };
 
-        var response = context.Response;
-
-        try
-        {
-            response.StatusCode = status;
-            response.ContentType = type;
-            response.ContentLength64 = body.Length;
-            await response.OutputStream.WriteAsync(body);
-        }
-        catch (Exception)
-        {
-            // The client went away.
-        }
-        finally
-        {
-            response.Close();
-        }
+        context.Response.StatusCode = status;
+        context.Response.ContentType = type;
+        context.Response.ContentLength = body.Length;
+        await context.Response.Body.WriteAsync(body);
     }
 
     /// <summary>The catalogue with each file name filled in with its address, size and SHA-256.</summary>
@@ -156,9 +123,8 @@ public sealed class LicenseSite : IDisposable
         entry["files"]?.AsArray().Select(each => (string)each!).Where(name => Path.GetFileName(name) == name && name != "..") ?? [];
 
     /// <summary>The file a wallpaper address names, when the catalogue lists it and it is there.</summary>
-    private string? Listed(string escaped)
+    private string? Listed(string name)
     {
-        var name = Uri.UnescapeDataString(escaped);
         var file = Path.Combine(_folder, name);
 
         return Catalogue()["wallpapers"]?.AsArray().Any(entry => Names(entry!).Contains(name)) == true && File.Exists(file) ? file : null;
@@ -166,5 +132,5 @@ public sealed class LicenseSite : IDisposable
 
     private static byte[] Json(JsonNode node) => Encoding.UTF8.GetBytes(node.ToJsonString());
 
-    public void Dispose() => _listener.Close();
+    public void Dispose() => _app.StopAsync().GetAwaiter().GetResult();
 }
