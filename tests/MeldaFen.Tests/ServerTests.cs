@@ -88,8 +88,9 @@ public sealed class LicenceTests
     }
 }
 
-/// WallpaperStore's loop (Start, Run, Fetch) runs on WPF's dispatcher, which these tests cannot load:
-/// the steps of it that need no dispatcher are called one by one, against the stand-in.
+/// WallpaperStore's loop needs WPF, which these tests cannot load (Start: DispatcherTimer; Fetch: the
+/// Dispatcher it reports progress on; Plan: Wallpapers' thumbnail cache). The steps of it that need none,
+/// the listing (Refresh) and the check of the files on disk (Missing), are called here against the stand-in.
 public sealed class WallpaperListingTests
 {
     static readonly Dictionary<string, byte[]> Pictures = new()
@@ -142,6 +143,6 @@ public sealed class WallpaperListingTests
         var (missing, found) = ((List<WallpaperStore.Item>, Dictionary<string, string>))Call(null, "Missing", items, new Dictionary<string, string>())!;
 
         Assert.Equal("wheel-lake-wide.jpg", Assert.Single(missing).Name);
-        Assert.Equal(Convert.ToHexString(SHA256.HashData(Pictures["wheel-lake.jpg"])).ToLowerInvariant(), Assert.Single(found).Value);
+        Assert.Equal(new("wheel-lake.jpg", Convert.ToHexString(SHA256.HashData(Pictures["wheel-lake.jpg"])).ToLowerInvariant()), Assert.Single(found));
     }
 }
