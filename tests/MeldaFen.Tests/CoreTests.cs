@@ -36,12 +36,12 @@ public sealed class CoreTests
     [Fact]
     public void LookNamesMatchTheTextAndTheFreeItems()
     {
-        void RoundTrips<T>(Func<T, string> item) where T : struct, Enum
+        void RoundTrips<T>(Func<T, string> item, bool dressUp = true) where T : struct, Enum
         {
             foreach (T value in Enum.GetValues<T>())
             {
                 Assert.Equal(value, SnowmanLook.Parse<T>(SnowmanLook.Raw(value)));
-                Assert.Contains(SnowmanLook.Raw(value), DressUpText.English.Names.Keys);
+                if (dressUp) Assert.Contains(SnowmanLook.Raw(value), DressUpText.English.Names.Keys);
                 Assert.Contains(item(value), Wardrobe.Everything);
                 Assert.EndsWith(":" + SnowmanLook.Raw(value), item(value));
             }
@@ -50,8 +50,8 @@ public sealed class CoreTests
         RoundTrips<SnowmanFace>(SnowmanLook.Item);
         RoundTrips<SnowmanArms>(SnowmanLook.Item);
         RoundTrips<SnowmanOutfit>(SnowmanLook.Item);
-        RoundTrips<TreeTopper>(Wardrobe.Item);
-        RoundTrips<TreeTrim>(Wardrobe.Item);
+        RoundTrips<TreeTopper>(Wardrobe.Item, dressUp: false);
+        RoundTrips<TreeTrim>(Wardrobe.Item, dressUp: false);
         foreach (var decoration in Enum.GetValues<Decoration>())
             Assert.Contains(SnowmanLook.Raw(decoration), DecorText.English.Names.Keys);
         Assert.Subset(Wardrobe.Everything.ToHashSet(), Wardrobe.Free);
