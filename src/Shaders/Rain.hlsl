@@ -141,7 +141,7 @@ float4 flashFragment(Sky i) : SV_Target
 struct Band
 {
     float4 position : SV_Position;
-    float2 local : TEXCOORD0;   // -1 inside to 1 outside; height in points
+    float3 local : TEXCOORD0;   // -1 inside to 1 outside; height in points; the bow's alpha, which only the vertex stage is given
 };
 
 // A strip of BowSteps + 1 pairs, inner and outer edge, from one foot of the arc to the other.
@@ -155,7 +155,7 @@ Band bowVertex(uint vertex : SV_VertexID)
 
     Band o;
     o.position = Clip(at);
-    o.local = float2(side * (Width * 0.5 + Pixel()) / (Width * 0.5), at.y);
+    o.local = float3(side * (Width * 0.5 + Pixel()) / (Width * 0.5), at.y, Alpha);
     return o;
 }
 
@@ -166,6 +166,6 @@ float4 bowFragment(Band i) : SV_Target
     float hue = 0.78 * (1 - saturate(across * 0.5 + 0.5));
     float3 colour = saturate(abs(frac(hue + float3(1, 2.0 / 3, 1.0 / 3)) * 6 - 3) - 1);
     colour = lerp(float3(1, 1, 1), colour, 0.75);
-    float a = Alpha * smoothstep(1, 0.55, abs(across)) * saturate(i.local.y / (Size.y * 0.2));
+    float a = i.local.z * smoothstep(1, 0.55, abs(across)) * saturate(i.local.y / (Size.y * 0.2));
     return float4(colour * a, a);
 }
