@@ -219,7 +219,7 @@ public sealed class OwnEmailCard : Border
         return box;
     }
 
-    private static TextBlock Words(string text, double size, string ink, double top)
+    internal static TextBlock Words(string text, double size, string ink, double top)
     {
         var words = Ui.Label(text, size, null, ink);
         words.TextWrapping = TextWrapping.Wrap;
@@ -240,7 +240,7 @@ public sealed class OwnEmailCard : Border
         return row;
     }
 
-    private static UIElement Problem(string text)
+    internal static UIElement Problem(string text)
     {
         var t = Ui.Label(text, 12.5, FontWeights.SemiBold, "InkBrush");
         // Softer than red so it does not shout.
@@ -250,7 +250,7 @@ public sealed class OwnEmailCard : Border
         return t;
     }
 
-    private static Button Small(Button button)
+    internal static Button Small(Button button)
     {
         button.Height = 32;
         button.FontSize = 13;

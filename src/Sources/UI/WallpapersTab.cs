@@ -305,7 +305,7 @@ internal sealed class WallpapersTab : UserControl
         {
             var resolution = Wallpapers.ResolutionOf(paper);
             label.Text = L.Wallpaper.Choice(resolution);
-            pill.Background = resolution == Wallpapers.Resolution.Native
+            pill.Background = resolution == Wallpapers.Resolution.Auto
                 ? Brand.Solid(Colors.Black, 0.45)
                 : Brand.AccentBrush;
             chips?.Show(Enum.GetValues<Wallpapers.Resolution>(), resolution);
