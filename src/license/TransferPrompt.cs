@@ -216,7 +216,7 @@ public sealed class TransferPrompt : Window
         catch (Exception e) { _problem = e.Message; }
         _busy = false;
         Paint();
-        if (_sentTo != null) Dispatcher.BeginInvoke(DispatcherPriority.Input, () => _code.Focus());
+        if (_sentTo != null) _ = Dispatcher.BeginInvoke(DispatcherPriority.Input, () => _code.Focus());
     }
 
     private async void Confirm()
