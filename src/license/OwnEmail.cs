@@ -39,19 +39,7 @@ public sealed class OwnEmailCard : Border
         _code.MaxLength = 6;
         _name.TextChanged += (_, _) => Enable();
         _email.TextChanged += (_, _) => Enable();
-        _code.TextChanged += (_, _) =>
-        {
-            string digits = new(_code.Text.Where(char.IsDigit).Take(6).ToArray());
-            if (digits != _code.Text)
-            {
-                _code.Text = digits;
-                _code.CaretIndex = digits.Length;
-                return;
-            }
-            // The last digit arrives and the code goes out by itself.
-            if (digits.Length == 6) Confirm();
-            else Enable();
-        };
+        CodeTyped(_code, Confirm, Enable);
         _name.KeyDown += Submit;
         _email.KeyDown += Submit;
         _code.KeyDown += Submit;
@@ -196,7 +184,24 @@ public sealed class OwnEmailCard : Border
     private void Focus(TextBox box) =>
         Dispatcher.BeginInvoke(DispatcherPriority.Input, () => box.Focus());
 
-    private static TextBox Field(string placeholder)
+    /// <summary>
+    /// Keeps only digits in a code field; the last of six sends the code by itself.
+    /// </summary>
+    internal static void CodeTyped(TextBox code, Action confirm, Action enable) => code.TextChanged += (_, _) =>
+    {
+        string digits = new(code.Text.Where(char.IsDigit).Take(6).ToArray());
+        if (digits != code.Text)
+        {
+            code.Text = digits;
+            code.CaretIndex = digits.Length;
+            return;
+        }
+        // The last digit arrives and the code goes out by itself.
+        if (digits.Length == 6) confirm();
+        else enable();
+    };
+
+    internal static TextBox Field(string placeholder)
     {
         // The placeholder rides along in the tag for the style, and is the
         // automation name Narrator reads.

@@ -19,7 +19,7 @@ public sealed class TransferPrompt : Window
     private readonly License.Computer[] _computers;
     private readonly bool _removing;
     private readonly StackPanel _stack = new();
-    private readonly TextBox _code = new() { FontSize = 14, Height = 38, MaxLength = 6 };
+    private readonly TextBox _code = OwnEmailCard.Field(Localized.L.Account.OwnCode);
     private License.Computer? _picked;
     private string? _sentTo;
     private string? _problem;
@@ -69,22 +69,8 @@ public sealed class TransferPrompt : Window
         card.SetResourceReference(Border.BorderBrushProperty, "Ink10");
         Content = card;
 
-        _code.Tag = Localized.L.Account.OwnCode;
-        _code.SetResourceReference(StyleProperty, "FormField");
-        System.Windows.Automation.AutomationProperties.SetName(_code, Localized.L.Account.OwnCode);
-        _code.TextChanged += (_, _) =>
-        {
-            string digits = new(_code.Text.Where(char.IsDigit).Take(6).ToArray());
-            if (digits != _code.Text)
-            {
-                _code.Text = digits;
-                _code.CaretIndex = digits.Length;
-                return;
-            }
-            // The last digit arrives and the code goes out by itself.
-            if (digits.Length == 6) Confirm();
-            else Enable();
-        };
+        _code.MaxLength = 6;
+        OwnEmailCard.CodeTyped(_code, Confirm, Enable);
         _code.KeyDown += (_, e) =>
         {
             if (e.Key != Key.Enter) return;
