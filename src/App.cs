@@ -27,8 +27,6 @@ public sealed class App : Application
 
     private void Begin(string[] args)
     {
-        Crashes.Start();
-
         // The Windows screen-saver convention: /p <hwnd> or /p:<hwnd>, /s, /c, in any case.
         var verb = args.Length > 0 ? args[0].ToLowerInvariant() : "";
         if (verb.StartsWith("/p"))
@@ -37,7 +35,7 @@ public sealed class App : Application
             if (!long.TryParse(parent, out var hwnd) || !ScreenSaverPreview.Start((nint)hwnd)) Shutdown();
             return;
         }
-        bool saver = verb.StartsWith("/s") || verb.StartsWith("/c");
+        bool saver = verb.StartsWith("/s");
 
         _single = new SingleInstance();
         if (!_single.First)
@@ -47,6 +45,8 @@ public sealed class App : Application
             Shutdown();
             return;
         }
+        Crashes.Start();
+        SessionEnding += (_, _) => Quit();
 
         Languages.Current = Languages.Saved ?? Languages.System;
         Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/MeldaFen;component/Resources.xaml", UriKind.Relative) });
@@ -60,6 +60,8 @@ public sealed class App : Application
         FriendRequestSnowman.Watch(Friends.Shared);
         TrainMenu.OpenFriends = () => HomeView.Show(HomeView.Tab.Friends);
 
+        new SeasonWeather(settings);
+        new RandomPicks(settings);
         var snowballs = new Snowballs(settings);
         _snow = new SnowController(settings, snowballs.Feed);
         void Follow()
@@ -74,9 +76,7 @@ public sealed class App : Application
         Decorations.Shared.Show(true);
         Decorations.Shared.PlantTree = () => TreePlanting.Plant(settings, snowballs);
 
-        new SeasonWeather(settings);
         new OutsideWeather(settings, license);
-        new RandomPicks(settings);
         new GameWatch(settings);
         WeatherWallpaper.Start(settings);
         DayAndNight.Start();
@@ -95,6 +95,7 @@ public sealed class App : Application
             else _window.Open();
         }));
         if (saver) ScreenSaverRun.Start();
+        else if (verb.StartsWith("/c")) HomeView.Show(HomeView.Tab.ScreenSaver);
         else if (!settings.SeenWelcome) _window.Open();
         else ChristmasNews.ShowOnce();
     }

@@ -8,7 +8,7 @@
 // - It serves the wallpaper listing (GET api/wallpapers/windows) and the files it lists, from a folder.
 //   The folder holds the pictures and a wallpapers.json catalogue in the listing's own form, each file
 //   named only: {"wallpapers": [{"id": "lake", "weather": "snow", "names": {"en": "Lake"},
-//   "files": ["wheel-lake.jpg", "preview-lake.jpg"]}]}. Each name becomes {name, url, size, sha256},
+//   "files": ["wheel-lake.jpg", "preview-wheel-lake.jpg"]}]}. Each name becomes {name, url, size, sha256},
 //   with the size and SHA-256 read from the file at every listing; a listed file that is not there is
 //   left out. Everything else is 404.
 // It runs on ASP.NET Core's own server (Kestrel), which binds 127.0.0.1 on any system without admin rights.
