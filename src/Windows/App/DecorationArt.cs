@@ -74,13 +74,13 @@ internal static class DecorationArt
     public static BitmapSource Base(Decoration kind, Strand? stretch, double scale) =>
         TreeArt.Image(Box(kind, stretch), scale, canvas => canvas.Shadowed(
             SnowballPaint.Rgb(0, 0, 0.05, 0.38), 2, 5,
-            context => { var c = new Sketch(context); c.Translate(Pad, Pad); Draw(kind, c, stretch); }));
+            context => { var c = new Sketch(context); c.Translate(Pad, Pad); Draw(kind, c, stretch); }), upright: true);
 
     /// <summary>One movable part on its own, padded like <see cref="Base"/>, so it can be played over the
     /// settled picture.</summary>
     public static BitmapSource Part(DecorationPart part, Decoration kind, Strand? stretch, double scale) =>
         TreeArt.Image(Box(kind, stretch), scale, canvas =>
-            canvas.Draw(context => { var c = new Sketch(context); c.Translate(Pad, Pad); part.Draw(c); }));
+            canvas.Draw(context => { var c = new Sketch(context); c.Translate(Pad, Pad); part.Draw(c); }), upright: true);
 
     /// <summary>The whole decoration settled — behind parts, art, front parts — drawn into its own size,
     /// unpadded and unshadowed.</summary>
@@ -93,7 +93,7 @@ internal static class DecorationArt
             foreach (var part in all.Where(part => part.Behind)) part.Draw(c);
             Draw(kind, c, stretch);
             foreach (var part in all.Where(part => !part.Behind)) part.Draw(c);
-        }));
+        }), upright: true);
     }
 
     /// <summary>The solid parts of a decoration on their own — its art and the parts that count as solid,
@@ -108,7 +108,7 @@ internal static class DecorationArt
             c.Translate(Pad, Pad);
             Draw(kind, c, stretch);
             foreach (var part in solid) part.Draw(c);
-        }));
+        }), upright: true);
         if (image is null) return (0, 0, []);
         int w = image.PixelWidth, h = image.PixelHeight;
         var pixels = new byte[w * h * 4];

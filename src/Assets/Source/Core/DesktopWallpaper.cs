@@ -43,6 +43,7 @@ internal static class DesktopWallpaper {
                 RECT bounds;
                 // A monitor the shell remembers but that is not attached has no rectangle.
                 try { bounds = desktop.GetMonitorRECT(id); } catch (COMException) { continue; }
+                if (bounds.Width <= 0 || bounds.Height <= 0) continue;
                 var picture = desktop.GetWallpaper(id);
                 screens.Add(new(id, bounds.Width, bounds.Height, string.IsNullOrEmpty(picture) ? null : picture));
             }
