@@ -23,11 +23,11 @@ sealed class SendModel
 
     public string Note        { get; set; } = "";
     public string Problem     { get; private set; }
-    public Friend Friend      { get; private set; }
+    public Friend? Friend     { get; private set; }
     public IReadOnlyList<Friend> Friends { get; }
 
     // Asked for a friend up front, the picker is skipped once the note is written.
-    public SendModel( IReadOnlyList<Friend> friends, Friend asked, bool askName )
+    public SendModel( IReadOnlyList<Friend> friends, Friend? asked, bool askName )
     {
         Friends = friends;
         Friend  = asked;
@@ -89,7 +89,7 @@ sealed class SendModel
     // picked, and shows how it went.
     public async void Ship( OutboxTree tree = null, OutboxSnowman snowman = null )
     {
-        Friend friend = Friend;
+        Friend? friend = Friend;
         if( friend is null ) { Now = Step.Who; Changed?.Invoke(); return; }
         var cargo = new Cargo( CleanNote, tree?.Sent, snowman?.Sent );
         if( cargo.IsEmpty ) return;

@@ -1,5 +1,3 @@
-using System.Text.Json;
-
 namespace MeldaFen.Tests;
 
 public sealed class CoreTests
@@ -27,7 +25,9 @@ public sealed class CoreTests
         Assert.Equal(7, Prefs.Number("count"));
         Assert.Equal(2.5, Prefs.Get<double>("share"));
         Assert.Equal(["santa", "yeti"], Prefs.Get<string[]>("away"));
-        Assert.Equal(when, Prefs.Get<DateTime?>("when")?.ToLocalTime());
+        var kept = Prefs.Get<DateTime>("when");
+        Assert.Equal(DateTimeKind.Utc, kept.Kind);
+        Assert.Equal(when, kept.ToLocalTime());
         Assert.Equal("00ff", Prefs.Get<Dictionary<string, string>>("sums")?["a.jpg"]);
         Assert.Null(Prefs.String("gone"));
         Assert.Null(Prefs.Get<bool?>("name"));
@@ -56,19 +56,6 @@ public sealed class CoreTests
             Assert.Contains(SnowmanLook.Raw(decoration), DecorText.English.Names.Keys);
         Assert.Subset(Wardrobe.Everything.ToHashSet(), Wardrobe.Free);
         Assert.Null(SnowmanLook.Parse<SnowmanHat>("bowler"));
-    }
-
-    [Fact]
-    public void ASentSnowmansLookSurvivesTheTrip()
-    {
-        var look = new SnowmanLook(SnowmanHat.TopHat, SnowmanFace.StarEyes, SnowmanArms.Broom, SnowmanOutfit.StripedScarf);
-        var cargo = new Cargo("Merry", null, new SentSnowman([30, 22, 15], [1, 2, 3], [0, 0.1, 0.2], look));
-
-        var back = Cargo.From(JsonDocument.Parse(cargo.ToJson().ToJsonString()).RootElement);
-
-        Assert.Equal(look, back.Snowman?.Look);
-        Assert.Equal("topHat", look.ToJson()["hat"]!.GetValue<string>());
-        Assert.Equal(SnowmanLook.Classic, SnowmanLook.FromJson(JsonDocument.Parse("{}").RootElement));
     }
 
     [Fact]

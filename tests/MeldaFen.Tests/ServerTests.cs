@@ -128,7 +128,7 @@ public sealed class WallpaperListingTests
     }
 
     [Fact]
-    public async Task AFileWhoseChecksumDoesNotMatchIsFetchedAgain()
+    public async Task AFileWhoseChecksumDoesNotMatchIsListedAsMissingAndAMatchingOneIsKept()
     {
         var store = new WallpaperStore();
         await (Task)Call(store, "Refresh")!;

@@ -5,7 +5,7 @@ namespace MeldaFen.Tests;
 
 public class StringsTests
 {
-    // Picking a language gives every text class its own text in that language, every member set.
+    // Picking a language gives every text class its own text in that language, every member set and every format giving text.
     [Theory]
     [InlineData(Language.En)]
     [InlineData(Language.Nl)]
@@ -34,6 +34,9 @@ public class StringsTests
             foreach (var member in text.PropertyType.GetProperties())
             {
                 object? value = member.GetValue(mine);
+                if (value is Delegate format)
+                    value = format.DynamicInvoke(format.GetType().GetMethod("Invoke")!.GetParameters()
+                        .Select(parameter => parameter.ParameterType == typeof(int) ? (object)2 : "Ann").ToArray());
                 Assert.True(value is string words ? words.Length > 0 : value is not null, $"{language} {text.Name}.{member.Name}");
             }
         }

@@ -18,7 +18,7 @@ public class VisitorsTests
         using var folder = new TestFolder();
         string? saved = null;
         (Friend Friend, Cargo Cargo)? sent = null;
-        var model = new SendModel([Ann], null!, askName: true)
+        var model = new SendModel([Ann], null, askName: true)
         {
             SaveName = name => { saved = name; return Task.CompletedTask; },
             Send = (friend, cargo) => { sent = (friend, cargo); return Task.CompletedTask; },
@@ -66,7 +66,7 @@ public class VisitorsTests
             {"id": 3, "from": "Bo", "cargo": {
               "note": "  ",
               "tree": {"look": {"level": 99, "topper": "star", "trims": ["lights", "nonsense", "baubles", "lights"]}, "seed": 9, "depths": [300, -4, 7], "cap": 999},
-              "snowman": {"radii": [1, 40, 900, "big"], "seeds": [2, 3], "look": {"face": "happy"}}}}
+              "snowman": {"radii": [1, 40, 900, "big"], "seeds": [2, 3], "look": {"hat": "topHat", "face": "happy", "outfit": "stripedScarf"}}}}
             """;
         var delivery = Delivery.Parse(JsonDocument.Parse(json).RootElement)!;
         var cargo = delivery.Cargo;
@@ -76,7 +76,8 @@ public class VisitorsTests
         Assert.Equal([255, 0, 7], cargo.Tree.Depths);
         Assert.Equal(255, cargo.Tree.Cap);
         Assert.Equal([3.0, 40, 300], cargo.Snowman!.Radii);
-        Assert.Equal(SnowmanFace.Happy, cargo.Snowman.Look!.Face);
+        Assert.Equal(new SnowmanLook(SnowmanHat.TopHat, SnowmanFace.Happy, SnowmanArms.Sticks, SnowmanOutfit.StripedScarf), cargo.Snowman.Look);
+        Assert.Equal(SnowmanLook.Classic, SnowmanLook.FromJson(JsonDocument.Parse("{}").RootElement));
 
         var again = Delivery.Parse(JsonDocument.Parse(delivery.ToJson().ToJsonString()).RootElement)!;
         Assert.Equal(("Bo", 3), (again.From, again.Id));
