@@ -134,7 +134,7 @@ internal sealed class Trace
         {
             double angle = start + sweep * index / pieces;
             double x = cx + r * Math.Cos(angle), y = cy + r * Math.Sin(angle);
-            Add(new ArcSegment(new Point(x, y), new Size(r, r), 0, false, SweepDirection.Clockwise, true), x, y);
+            Add(new ArcSegment(new Point(x, y), new Size(r, r), 0, false, sweep < 0 ? SweepDirection.Counterclockwise : SweepDirection.Clockwise, true), x, y);
         }
         return this;
     }
