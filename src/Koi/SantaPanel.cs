@@ -139,7 +139,7 @@ internal sealed class SantaPanel : SnowballWindow
             return from + (to - from) * t * t * (3 - 2 * t);
         }
 
-        if (sinceDrop < 0.12) return Ease(0.50, -1.10, (sinceDrop + 0.12) / 0.24);
+        if (sinceDrop >= 0 && sinceDrop < 0.12) return Ease(0.50, -1.10, (sinceDrop + 0.12) / 0.24);
         if (untilDrop >= 0 && untilDrop < 0.12) return Ease(0.50, -1.10, (0.12 - untilDrop) / 0.24);
         if (untilDrop >= 0 && untilDrop < 0.45) return Ease(-1.72, 0.50, (0.45 - untilDrop) / 0.33);
         return Ease(-1.10, -1.72, (sinceDrop - 0.12) / 0.5);
