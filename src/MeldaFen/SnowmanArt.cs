@@ -766,7 +766,7 @@ internal static class SnowmanArt
     {
         var f = new Frame(center, radius);
         if (look.Outfit is { } outfit && !SnowmanLook.OnNeck(outfit)) Jacket(context, outfit, f);
-        if (look.Outfit is not { } o || !SnowmanLook.OnNeck(o)) Buttons(context, f, 0.10, -0.22, -0.54);
+        if (look.Outfit is not { } o || SnowmanLook.OnNeck(o)) Buttons(context, f, 0.10, -0.22, -0.54);
         Hands(context, look.Arms, f);
     }
 
