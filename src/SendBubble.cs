@@ -188,13 +188,21 @@ internal sealed class SendBubble : SnowballWindow
         {
             case SendModel.Step.Name:
                 if (_field.Text.Length > 30)
+                {
+                    int caret = Math.Min(_field.CaretIndex, 30);
                     _field.Text = _field.Text[..30];
+                    _field.CaretIndex = caret;
+                }
                 Model.Name = _field.Text;
                 if (_save != null) _save.Opacity = Model.Name.Trim().Length > 0 && !Model.SavingName ? 1.0 : 0.5;
                 break;
             case SendModel.Step.Note:
                 if (_field.Text.Length > 300)
+                {
+                    int caret = Math.Min(_field.CaretIndex, 300);
                     _field.Text = _field.Text[..300];
+                    _field.CaretIndex = caret;
+                }
                 Model.Note = _field.Text;
                 if (_count != null) _count.Text = $"{Model.Note.Length}/{300}";
                 if (_nextLabel != null) _nextLabel.Text = Model.CleanNote == null
