@@ -711,7 +711,7 @@ public sealed class SnowField {
             }
         }
 
-        var rest = lift > 0 ? 0 : MathF.Max(0, JumpSpeed + acceleration.Y);
+        var rest = lift > 0 ? 0 : MathF.Max(0, Gravity + acceleration.Y);
         var want = -acceleration.X;
         var held = drift.OffsetVelocity.X;
         if (held != 0 || !(MathF.Abs(want) <= 3 * rest)) {

@@ -47,6 +47,25 @@ public sealed class WeatherTests
     }
 
     [Fact]
+    public void SnowSlidesOffALedgeDraggedSideways()
+    {
+        var field = new SnowField(1600, 800, false);
+        SnowSurface At(double x) => new(1, new Frame(x, 380, 200, 20), [], 0);
+        field.Update([At(100)], 0.05f, false);
+        var drift = field.Ledges[1];
+        for (var i = 0; i < drift.Count; i++) drift.SetHeight(i, 8);
+        const float dt = 1 / 60f;
+        Run(_ => { field.Update([At(100)], dt, false); field.Step(dt, null); }, 1, dt);
+        var before = Mass(drift);
+
+        // Pulled to the right at 10,000 px/s², four times gravity: 450 px in 0.3 s.
+        var t = 0f;
+        Run(_ => { t += dt; field.Update([At(100 + 5000 * t * t)], dt, false); field.Step(dt, null); }, 0.3f, dt);
+
+        Assert.True(Mass(drift) < before - 50);
+    }
+
+    [Fact]
     public void RainWritesAsManyStrokesAsItCounts()
     {
         var field = new RainField(400, 300, false);
