@@ -261,7 +261,7 @@ public sealed class SnowField {
     public float Breeze => BreezeSpeed(_clock - WindLag) + _blow.Speed;
 
     /// <summary>Width the flakes wrap around in, with a margin on each side.</summary>
-    public float Span => Width + 60f;
+    public float Span => Width + 2 * EdgeMargin;
 
     public float Margin => EdgeMargin;
 
@@ -375,10 +375,10 @@ public sealed class SnowField {
             ? SnowRandom.Float(10, 20)
             : SnowRandom.Float(4, 9) + size01 * 10f;
         _flakes.Add(new SnowFlake {
-            X = SnowRandom.Float(-30, Width + EdgeMargin), Top = top,
+            X = SnowRandom.Float(-EdgeMargin, Width + EdgeMargin), Top = top,
             Born = Now, Fall = fall * still,
             Drift = 0.35f + 0.65f * size01, WindAtBirth = Wind,
-            Phase = SnowRandom.Float(0, 6.2831855f),
+            Phase = SnowRandom.Float(0, MathF.Tau),
             SwayRate = SnowRandom.Float(0.5f, 1.4f), Sway = sway * (_reduceMotion ? 0.5f : 1f),
             Size = gust ? SnowRandom.Float(8f, 13f) : 1.4f + size01 * 4.4f + SnowRandom.Float(0, 1),
             Alpha = gust ? 0.28f : 0.4f + size01 * 0.5f,
@@ -608,7 +608,7 @@ public sealed class SnowField {
             var ground = ReferenceEquals(drift, Ground);
             var floor = KeepClear ? ground ? ThinGround : 0f : (ground ? GroundThawFloor : LedgeThawFloor) * Deep;
             drift.Thaw(dt, floor, ThawRate, KeepClear ? ClearSettle : ThawSettle * Deep);
-            drift.Relax(0.5f);
+            drift.Relax(SnowDrift.Repose);
             if (drift.Spill.Item1 > drift.SpillAt.Item1) {
                 Fall(drift.Spill.Item1, new Vector2(drift.Base.X, drift.Surface(0)), -1, drift.Velocity);
                 drift.Spill.Item1 = 0;
@@ -714,20 +714,20 @@ public sealed class SnowField {
         var rest = lift > 0 ? 0 : MathF.Max(0, Gravity + acceleration.Y);
         var want = -acceleration.X;
         var held = drift.OffsetVelocity.X;
-        if (held != 0 || !(MathF.Abs(want) <= 3 * rest)) {
+        if (held != 0 || !(MathF.Abs(want) <= Grip * rest)) {
             var taking = held != 0 ? held > 0 ? 1 : -1 : want > 0 ? 1 : -1;
-            var slip = held + (want - taking * 2 * rest) * dt;
+            var slip = held + (want - taking * Slip * rest) * dt;
             held = rest > 0 && slip * taking <= 0 ? 0 : slip;
         }
 
         // Each whole column slid past an end comes off it.
         var settled = drift.Offset.X + held * dt;
         var tip = drift.Velocity + new Vector2(held, rising);
-        while (MathF.Abs(settled) >= 2) {
+        while (MathF.Abs(settled) >= SnowDrift.ColumnWidth) {
             var way = settled > 0 ? 1 : -1;
-            settled -= way * 2;
+            settled -= way * SnowDrift.ColumnWidth;
             var (area, at) = drift.Shift(way);
-            Release(area, at + new Vector2(way * 2, 0), tip, new Vector2(1, 2), Scatter);
+            Release(area, at + new Vector2(way * SnowDrift.ColumnWidth, 0), tip, new Vector2(1, 2), Scatter);
         }
 
         drift.Offset = new Vector2(settled, lift);
@@ -851,14 +851,14 @@ public sealed class SnowField {
 
         var count = Math.Min(Math.Max((int)(burst.Area / LumpArea), 5), 30);
         for (var i = 0; i < count; i++) {
-            var angle = SnowRandom.Float(0, 6.2831855f);
+            var angle = SnowRandom.Float(0, MathF.Tau);
             var direction = new Vector2(MathF.Cos(angle), MathF.Sin(angle));
             ThrowLump(burst.Area / count, burst.Point + direction * SnowRandom.Float(0, spread), burst.Velocity * Scatter + direction * SnowRandom.Float(120, 420) + new Vector2(0, 160));
         }
 
         var placed = Math.Min(MaxPuffs - _puffs.Count, 24);
         for (var i = 0; i < placed; i++) {
-            var angle = SnowRandom.Float(0, 6.2831855f);
+            var angle = SnowRandom.Float(0, MathF.Tau);
             var direction = new Vector2(MathF.Cos(angle), MathF.Sin(angle));
             _puffs.Add(new Puff {
                 Position = burst.Point + direction * SnowRandom.Float(0, spread),

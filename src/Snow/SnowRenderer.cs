@@ -170,7 +170,7 @@ public sealed class SnowRenderer
             _drift.Write(new()
             {
                 Origin = drift.Base,
-                ColumnWidth = 2f, Count = drift.Count,
+                ColumnWidth = SnowDrift.ColumnWidth, Count = drift.Count,
                 Bottom = -drift.BedDepth - 1, Top = drift.Top + 2,
                 Occluders = drift.Occluders.Length,
                 ColumnStart = column, OccluderStart = occluder,
