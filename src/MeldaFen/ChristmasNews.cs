@@ -149,8 +149,8 @@ sealed class ChristmasNews : Window
         Content = grid;
 
         var hwnd = new WindowInteropHelper(this).EnsureHandle();
-        var ex = SnowballNative.GetWindowLongPtrW(hwnd, -20);
-        SnowballNative.SetWindowLongPtrW(hwnd, -20,
+        var ex = SnowballNative.GetWindowLongPtrW(hwnd, SnowballNative.GwlExStyle);
+        SnowballNative.SetWindowLongPtrW(hwnd, SnowballNative.GwlExStyle,
             new(ex.ToInt64() | NoActivate | ToolWindow));
 
         Resize(AskingWidth, AskingHeight);

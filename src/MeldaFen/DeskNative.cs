@@ -155,7 +155,7 @@ internal static class DeskNative
         return hwnd == 0 ? 0 : GetAncestor(hwnd, GA_ROOT);
     }
 
-    public static bool Topmost(nint hwnd) => (SnowNative.ExStyle(hwnd) & 0x00000008u) != 0;
+    public static bool Topmost(nint hwnd) => (SnowNative.ExStyle(hwnd) & Native.WsExTopmost) != 0;
 
     public static void Order(nint hwnd, nint after) =>
         SetWindowPos(hwnd, after, 0, 0, 0, 0, SWP_NOMOVE | SWP_NOSIZE | SWP_NOACTIVATE | SWP_NOOWNERZORDER);
@@ -239,8 +239,8 @@ internal static class DeskNative
         {
             if (!SnowNative.IsWindowVisible(hwnd) || SnowNative.IsIconic(hwnd) || SnowNative.IsCloaked(hwnd)) return true;
             var ex = SnowNative.ExStyle(hwnd);
-            if ((ex & 0x00000080u) != 0 && (ex & 0x00040000u) == 0) return true;
-            if ((ex & 0x08000008u) != 0) return true;
+            if ((ex & ToolWindow) != 0 && (ex & Native.WsExAppWindow) == 0) return true;
+            if ((ex & (Native.WsExNoActivate | Native.WsExTopmost)) != 0) return true;
             SnowNative.GetWindowThreadProcessId(hwnd, out var owner);
             var mine = owner == own;
             if (!mine)

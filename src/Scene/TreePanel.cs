@@ -139,17 +139,17 @@ namespace MeldaFen
         public static (Frame Monitor, Frame Work) At(SnowballVector point)
         {
             var (x, y, _, _) = SnowballScreens.ToPixels(new Frame(point.X, point.Y, 0, 0));
-            return Describe(SnowballNative.MonitorFromPoint(new SnowballNative.NativePoint { X = x, Y = y }, 2));
+            return Describe(SnowballNative.MonitorFromPoint(new SnowballNative.NativePoint { X = x, Y = y }, SnowballNative.MonitorDefaultToNearest));
         }
 
         public static (Frame Monitor, Frame Work) Primary() =>
-            Describe(SnowballNative.MonitorFromPoint(default, 1));
+            Describe(SnowballNative.MonitorFromPoint(default, SnowballNative.MonitorDefaultToPrimary));
 
         private static (Frame Monitor, Frame Work) Describe(nint monitor)
         {
             var info = new SnowballNative.MonitorInfo { Size = System.Runtime.InteropServices.Marshal.SizeOf<SnowballNative.MonitorInfo>() };
             SnowballNative.GetMonitorInfoW(monitor, ref info);
-            double scale = SnowballNative.GetDpiForMonitor(monitor, 0, out uint x, out _) == 0 && x > 0 ? x / 96.0 : 1;
+            double scale = SnowballNative.GetDpiForMonitor(monitor, SnowballNative.MonitorDpiEffective, out uint x, out _) == 0 && x > 0 ? x / 96.0 : 1;
             return (Points(info.Monitor, scale), Points(info.Work, scale));
         }
 

@@ -139,7 +139,7 @@ sealed partial class DecorationPanel : Window
     public void ShowBehind()
     {
         Show();
-        if (!OverTaskbar) DeskNative.Order(Handle, -2);
+        if (!OverTaskbar) DeskNative.Order(Handle, DeskNative.HWND_NOTOPMOST);
     }
 
     public void PlaceAt(Point center)

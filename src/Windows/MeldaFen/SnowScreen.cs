@@ -218,7 +218,7 @@ internal sealed class SnowScreen
         {
             // Taps and drags go to the window underneath rather than to us.
             case 0x84: return -1; // WM_NCHITTEST
-            case 0x21: return 3;  // WM_MOUSEACTIVATE: no activating
+            case SnowNativeConstants.WM_MOUSEACTIVATE: return SnowNativeConstants.MA_NOACTIVATE;
             case 0x02E0: // WM_DPICHANGED
                 if (Dpis.TryGetValue(hwnd, out var was) && was != ((uint)wParam & 0xFFFF))
                     Rescaled?.Invoke();
@@ -282,7 +282,7 @@ internal sealed class SnowScreen
                 0x80000000, bounds.Left, bounds.Top, bounds.Width, bounds.Height, 0, 0, module, 0);
             if (created == 0) throw new Win32Exception();
             Dpis[created] = dpi;
-            SnowNative.SetLayeredWindowAttributes(created, 0, 255, 0x02); // 0x02: LWA_ALPHA
+            SnowNative.SetLayeredWindowAttributes(created, 0, 255, Native.LwaAlpha);
             SnowNative.DisableTransitions(created);
             return created;
         }
@@ -362,16 +362,16 @@ internal sealed class SnowScreen
         if (!_shown) return; // A hidden pane needs no ordering.
         nint ours = _panel.Window;
         if (!Behind)
-            SnowNative.SetWindowPos(ours, -1, 0, 0, 0, 0, OnTop); // HWND_TOPMOST
+            SnowNative.SetWindowPos(ours, DeskNative.HWND_TOPMOST, 0, 0, 0, 0, OnTop);
         if (_above is { } above)
-            SnowNative.SetWindowPos(above.Window, -1, 0, 0, 0, 0, OnTop); // HWND_TOPMOST
+            SnowNative.SetWindowPos(above.Window, DeskNative.HWND_TOPMOST, 0, 0, 0, 0, OnTop);
         if (!Behind || _above is not null) RaisePanels();
         if (!Behind) return;
-        if ((SnowNative.ExStyle(ours) & 8u) != 0) // WS_EX_TOPMOST: shed it, or the pane stays above the windows.
-            SnowNative.SetWindowPos(ours, -2, 0, 0, 0, 0, OnTop); // HWND_NOTOPMOST
+        if ((SnowNative.ExStyle(ours) & Native.WsExTopmost) != 0) // Shed it, or the pane stays above the windows.
+            SnowNative.SetWindowPos(ours, DeskNative.HWND_NOTOPMOST, 0, 0, 0, 0, OnTop);
         // Just above the desktop's own window, not at the very bottom, where it would go under the desktop.
         nint shell = SnowNative.GetShellWindow();
-        nint window = shell == 0 ? 0 : SnowNative.GetWindow(shell, 3u); // GW_HWNDPREV
+        nint window = shell == 0 ? 0 : SnowNative.GetWindow(shell, DeskNative.GW_HWNDPREV);
         if (window != 0 && window != ours)
             SnowNative.SetWindowPos(ours, window, 0, 0, 0, 0, OnTop);
     }
@@ -382,8 +382,8 @@ internal sealed class SnowScreen
         uint raiser = SnowNative.GetCurrentThreadId();
         Panels.Clear();
         for (nint window = SnowNative.GetTopWindow(0);
-            window != 0 && (SnowNative.ExStyle(window) & 8u) != 0;
-            window = SnowNative.GetWindow(window, 2u)) // GW_HWNDNEXT
+            window != 0 && (SnowNative.ExStyle(window) & Native.WsExTopmost) != 0;
+            window = SnowNative.GetWindow(window, SnowNative.GwHwndNext))
         {
             if (!Dpis.ContainsKey(window) && !SnowballWindow.UnderDock.Contains(window)
                 && !Under.Contains(window) && SnowNative.IsWindowVisible(window)
@@ -392,7 +392,7 @@ internal sealed class SnowScreen
         }
         // Bottom up, so they keep their order among themselves.
         for (int index = Panels.Count - 1; index >= 0; index--)
-            SnowNative.SetWindowPos(Panels[index], -1, 0, 0, 0, 0, OnTop); // HWND_TOPMOST
+            SnowNative.SetWindowPos(Panels[index], DeskNative.HWND_TOPMOST, 0, 0, 0, 0, OnTop);
     }
 
     public void Close()

@@ -496,7 +496,7 @@ internal sealed class Decorations
             var above = DeskNative.GetWindow(desk, DeskNative.GW_HWNDPREV);
             if (above == wanted[i].Handle) continue;
             DeskNative.Order(wanted[i].Handle, above == 0 || DeskNative.Topmost(above)
-                ? 0 : above);
+                ? DeskNative.HWND_TOP : above);
         }
     }
 }
