@@ -1,5 +1,4 @@
 using System.Windows.Media;
-using See = System.Windows.Media.VisualTreeHelper;
 
 namespace MeldaFen
 {
@@ -20,7 +19,7 @@ namespace MeldaFen
             LostMouseCapture += (_, _) => View.Released?.Invoke();
         }
 
-        public double Scale => See.GetDpi(View).DpiScaleX;
+        public double Scale => VisualTreeHelper.GetDpi(View).DpiScaleX;
 
         public void Stand(SnowballVector foot, TreeShape shape, bool hidden, bool takesMouse)
         {

@@ -8,7 +8,7 @@ using static System.Windows.VerticalAlignment;
 using static System.Windows.Controls.Orientation;
 using static System.Windows.Visibility;
 using System.Windows.Media.Animation;
-using Keys = HomeView.Tab;
+using Tab = HomeView.Tab;
 
 /// <summary>A row of tab titles with a pill that slides under the selected one.</summary>
 internal sealed class TabBar : Border {
@@ -18,35 +18,35 @@ internal sealed class TabBar : Border {
     private readonly Border _pill = new() { Height = 30, CornerRadius = new(15), HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = Center };
     private readonly TranslateTransform _slide = new();
     private readonly StackPanel _row = new() { Orientation = Horizontal };
-    private readonly Dictionary<Keys, Button> _items = [];
-    private readonly Dictionary<Keys, TextBlock> _titles = [];
-    private readonly Action<Keys> _picked;
-    private Keys _selection;
-    private Keys? _hovered;
+    private readonly Dictionary<Tab, Button> _items = [];
+    private readonly Dictionary<Tab, TextBlock> _titles = [];
+    private readonly Action<Tab> _picked;
+    private Tab _selection;
+    private Tab? _hovered;
 
     /// <summary>The red "1" over Changelog, hidden once the tab is opened.</summary>
     private Border? _badge;
 
-    public TabBar(Keys selection, Action<Keys> picked) {
+    public TabBar(Tab selection, Action<Tab> picked) {
         _selection = selection;
         _picked = picked;
         HorizontalAlignment = HorizontalAlignment.Left;
 
         _pill.SetResourceReference(BackgroundProperty, "Ink10");
 
-        foreach (var tab in Enum.GetValues<Keys>()) {
+        foreach (var tab in Enum.GetValues<Tab>()) {
             var title = Ui.Plain(HomeView.Title(tab), 13);
             title.VerticalAlignment = Center;
             title.Margin = new(11, 0, 11, 0);
 
             var item = new Button { Height = 30, Margin = new(_items.Count == 0 ? 0 : 2, 0, 0, 0) };
             item.Content = tab switch {
-                Keys.Friends => FriendsBadge.Around(title),
-                Keys.Changelog => WithBadge(title),
+                Tab.Friends => FriendsBadge.Around(title),
+                Tab.Changelog => WithBadge(title),
                 _ => title,
             };
             item.SetResourceReference(StyleProperty, "IconButton");
-            if (tab == Keys.Settings) AutomationProperties.SetAutomationId(item, "SettingsButton");
+            if (tab == Tab.Settings) AutomationProperties.SetAutomationId(item, "SettingsButton");
             item.Click += (_, _) => Pick(tab);
             // Hovering only brightens the title; the pill does not follow it.
             item.MouseEnter += (_, _) => { _hovered = tab; Paint(); };
@@ -68,7 +68,7 @@ internal sealed class TabBar : Border {
     }
 
     /// <summary>Selects a tab the same way a click does.</summary>
-    public void Select(Keys tab) => Pick(tab);
+    public void Select(Tab tab) => Pick(tab);
 
     /// <summary>Puts a red "1" to the right of Changelog's title while its news is unseen.</summary>
     private UIElement WithBadge(TextBlock title) {
@@ -94,11 +94,11 @@ internal sealed class TabBar : Border {
         return row;
     }
 
-    private void Pick(Keys tab) {
+    private void Pick(Tab tab) {
         if (tab == _selection) return;
 
         // Opening Changelog marks it seen, and the badge goes at once.
-        if (tab == Keys.Changelog && _badge is not null) {
+        if (tab == Tab.Changelog && _badge is not null) {
             ChangelogTab.MarkSeen();
             _badge.Visibility = Collapsed;
         }
