@@ -140,7 +140,7 @@ internal sealed class ChristmasTrees
 
         TreeLook look = new();
         Tree tree = Make(look, (ulong)Random.Shared.NextInt64(1, 1L << 32),
-            new SnowballVector(spot.At, spot.Shelf.Top - 1));
+            new SnowballVector(spot.At, spot.Shelf.Top - Sink));
         tree.Support = spot.Shelf.Key;
         tree.Across = spot.At - spot.Shelf.Middle;
 
@@ -347,7 +347,7 @@ internal sealed class ChristmasTrees
             return;
         }
 
-        tree.Foot = new SnowballVector(shelf.Middle + tree.Across, shelf.Top - 1);
+        tree.Foot = new SnowballVector(shelf.Middle + tree.Across, shelf.Top - Sink);
 
         // Carried the way the ledge is, so the tree rides with its window
         if (dt > 0) tree.Velocity = shelf.Velocity;
@@ -382,16 +382,16 @@ internal sealed class ChristmasTrees
             // A doomed tree lands on nothing but a desk or a taskbar.
             if (tree.Doomed && each.Key.Id != 0) continue;
 
-            double top = each.Top - 1;
+            double top = each.Top - Sink;
             if (before.Y < top - 0.5 && each.Key.Id != 0) continue;
             if (tree.Foot.Y > top || each.Blocked(tree.Foot.X)) continue;
-            if (top > (shelf?.Top ?? double.MinValue) - 1) shelf = each;
+            if (top > (shelf?.Top ?? double.MinValue) - Sink) shelf = each;
         }
-        shelf ??= taskbars.FirstOrDefault(shelf => tree.Foot.X >= shelf.MinX && tree.Foot.X <= shelf.MaxX && tree.Foot.Y <= shelf.Top - 1);
+        shelf ??= taskbars.FirstOrDefault(shelf => tree.Foot.X >= shelf.MinX && tree.Foot.X <= shelf.MaxX && tree.Foot.Y <= shelf.Top - Sink);
         if (shelf is null) return;
 
         double speed = -tree.Velocity.Y;
-        tree.Foot.Y = shelf.Top - 1;
+        tree.Foot.Y = shelf.Top - Sink;
         tree.Velocity = SnowballVector.Zero;
         tree.Support = shelf.Key;
         tree.Across = tree.Foot.X - shelf.Middle;
@@ -707,7 +707,7 @@ internal sealed class ChristmasTrees
         if (saved.Place == SavedPlace.Window) at += shelf.Ground ? saved.Middle : shelf.Middle;
         at = Math.Min(Math.Max(at, shelf.MinX + 8), shelf.MaxX - 8);
 
-        Tree tree = Make(saved.Look ?? new TreeLook(), saved.Seed, new SnowballVector(at, shelf.Top - 1));
+        Tree tree = Make(saved.Look ?? new TreeLook(), saved.Seed, new SnowballVector(at, shelf.Top - Sink));
         tree.Support = shelf.Key;
         tree.Across = at - shelf.Middle;
         Dress(tree);
@@ -819,7 +819,7 @@ internal sealed class ChristmasTrees
             spot = Math.Min(Math.Max(blocking.Foot.X + side * (half + blocking.Shape.Half * 0.6 + 6), shelf.MinX + half + 8), shelf.MaxX - half - 8);
         }
 
-        Tree tree = Make(sent.Look, sent.Seed, new SnowballVector(spot, shelf.Top - 1));
+        Tree tree = Make(sent.Look, sent.Seed, new SnowballVector(spot, shelf.Top - Sink));
         tree.Support = shelf.Key;
         tree.Across = spot - shelf.Middle;
         tree.Growth = 0.01;

@@ -187,24 +187,24 @@ internal sealed class SendBubble : SnowballWindow
         switch (Model.Now)
         {
             case SendModel.Step.Name:
-                if (_field.Text.Length > 30)
+                if (_field.Text.Length > Friends.NameLength)
                 {
-                    int caret = Math.Min(_field.CaretIndex, 30);
-                    _field.Text = _field.Text[..30];
+                    int caret = Math.Min(_field.CaretIndex, Friends.NameLength);
+                    _field.Text = _field.Text[..Friends.NameLength];
                     _field.CaretIndex = caret;
                 }
                 Model.Name = _field.Text;
                 if (_save != null) _save.Opacity = Model.Name.Trim().Length > 0 && !Model.SavingName ? 1.0 : 0.5;
                 break;
             case SendModel.Step.Note:
-                if (_field.Text.Length > 300)
+                if (_field.Text.Length > Friends.NoteLength)
                 {
-                    int caret = Math.Min(_field.CaretIndex, 300);
-                    _field.Text = _field.Text[..300];
+                    int caret = Math.Min(_field.CaretIndex, Friends.NoteLength);
+                    _field.Text = _field.Text[..Friends.NoteLength];
                     _field.CaretIndex = caret;
                 }
                 Model.Note = _field.Text;
-                if (_count != null) _count.Text = $"{Model.Note.Length}/{300}";
+                if (_count != null) _count.Text = $"{Model.Note.Length}/{Friends.NoteLength}";
                 if (_nextLabel != null) _nextLabel.Text = Model.CleanNote == null
                     ? Localized.L.Friends.SkipNote : Localized.L.Friends.Next;
                 break;
@@ -259,7 +259,7 @@ internal sealed class SendBubble : SnowballWindow
                 _nextLabel = (TextBlock)next.Child;
                 DockPanel.SetDock(next, Dock.Right);
                 row.Children.Add(next);
-                _count = Small($"{Model.Note.Length}/{300}", Ink, 0.45);
+                _count = Small($"{Model.Note.Length}/{Friends.NoteLength}", Ink, 0.45);
                 _count.FontSize = 10;
                 _count.Margin = new Thickness(0);
                 _count.VerticalAlignment = VerticalAlignment.Center;

@@ -447,7 +447,7 @@ public sealed class SnowController : IDisposable
         var gap = (float)Math.Min(now - _polledAt, 0.25);
         _polledAt = now;
 
-        if (ListWindows() >= 2)
+        if (ListWindows() >= CloaksInASwitch)
         {
             _spaceChangedAt = now;
         }

@@ -40,7 +40,7 @@ sealed class SendModel
     public async void SubmitName()
     {
         string named = Name.Trim();
-        if( named.Length > 30 ) named = named[..30];
+        if( named.Length > MeldaFen.Friends.NameLength ) named = named[..MeldaFen.Friends.NameLength];
         if( named.Length == 0 || SavingName ) return;
         SavingName  = true;
         NameError   = null;
@@ -65,7 +65,7 @@ sealed class SendModel
     }
     public Picked? Asked { get; init; }
 
-    public string  CleanNote    => Note.Trim() is { Length: > 0 } n ? n[..Math.Min( n.Length, 300 )] : null;
+    public string  CleanNote    => Note.Trim() is { Length: > 0 } n ? n[..Math.Min( n.Length, MeldaFen.Friends.NoteLength )] : null;
 
     // With a friend chosen, go on to the present; otherwise to the picker.
     public bool Explains { get; private set; }

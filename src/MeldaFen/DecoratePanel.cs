@@ -146,7 +146,7 @@ internal sealed class DecoratePanel : Window
     private void Refresh()
     {
         var decorations = Decorations.Shared;
-        _count.Text = decorations.Full ? Localized.L.Decor.Full : Localized.L.Decor.Count(decorations.Count, 30);
+        _count.Text = decorations.Full ? Localized.L.Decor.Full : Localized.L.Decor.Count(decorations.Count, Decorations.Most);
         _takeDown.Visibility = decorations.Count > 0 ? Visibility.Visible : Visibility.Collapsed;
         foreach (var (tile, _) in _tiles)
         {

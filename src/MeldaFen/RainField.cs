@@ -173,7 +173,7 @@ public sealed class RainField
         {
             alive.Add(surface.Id);
             if (!_ledges.TryGetValue(surface.Id, out var ledge))
-                ledge = new Ledge { Frame = surface.Frame, CornerRadius = (float)surface.CornerRadius, Blockers = [], DripAt = Rand(3, 9) };
+                ledge = new Ledge { Frame = surface.Frame, CornerRadius = (float)surface.CornerRadius, Blockers = [], DripAt = Rand(SmallestDrip, LargestDrip) };
 
             // How far this surface's bottom edge moved since the last update gives its velocity.
             var old = ledge.Frame;

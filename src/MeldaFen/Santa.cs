@@ -162,8 +162,8 @@ internal sealed class Santa
         if (leg == null) return 0;
         SnowballVector low = leg.Along(new SnowballVector(thing.MinX, thing.Bottom));
         SnowballVector high = leg.Along(new SnowballVector(thing.MaxX, thing.Top));
-        if (path >= high.Y || path + 86 * run.Scale <= low.Y) return 0;
-        double reach = 266 * run.Scale / 2;
+        if (path >= high.Y || path + SantaPanel.Tall * run.Scale <= low.Y) return 0;
+        double reach = SantaPanel.Length * run.Scale / 2;
         if (Math.Max(low.X - (run.Center + reach), run.Center - reach - high.X) >= HopReach) return 0;
         return high.Y + HopClearance - path;
     }
@@ -185,7 +185,7 @@ internal sealed class Santa
         var screensRows = homeRow < 0 ? new List<List<Screen>> { new() { home } } : screenRows;
         double scale = onDock && screensRows.Any(row => row.Any(screen => screen.Shown)) ? DockScale : 1;
         List<SantaRoute> routes = screensRows.Select(chain =>
-            new SantaRoute(chain, home, onDock, 266 * scale / 2, 86 * scale)).ToList();
+            new SantaRoute(chain, home, onDock, SantaPanel.Length * scale / 2, SantaPanel.Tall * scale)).ToList();
         SantaRoute start = routes[Math.Max(homeRow, 0)];
         (double lay, double limit) = start.Legs[start.Home].Strip;
         _run = new SleighRun(routes, scale, way, sent != null,

@@ -106,7 +106,7 @@ internal sealed partial class SnowmanFight
                 if (man.Gone) continue;
                 if (man.Current?.Kind == MoveKind.Offstage) continue;
                 var half = 35 * bout.Size(i);
-                yield return new Santa.Obstacle(bout.Screen, man.X - half, man.X + half, bout.Floor, bout.Floor + 58 * bout.Size(i));
+                yield return new Santa.Obstacle(bout.Screen, man.X - half, man.X + half, bout.Floor, bout.Floor + Rig.Tall * bout.Size(i));
             }
         }
     }
@@ -186,7 +186,7 @@ internal sealed partial class SnowmanFight
         var variant = sentVariant ?? Pick(Enum.GetValues<Variant>().Where(v => v != _lastVariant).ToArray());
         _lastVariant = variant;
 
-        var story = new Story(variant, minX, maxX, tallest / 58, _lastEnding);
+        var story = new Story(variant, minX, maxX, tallest / Rig.Tall, _lastEnding);
         _lastEnding = story.Picked ?? _lastEnding;
         _bout = new Bout(screen.Frame, floor, story.Scale, sent, story);
         Panel.Place(new Frame(minX - PanelMargin, floor, maxX - minX + 120, PanelHeight));
@@ -688,7 +688,7 @@ internal sealed partial class SnowmanFight
         private readonly Rig _rig = new(1);
 
         /// <summary>His panel every other frame is scaled the same way - 58 becomes 44.</summary>
-        private readonly double _scale = 44 / Rig.Tall;
+        private readonly double _scale = Tallest / Rig.Tall;
 
         private Canvas? _canvas;
         public Puppet() => _stage.Root.Children.Add(_rig.Root);

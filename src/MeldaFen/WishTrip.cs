@@ -143,7 +143,7 @@ internal sealed class WishTrip
         var x = frame.X + frame.Width / 2;
         var target = x - way * Cargo.X * scale;
         // He starts just past the edge of the screen, on the side he comes in from.
-        var start = way > 0 ? frame.MinX - 266 * scale / 2 : frame.MaxX + 266 * scale / 2;
+        var start = way > 0 ? frame.MinX - SantaPanel.Length * scale / 2 : frame.MaxX + SantaPanel.Length * scale / 2;
         var travel = Math.Abs(target - start) * 0.9;
         var rise = Math.Min(frame.Height * 0.4,
             2d * travel * Math.Tan(0.55) / Math.PI);
@@ -159,7 +159,7 @@ internal sealed class WishTrip
         {
             var (x, y) = Flight(plan, t);
             var gone = y > plan.Screen.MaxY + 8
-                || Math.Abs(x - (plan.Screen.X + plan.Screen.Width / 2)) > plan.Screen.Width / 2 + 266 * plan.Scale / 2;
+                || Math.Abs(x - (plan.Screen.X + plan.Screen.Width / 2)) > plan.Screen.Width / 2 + SantaPanel.Length * plan.Scale / 2;
             if (gone) return t;
         }
 

@@ -186,7 +186,7 @@ public static class Ui
 
   public static Border Card(UIElement child, string fill = "CardBrush", string edge = "LineBrush")
   {
-    Border card = new Border { Child = child, CornerRadius = new CornerRadius(12), BorderThickness = new Thickness(1) };
+    Border card = new Border { Child = child, CornerRadius = new CornerRadius(Brand.Corner), BorderThickness = new Thickness(1) };
     card.SetResourceReference(Border.BackgroundProperty, fill);
     card.SetResourceReference(Border.BorderBrushProperty, edge);
     return card;

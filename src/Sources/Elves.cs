@@ -262,7 +262,7 @@ internal sealed class Elves
         // bottom of the screen.
         var level = Floor(spot, screen);
         var onDock = screen.Dock is { } dock && level == dock.Item3 - 1;
-        var floor = onDock ? level : frame.MinY + 4;
+        var floor = onDock ? level : frame.MinY + Lift;
 
         var tops = new List<SnowballVector>();
         for (var each = 0; each < picks.Length; each++)
@@ -782,7 +782,7 @@ internal sealed class Elves
         return screen.Frame.MinY;
     }
 
-    private void Puff(SnowballVector point, Frame screen, float area = 160, SnowballVector momentum = default)
+    private void Puff(SnowballVector point, Frame screen, float area = PuffSnow, SnowballVector momentum = default)
     {
         _feed.Publish(new SnowBurst(new Vector2((float)(point.X - screen.MinX), (float)(point.Y - screen.MinY)), area, new Vector2((float)momentum.X, (float)momentum.Y)), screen);
     }

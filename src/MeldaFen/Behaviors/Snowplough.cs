@@ -152,7 +152,7 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
         {
             // On a dock it fades in once the panel is past the dock's edge, and out toward the far end
             var width = (run.Front - run.Start) * run.Way;
-            var offset = 112 * run.Scale;
+            var offset = SnowploughPanel.Length * run.Scale;
             var fade = Math.Min(width - offset - 4, (run.End - run.Front) * run.Way);
             fake *= Math.Min(1, Math.Max(0, fade / 30));
         }
@@ -284,7 +284,7 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
     /// width and a 4 pt gap at its scale.</summary>
     private static double Entry(PloughRun run)
     {
-        return run.OnDock ? run.Start + run.Way * (112 * run.Scale + 4) : run.Start;
+        return run.OnDock ? run.Start + run.Way * (SnowploughPanel.Length * run.Scale + 4) : run.Start;
     }
 
     /// <summary>Where a plow panel sits: on the desktop when the desk things are behind, under the dock
@@ -320,6 +320,6 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
         public readonly double Start => Way > 0 ? MinX - 4 : MaxX + 4;
 
         /// <summary>Where it rides off at the other end: past the far side by <c>4 pt</c> on a dock, else by the panel's width at its scale as well.</summary>
-        public readonly double End => Way > 0 ? MaxX + (OnDock ? 4 : 112 * Scale + 4) : MinX - (OnDock ? 4 : 112 * Scale + 4);
+        public readonly double End => Way > 0 ? MaxX + (OnDock ? 4 : SnowploughPanel.Length * Scale + 4) : MinX - (OnDock ? 4 : SnowploughPanel.Length * Scale + 4);
     }
 }

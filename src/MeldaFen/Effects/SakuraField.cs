@@ -149,7 +149,7 @@ public sealed class SakuraField
         if (_kind == Kind.Leaves) { AddLeaf(y, near, depth); return; }
         _petals.Add(new Petal
         {
-            Position = new Vector2(EffectMath.Rand(-40, Width + EdgeMargin), y),
+            Position = new Vector2(EffectMath.Rand(-EdgeMargin, Width + EdgeMargin), y),
             Velocity = new Vector2(0, -40),
             Size = near ? EffectMath.Rand(12, 15) : 4 + depth * 4 + EffectMath.Rand(0, 1),
             Angle = EffectMath.Rand(0, MathF.PI * 2),
@@ -175,7 +175,7 @@ public sealed class SakuraField
     {
         _petals.Add(new Petal
         {
-            Position = new Vector2(EffectMath.Rand(-40, Width + EdgeMargin), y),
+            Position = new Vector2(EffectMath.Rand(-EdgeMargin, Width + EdgeMargin), y),
             Velocity = new Vector2(0, -50),
             Size = near ? EffectMath.Rand(22, 28) : 8.5f + depth * 6 + EffectMath.Rand(0, 2),
             Angle = EffectMath.Rand(0, MathF.PI * 2),
@@ -227,7 +227,7 @@ public sealed class SakuraField
         petal.Position += petal.Velocity * dt;
 
         // Off one side it comes back round the other.
-        float across = (float)Width + EdgeMargin * 2;
+        float across = Width + EdgeMargin * 2;
         if (petal.Position.X < -EdgeMargin) petal.Position.X += across;
         if (petal.Position.X > Width + EdgeMargin) petal.Position.X -= across;
 
@@ -358,7 +358,7 @@ public sealed class SakuraField
             best = new Spot(new Vector2(across, top), id);
         }
         if (best is not null) return best;
-        return to.Y <= 2 ? new Spot(new Vector2(to.X, 2), Bottom) : null;
+        return to.Y <= Ground ? new Spot(new Vector2(to.X, Ground), Bottom) : null;
     }
 
     // ---- Tuning constants ---------------------------------------------------------------------

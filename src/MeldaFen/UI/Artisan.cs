@@ -86,10 +86,10 @@ internal sealed class GroundLife : Canvas
         Width = 980; Height = 150;
         IsHitTestVisible = false;
 
-        var sleigh = new Canvas { Width = 266, Height = Tall };
+        var sleigh = new Canvas { Width = SantaPanel.Length, Height = Tall };
         Canvas.SetLeft(sleigh, SleighLeft);
         Canvas.SetTop(sleigh, Height - Tall);
-        sleigh.Children.Add(Picture(context => SantaPanel.DrawSleigh(context, false), 266, Tall));
+        sleigh.Children.Add(Picture(context => SantaPanel.DrawSleigh(context, false), SantaPanel.Length, Tall));
         for (var d = 0; d < SantaPanel.DeerAt.Length; d++)
         {
             var span = new Canvas { Width = 58, Height = 66 };

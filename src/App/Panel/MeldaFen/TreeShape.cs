@@ -71,7 +71,7 @@ internal sealed class TreeShape
         for (int index = 0; index < tiers; index++)
         {
             double low = (double)index / Math.Max(tiers - 1, 1);
-            double fromBottom = height * 0.08 + 4 + index * 0.56 * step;
+            double fromBottom = TrunkTop + index * 0.56 * step;
             built[index] = new Tier(fromBottom, fromBottom + step, half * (1 - low * 0.62));
         }
         Tiers = built;

@@ -56,7 +56,7 @@ internal sealed class TrainPanel : SnowballWindow
     public static double RoofHeight => Plan.RoofHeight;
 
     /// <summary>The panel: room behind the train, the train, and room ahead for the headlamp's beam.</summary>
-    private static double Wide => 24 + Length + Ahead;
+    private static double Wide => Behind + Length + Ahead;
 
     /// <summary>Room above the train for the smoke to rise.</summary>
     private static double Tall => 240;
@@ -195,7 +195,7 @@ internal sealed class TrainPanel : SnowballWindow
     public static double DropLift(double t) => t switch
     {
         < 0.55 => Roof * Math.Pow(1 - t / 0.55, 2),
-        < 0.8 => 9 * Math.Sin((t - 0.55) / 0.25 * Math.PI),
+        < DropFor => 9 * Math.Sin((t - 0.55) / 0.25 * Math.PI),
         _ => 0,
     };
     #endregion

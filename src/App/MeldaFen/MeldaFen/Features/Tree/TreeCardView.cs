@@ -89,7 +89,7 @@ internal sealed class TreeCardView : Border
 
         var stack = new StackPanel { Margin = new Thickness(16) };
         var head = new DockPanel { LastChildFill = true };
-        var close = CardParts.Round("\uE711", 9, _close, true);
+        var close = CardParts.Round(CardParts.CloseGlyph, 9, _close, true);
         DockPanel.SetDock(close, Dock.Right);
         head.Children.Add(close);
         head.Children.Add(new TextBlock
