@@ -373,7 +373,7 @@ internal sealed class SendBubble : SnowballWindow
         line.Children.Add(new System.Windows.Shapes.Ellipse
         {
             Width = 8, Height = 8, VerticalAlignment = VerticalAlignment.Center,
-            Fill = friend.Online ? (Brush)Brand.Solid(Brand.Rgb(0.20, 0.78, 0.35)) : Brand.Solid(Ink, 0.2),
+            Fill = friend.Online ? Brand.Solid(Brand.Rgb(0.20, 0.78, 0.35)) : Brand.Solid(Ink, 0.2),
             Stroke = Brand.Solid(Ink, 0.1), Margin = new Thickness(0, 0, 8, 0),
         });
         TextBlock symbol = CardParts.Symbol("\uE76C", 10, Ink, 0.4);

@@ -56,7 +56,7 @@ internal static class DecorationIcons
                 var size = DecorationArt.ArtSize(Decoration.RedBauble);
                 double ratio = Math.Min(side / size.Width, side / size.Height);
                 double width = size.Width * ratio, height = size.Height * ratio;
-                context.DrawImage(bauble, new(((double)side - width) / 2, ((double)side - height) / 2, width, height));
+                context.DrawImage(bauble, new((side - width) / 2, (side - height) / 2, width, height));
             }
         }
         var render = new RenderTargetBitmap(side, side, 96, 96, PixelFormats.Pbgra32);

@@ -595,7 +595,7 @@ internal sealed partial class SnowmanFight
             {
                 case Gait.Backward:
                 case Gait.Waddle or Gait.Trot:
-                    var step = me.Walked / (((int)gait == 0 ? 8 : 10) * s);
+                    var step = me.Walked / ((gait == Gait.Waddle ? 8 : 10) * s);
                     pose.Lift = Math.Abs(Math.Sin(step)) * 3.5 * s;
                     pose.Lean = Math.Sin(step) * 0.14 + (gait == Gait.Backward ? -0.12 : 0);
                     pose.Front = FrontRest + Math.Sin(step) * 0.35;

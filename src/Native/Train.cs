@@ -326,11 +326,11 @@ internal sealed partial class Train
         {
             CarryPoint = null;
         }
-        if (Panel.Show(pose) && !((UIElement)Panel).IsVisible)
+        if (Panel.Show(pose) && !Panel.IsVisible)
         {
             Panel.OrderFront();
         }
-        if (Elf.Show(pose, run.Tail) && !((UIElement)Elf).IsVisible)
+        if (Elf.Show(pose, run.Tail) && !Elf.IsVisible)
         {
             Elf.OrderFront();
         }

@@ -102,7 +102,7 @@ namespace MeldaFen
             double hopped = _clock - _hopAt;
             double hop = hopped < 0.30 ? Math.Sin(hopped / 0.30 * Math.PI) * 12 : 0;  /// over the line at the turn-around
             _puppet.Show(_floor.ActualWidth - _fromRight, _goal == Outside ? 1 : -1,
-                walking ? (double?)_walked : null,
+                walking ? _walked : null,
                 _clock % WaveEvery < WaveFor, hop, _clock);
         }
 

@@ -71,7 +71,7 @@ public sealed class SnowballFeed : ISnowWatcher
             }
             // Only while open does a ball resting on a shelf gather. Held is checked under the lock because the
             // shelves are published from another thread.
-            if (_open && Held(virtualPoint)) { _gathered.Add(new((int?)null, area * Seeded, virtualPoint)); return area * Seeded; }
+            if (_open && Held(virtualPoint)) { _gathered.Add(new(null, area * Seeded, virtualPoint)); return area * Seeded; }
             return 0;
         }
     }

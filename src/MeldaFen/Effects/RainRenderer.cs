@@ -47,7 +47,7 @@ public sealed class RainRenderer
             context.VSSetConstantBuffer(1, frames.Bow.Buffer);
             context.VSSetShader(_bowVertex);
             context.PSSetShader(_bowFragment);
-            context.Draw((uint)(BowSteps * 2 + 2), 0);
+            context.Draw(BowSteps * 2 + 2, 0);
         }
 
         if (scene.Flash > 0.002f)

@@ -111,8 +111,7 @@ namespace MeldaFen
             this.shown = shown;
             bubble.IsHitTestVisible = shown;
             var spring = new BackEase { Amplitude = 0.3, EasingMode = EasingMode.EaseOut };
-            var s = TimeSpan.FromSeconds(0.3);
-            var grow = new DoubleAnimation(shown ? 1 : 0.85, s) { EasingFunction = spring };
+            var grow = new DoubleAnimation(shown ? 1 : 0.85, TimeSpan.FromSeconds(0.3)) { EasingFunction = spring };
             pop.BeginAnimation(ScaleTransform.ScaleXProperty, grow);
             pop.BeginAnimation(ScaleTransform.ScaleYProperty, grow);
             bubble.BeginAnimation(UIElement.OpacityProperty, new DoubleAnimation(shown ? 1 : 0, TimeSpan.FromSeconds(0.2)));
@@ -135,7 +134,7 @@ namespace MeldaFen
 
             doll.Show(floor.ActualWidth - fromRight,   // fromRight → left in its floor
                       goal == Outside ? 1 : -1,
-                      moving ? walked : (double?)null,
+                      moving ? walked : null,
                       clock % WaveEvery < WaveFor,
                       hop, clock);
         }

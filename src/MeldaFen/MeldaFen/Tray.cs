@@ -68,7 +68,7 @@ namespace MeldaFen
             if (bar == IntPtr.Zero || !GetWindowRect(bar, out RECT strip)) return null;
             var place = Rectangle.FromLTRB(spot.Left, spot.Top, spot.Right, spot.Bottom);
             var onStrip = Rectangle.FromLTRB(strip.Left, strip.Top, strip.Right, strip.Bottom);
-            return onStrip.Contains(place) ? (Rectangle?)place : null;
+            return onStrip.Contains(place) ? place : null;
         }
 
         /// Whether Windows is set to show MeldaFen's icon in the taskbar rather
@@ -300,22 +300,22 @@ namespace MeldaFen
                     var snow = _settings.Weather == ScreenWeather.Snow && !_settings.HeavySnow;
                     var heavy = _settings.Weather == ScreenWeather.Snow && _settings.HeavySnow;
                     yield return Item(snow ? Localized.L.Menu.SnowChecked : Localized.L.Menu.Snow, "snow", MenuColor(weather),
-                                      () => { _settings.HeavySnow = false; _settings.Weather = snow ? (ScreenWeather?)null : ScreenWeather.Snow; });
+                                      () => { _settings.HeavySnow = false; _settings.Weather = snow ? null : ScreenWeather.Snow; });
                     yield return Item(heavy ? Localized.L.Menu.HeavySnowChecked : Localized.L.Menu.HeavySnow, "snow", HeavyBlue,
-                                      () => { _settings.HeavySnow = !heavy; _settings.Weather = heavy ? (ScreenWeather?)null : ScreenWeather.Snow; });
+                                      () => { _settings.HeavySnow = !heavy; _settings.Weather = heavy ? null : ScreenWeather.Snow; });
                     break;
                 case ScreenWeather.Rain:
                     var rain = _settings.Weather == ScreenWeather.Rain && !_settings.Lightning;
                     var storm = _settings.Weather == ScreenWeather.Rain && _settings.Lightning;
                     yield return Item(rain ? Localized.L.Menu.Checked(weather.Title()) : weather.Title(), "rain", MenuColor(weather),
-                                      () => { _settings.Lightning = false; _settings.Weather = rain ? (ScreenWeather?)null : ScreenWeather.Rain; });
+                                      () => { _settings.Lightning = false; _settings.Weather = rain ? null : ScreenWeather.Rain; });
                     yield return Item(storm ? Localized.L.Menu.Checked(Localized.L.Wind.Thunderstorm) : Localized.L.Wind.Thunderstorm, "rain", MenuColor(weather),
-                                      () => { _settings.Lightning = true; _settings.Weather = storm ? (ScreenWeather?)null : ScreenWeather.Rain; });
+                                      () => { _settings.Lightning = true; _settings.Weather = storm ? null : ScreenWeather.Rain; });
                     break;
                 default:
                     var on = _settings.Weather == weather;
                     yield return Item(on ? Localized.L.Menu.Checked(weather.Title()) : weather.Title(), weather.RawValue(), MenuColor(weather),
-                                      () => _settings.Weather = on ? (ScreenWeather?)null : weather);
+                                      () => _settings.Weather = on ? null : weather);
                     break;
             }
         }

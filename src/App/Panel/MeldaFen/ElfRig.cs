@@ -73,9 +73,8 @@ internal sealed class ElfRig
         if (reach != null)
         {
             double level = reach.Value;
-            double upper = level + 0.12;
             right = level - 0.12;
-            left = upper;
+            left = level + 0.12;
         }
         _arms[0].Place(SnowballPaint.Pose(4, 15.3, 1, 1, left, Shoulders[0].X, Shoulders[0].Y));
         _arms[1].Place(SnowballPaint.Pose(4, 15.3, 1, 1, right, Shoulders[1].X, Shoulders[1].Y));

@@ -76,8 +76,7 @@ internal sealed class Decorations
             return;
         }
         DeskScreens.Refresh();
-        var at = Make(kind, Spot(kind));
-        at.PopIn();
+        Make(kind, Spot(kind)).PopIn();
         Save();
         Analytics.Capture("decoration added",
             new Dictionary<string, object?>
