@@ -679,7 +679,7 @@ internal sealed class ChristmasTrees
             return shelf;
         }
 
-        TreeShelf? bson = _shelves.Values
+        TreeShelf? nearest = _shelves.Values
             .Where(shelf => {
                 if (shelf.Ground || shelf.Key.Id == 0) return false;
                 return owners.TryGetValue(shelf.Key.Id, out string? owner)
@@ -688,7 +688,7 @@ internal sealed class ChristmasTrees
                     && Math.Abs(shelf.Top - saved.Top) < SameSpot;
             })
             .MinBy(shelf => Math.Abs(shelf.Middle - saved.Middle) + Math.Abs(shelf.Top - saved.Top));
-        if (bson != null) return bson;
+        if (nearest != null) return nearest;
 
         return waited > WindowWait ? Yard(origin) : null;
     }

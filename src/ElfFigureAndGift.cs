@@ -96,12 +96,12 @@ internal sealed class ElfFigure : SnowballWindow
         _rig.Show(time, walking, carrying, waving, false, hopping, reach, run);
         _bang.Opacity = mark == Mark.Alarm ? 1 : 0;
         _anger.Opacity = mark == Mark.Angry ? 1 : 0;
-        if (mark is Mark shown1)
+        if (mark is Mark kind)
         {
-            double growth = shown1 == Mark.Angry ? 1 + Math.Sin(time * 14) * 0.12 : 1;
-            (shown1 == Mark.Alarm ? _bang : _anger).Place(
+            double growth = kind == Mark.Angry ? 1 + Math.Sin(time * 14) * 0.12 : 1;
+            (kind == Mark.Alarm ? _bang : _anger).Place(
                 SnowballPaint.Pose(
-                    shown1 == Mark.Alarm ? 7 : 9,
+                    kind == Mark.Alarm ? 7 : 9,
                     0,
                     growth,
                     growth,
@@ -431,10 +431,10 @@ internal sealed class GiftView : SnowballStage
 
     private static void DrawItemHalo(DrawingContext context)
     {
-        Color gold = SnowballPaint.Rgb(0.75, 0.55, 1, 0);
+        Color violet = SnowballPaint.Rgb(0.75, 0.55, 1, 0);
         Point center = new(34, 26);
         RadialGradientBrush halo = new(
-            SnowballPaint.Stops((gold, 0), (gold, 12.0 / 68), (SnowballPaint.Rgb(0.75, 0.55, 1, 0.8), 12.0 / 68), (gold, 1))
+            SnowballPaint.Stops((violet, 0), (violet, 12.0 / 68), (SnowballPaint.Rgb(0.75, 0.55, 1, 0.8), 12.0 / 68), (violet, 1))
         )
         {
             MappingMode = BrushMappingMode.Absolute,
@@ -482,9 +482,9 @@ internal sealed class GiftView : SnowballStage
             for (int i = 0; i < 10; i++)
             {
                 double angle = double.Pi / 2 + i * double.Pi / 5;
-                double long_ = i % 2 == 0 ? radius : radius * 0.45;
-                double pointX = x + Math.Cos(angle) * long_;
-                double pointY = y + Math.Sin(angle) * long_;
+                double distance = i % 2 == 0 ? radius : radius * 0.45;
+                double pointX = x + Math.Cos(angle) * distance;
+                double pointY = y + Math.Sin(angle) * distance;
                 if (i == 0)
                 {
                     SnowballPaint.Begin(path, pointX, pointY, true);

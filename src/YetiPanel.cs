@@ -53,7 +53,7 @@ internal sealed class YetiPanel : SnowballWindow {
             DrawEyes(context);
 
             // Set brows over both eyes.
-            var smile = SnowballPaint.Shape(path => {
+            var brows = SnowballPaint.Shape(path => {
                 foreach (var (spot, way) in new[] {
                     (EyeSpots[0],  1.0),
                     (EyeSpots[1], -1.0),
@@ -62,7 +62,7 @@ internal sealed class YetiPanel : SnowballWindow {
                     SnowballPaint.Line(path, spot + way * 3.5, 34);
                 }
             });
-            context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 2, round: false), smile);
+            context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.16, 0.20, 0.38), 2, round: false), brows);
 
             // In front of him, holding a snowball.
             Arm(FrontShoulder, holding: true);
@@ -135,11 +135,11 @@ internal sealed class YetiPanel : SnowballWindow {
         var turn = stride / 13;
 
         var progress = pose.progress;
-        var bob = 0.18;
-        var eyes = -0.18 + Math.Sin(time * 2) * 0.04;
+        var frontAngle = 0.18;
+        var backAngle = -0.18 + Math.Sin(time * 2) * 0.04;
         var lean = 0.0;
         var height = 1.0;
-        var bang = 0.0;
+        var hop = 0.0;
         var fill = 0.0;
         var mark = 0.0;
 
@@ -148,49 +148,49 @@ internal sealed class YetiPanel : SnowballWindow {
                 height = 1 + Math.Sin(time * 3) * 0.02;
                 break;
             case Stance.Run:
-                bob = 0.8 + Math.Sin(turn) * 0.7;
-                eyes = -0.8 + Math.Sin(turn) * 0.7;
+                frontAngle = 0.8 + Math.Sin(turn) * 0.7;
+                backAngle = -0.8 + Math.Sin(turn) * 0.7;
                 lean = -0.14 + Math.Sin(turn / 2) * 0.05;
                 break;
             case Stance.Surprised:
                 mark = Pop(progress / 0.16);
-                bob = Release;
-                eyes = -Release;
+                frontAngle = Release;
+                backAngle = -Release;
 
                 // A startled hop, a beat.
-                bang = progress < 0.3 ? Math.Abs(Math.Sin(progress * 10.5)) * 8 : 0;
+                hop = progress < 0.3 ? Math.Abs(Math.Sin(progress * 10.5)) * 8 : 0;
                 break;
             case Stance.Scoop:
-                bob = 0.85;
-                eyes = -0.85;
+                frontAngle = 0.85;
+                backAngle = -0.85;
                 height = 0.86;
                 fill = Math.Min(Math.Max(progress, 0), 1);
                 break;
             case Stance.Aim:
                 var winding = Ease(progress);
-                bob = 0.85 + (Cocked - 0.85) * winding;
-                eyes = -0.5;
+                frontAngle = 0.85 + (Cocked - 0.85) * winding;
+                backAngle = -0.5;
                 lean = 0.12 * winding;
                 fill = 1;
                 break;
             case Stance.Threw:
-                bob = Cocked + (0.9 - Cocked) * Ease(progress / 0.14);
-                eyes = -0.5;
+                frontAngle = Cocked + (0.9 - Cocked) * Ease(progress / 0.14);
+                backAngle = -0.5;
                 lean = -0.18 * (1 - Ease(progress / 0.30));
                 break;
             case Stance.Cheer:
-                bob = 2.7 + Math.Sin(time * 16) * 0.25;
-                eyes = -2.7 + Math.Sin(time * 16) * 0.25;
-                bang = Math.Abs(Math.Sin(time * 9)) * 9;
+                frontAngle = 2.7 + Math.Sin(time * 16) * 0.25;
+                backAngle = -2.7 + Math.Sin(time * 16) * 0.25;
+                hop = Math.Abs(Math.Sin(time * 9)) * 9;
                 break;
             case Stance.Shrug:
-                bob = 1.3;
-                eyes = -1.3;
+                frontAngle = 1.3;
+                backAngle = -1.3;
                 height = 1.03;
                 break;
             case Stance.Sad:
-                bob = 0.05;
-                eyes = -0.05;
+                frontAngle = 0.05;
+                backAngle = -0.05;
                 lean = Math.Sin(time * 15) * 0.07;
                 height = 0.95;
                 break;
@@ -201,25 +201,25 @@ internal sealed class YetiPanel : SnowballWindow {
                 var knocked = Ease(progress / 0.40);
                 var flop = progress > 0.40 && progress < 0.70 ? Math.Sin((progress - 0.40) / 0.30 * Math.PI) * 0.12 : 0;
                 lean = 1.5 * knocked - flop;
-                bob = 0.9 + 1.6 * knocked;
-                eyes = -0.9 - 1.6 * knocked;
+                frontAngle = 0.9 + 1.6 * knocked;
+                backAngle = -0.9 - 1.6 * knocked;
                 height = 1 - 0.08 * knocked;
                 break;
         }
 
-        var frame = new Frame(x - Wide * Scale / 2, bottom + bang - Feet * Scale, Wide * Scale, Tall * Scale);
+        var frame = new Frame(x - Wide * Scale / 2, bottom + hop - Feet * Scale, Wide * Scale, Tall * Scale);
         if (Placed != frame) Place(frame);
 
         // Knocked down, he fades out once he has lain there a while.
-        var arrived = pose.stance == Stance.Down ? Math.Min(Math.Max(1 - (progress - 1.7) / 0.6, 0), 1) : 1;
-        _stage.Root.Opacity = alpha * arrived;
+        var fade = pose.stance == Stance.Down ? Math.Min(Math.Max(1 - (progress - 1.7) / 0.6, 0), 1) : 1;
+        _stage.Root.Opacity = alpha * fade;
 
         _figure.Place(SnowballPaint.Pose(32, 0, way * Scale, Scale, way * lean, Wide * Scale / 2, Feet * Scale));
 
         var footfall = moving ? Math.Abs(Math.Sin(turn)) * 2.5 : 0;
         _trunk.Place(SnowballPaint.Pose(32, 0, 1 + (1 - height) / 2, height, 0, 32, 4 + footfall));
-        _frontArm.Place(SnowballPaint.Pose(9, 26, 1, 1, bob, FrontShoulder.X, FrontShoulder.Y));
-        _backArm.Place(SnowballPaint.Pose(9, 26, 1, 1, eyes, BackShoulder.X, BackShoulder.Y));
+        _frontArm.Place(SnowballPaint.Pose(9, 26, 1, 1, frontAngle, FrontShoulder.X, FrontShoulder.Y));
+        _backArm.Place(SnowballPaint.Pose(9, 26, 1, 1, backAngle, BackShoulder.X, BackShoulder.Y));
         _leftFoot.Place(SnowballPaint.Pose(9, 0, 1, 1, 0, 23 + (moving ? Math.Cos(turn) * 3 : 0), moving ? Math.Max(0, Math.Sin(turn)) * 5 : 0));
         _rightFoot.Place(SnowballPaint.Pose(9, 0, 1, 1, 0, 41 - (moving ? Math.Cos(turn) * 3 : 0), moving ? Math.Max(0, -Math.Sin(turn)) * 5 : 0));
 
@@ -237,19 +237,19 @@ internal sealed class YetiPanel : SnowballWindow {
         _bang.Place(SnowballPaint.Pose(8, 0, way * grow, grow, 0, 32, 66));
 
         // Happy while he's cheering, sad when he's sad or knocked down.
-        var stance = pose.stance switch {
+        var look = pose.stance switch {
             Stance.Cheer => 1,
             Stance.Sad or Stance.Down => 2,
             _ => 0
         };
-        if (stance != _look) {
-            _look = stance;
+        if (look != _look) {
+            _look = look;
             using var context = _eyes.RenderOpen();
-            Looks[stance](context);
+            Looks[look](context);
         }
 
         // A blink every 2.8 seconds, with the normal eyes only.
-        var blink = stance == 0 && time % 2.8 < 0.11 ? 0.12 : 1.0;
+        var blink = look == 0 && time % 2.8 < 0.11 ? 0.12 : 1.0;
         _eyes.Place(SnowballPaint.Pose(32, 28, 1, blink, 0, 32, 28));
     }
 
@@ -402,13 +402,13 @@ internal sealed class YetiPanel : SnowballWindow {
         });
         context.DrawGeometry(SnowballPaint.Solid(0.72, 0.77, 0.84), null, head);
 
-        var hand = SnowballPaint.Shape(path => {
+        var edge = SnowballPaint.Shape(path => {
             SnowballPaint.Begin(path, 3, 16, closed: true);
             SnowballPaint.Quad(path, 3, 0, 0, 8);
             SnowballPaint.Line(path, 6, 2);
             SnowballPaint.Quad(path, 6, 14, 3.5, 8);
         });
-        context.DrawGeometry(SnowballPaint.Solid(0.93, 0.95, 0.98), null, hand);
+        context.DrawGeometry(SnowballPaint.Solid(0.93, 0.95, 0.98), null, edge);
     }
 
     /// <summary>

@@ -9,5 +9,5 @@ public static class AppFolder
     public static string Asset(params string[] parts) => Path.Combine([AppContext.BaseDirectory, .. parts]);
 
     /// <summary>The folder this user's downloads and lists are written to.</summary>
-    public static string Url => Prefs.DataFolder;
+    public static string Data => Prefs.DataFolder;
 }

@@ -277,8 +277,8 @@ internal sealed class Elves
         {
             var rest = each == 0 ? spot : spot + arms[each] * (biggest + picks[each] + 16);
             var from = each == 0 ? spot + arms[each] * RollFrom : rest + arms[each] * RollIn;
-            var ball = seed + (ulong)each * 0x9e3779b1UL;
-            balls.Add(new Ball(new SnowballPanel(ball), ball, picks[each], tops[each], from, rest));
+            var ballSeed = seed + (ulong)each * 0x9e3779b1UL;
+            balls.Add(new Ball(new SnowballPanel(ballSeed), ballSeed, picks[each], tops[each], from, rest));
         }
 
         // Each stands a little behind where its snowball is made.
@@ -406,7 +406,7 @@ internal sealed class Elves
 
             case Phase.Rolling:
                 {
-                    var which = scene.K;
+                    var which = scene.CurrentBall;
                     var elf = elves[which % elves.Count];
                     var ball = scene.Balls[which];
                     var way = ball.To > ball.From ? 1 : -1;
@@ -442,7 +442,7 @@ internal sealed class Elves
                         {
                             ball.Center = new SnowballVector(ball.To, floor + ball.Radius);
                             ball.Size = ball.Radius;
-                            if (scene.K == 0) { scene.K = 1; scene.Started = false; }
+                            if (scene.CurrentBall == 0) { scene.CurrentBall = 1; scene.Started = false; }
                             else Go(scene, Phase.Picking, now);
                         }
                     }
@@ -452,8 +452,8 @@ internal sealed class Elves
 
             case Phase.Picking:
                 {
-                    var elf = elves[scene.K % elves.Count];
-                    var ball = scene.Balls[scene.K];
+                    var elf = elves[scene.CurrentBall % elves.Count];
+                    var ball = scene.Balls[scene.CurrentBall];
                     var way = ball.To > ball.From ? 1 : -1;
                     var eased = Ease(duration / PickTime);
                     var at = new SnowballVector(elf.X + way * 2, scene.Floor + Feet + Hands + ball.Radius);
@@ -474,7 +474,7 @@ internal sealed class Elves
 
             case Phase.Tossing:
                 {
-                    var which = scene.K;
+                    var which = scene.CurrentBall;
                     var elf = elves[which % elves.Count];
                     var ball = scene.Balls[which];
                     var progress = Math.Min(duration / TossTime, 1);
@@ -490,7 +490,7 @@ internal sealed class Elves
                         ball.Center = ball.Rest;
                         ball.Angle = 0;
                         Puff(new SnowballVector(spot, ball.Rest.Y - ball.Radius), scene.Screen, area: 90);
-                        if (which == 1) { scene.K = 2; Go(scene, Phase.Rolling, now); }
+                        if (which == 1) { scene.CurrentBall = 2; Go(scene, Phase.Rolling, now); }
                         else Go(scene, Phase.Dressing, now);
                     }
                     Watch(scene, elf);
@@ -597,7 +597,7 @@ internal sealed class Elves
                 if (scene.Yeti is { } yeti)
                 {
                     var off = toward > 0 ? scene.Screen.MinX : scene.Screen.MaxX;
-                    var left = scene.Ending == Ending.ChasedOff || scene.Ending == Ending.Chase;
+                    var runOff = scene.Ending == Ending.ChasedOff || scene.Ending == Ending.Chase;
                     for (var each = 0; each < elves.Count; each++)
                     {
                         var elf = elves[each];
@@ -605,11 +605,11 @@ internal sealed class Elves
 
                         // Where it is chased off they run off the screen
                         // after it; otherwise they keep just behind it.
-                        var goal = left ? off - toward * (Outside + each * 20) : yeti.X + toward * (30 + each * 20);
+                        var goal = runOff ? off - toward * (Outside + each * 20) : yeti.X + toward * (30 + each * 20);
                         Walk(elf, goal, RunSpeed, dt);
                         elf.Fast = true;
                         elf.Mark = ElfFigure.Mark.Angry;
-                        if (left && (elf.X - off) * -toward > 30) elf.Gone = true;
+                        if (runOff && (elf.X - off) * -toward > 30) elf.Gone = true;
                     }
                     if (scene.Ending == Ending.GetsAway && duration >= GiveUpAfter) Go(scene, Phase.Shaking, now);
 
@@ -795,8 +795,8 @@ internal sealed class Elves
 
         for (var each = 0; each < scene.Elves.Count && each < _figures.Count; each++)
         {
-            var tile = scene.Elves[each];
-            _figures[each].Show(tile.X, tile.Base + Feet + tile.Y, tile.Way, tile.Grow, tile.Shown && !tile.Gone, tile.Walking, tile.Fast, tile.Pushing, tile.Carrying, tile.Waving, tile.Hopping, tile.Reach, tile.Mark, tile.Stride, now + each * 0.4, opacity);
+            var elf = scene.Elves[each];
+            _figures[each].Show(elf.X, elf.Base + Feet + elf.Y, elf.Way, elf.Grow, elf.Shown && !elf.Gone, elf.Walking, elf.Fast, elf.Pushing, elf.Carrying, elf.Waving, elf.Hopping, elf.Reach, elf.Mark, elf.Stride, now + each * 0.4, opacity);
         }
 
         if (!scene.Built)
@@ -896,7 +896,7 @@ internal sealed class Elves
         public readonly bool OnDock;
         public Phase Phase;
         public double PhaseAt;
-        public int K;
+        public int CurrentBall;
         public bool Started;
         public bool Spotted;
         public bool Built;

@@ -1398,9 +1398,9 @@ public sealed class Snowballs
 		if (_yeti.Hunting is false)
 		{
 			// The prey is a standing snowman of three or more snowballs
-			var crown = _balls.FirstOrDefault(ball => ball.Support is not OnBall && !ball.Hidden
+			var bottom = _balls.FirstOrDefault(ball => ball.Support is not OnBall && !ball.Hidden
 				&& !ball.Gone && !ball.Carried && StackWith(ball).Count >= 3);
-			_prey = crown is null ? [] : StackWith(crown).Select(ball => ball.Id).ToHashSet();
+			_prey = bottom is null ? [] : StackWith(bottom).Select(ball => ball.Id).ToHashSet();
 		}
 		// A dragged prey is followed wherever the pointer carries it
 		Ball? carried = _dragged is { } drag ? drag.Ball : null;
@@ -1878,9 +1878,9 @@ public sealed class Snowballs
 		{
 			return false;
 		}
-		var points = _ridingBalls.Where(ball => !ball.Gone).ToList();
-		var target = points.Count == 0 ? null :
-			new Yeti.Target([.. points.Select(ball => (ball.Center, ball.Radius))], true, false) { Riding = true };
+		var riding = _ridingBalls.Where(ball => !ball.Gone).ToList();
+		var target = riding.Count == 0 ? null :
+			new Yeti.Target([.. riding.Select(ball => (ball.Center, ball.Radius))], true, false) { Riding = true };
 		_yeti.Step(now, dt, _shownScreens, target);
 		if (!_yeti.Hunting)
 		{
@@ -2105,7 +2105,7 @@ public sealed class Snowballs
 	private void LiftPressed()
 	{
 		if (_pressedToDress is { } pressed && _dragged is null
-		    && _pointer is { } now && SnowballVector.Distance(now, pressed.Pointer) >= 4)
+		    && _pointer is { } pointer && SnowballVector.Distance(pointer, pressed.Pointer) >= 4)
 		{
 			_pressedToDress = null; // A real drag of the snowman
 			if (Find(pressed.Id) is { Gone: false } ball)

@@ -27,25 +27,25 @@ internal sealed class TreeClumpPanel : SnowballWindow
 
     public void Cover(double minX, double maxX, double maxY)
     {
-        double need0 = Math.Max(Screen.MinX, minX - Pad);
-        double need1 = Math.Min(Screen.MaxX, maxX + Pad);
+        double needLeft = Math.Max(Screen.MinX, minX - Pad);
+        double needRight = Math.Min(Screen.MaxX, maxX + Pad);
         double needBottom = Math.Min(Screen.MaxY, maxY + Pad);
-        if (_area is { } cur && cur.MinX <= need0 && cur.MaxX >= need1 && cur.MaxY >= needBottom)
+        if (_area is { } cur && cur.MinX <= needLeft && cur.MaxX >= needRight && cur.MaxY >= needBottom)
             return;
 
         // The window only ever grows.
         if (_area is { } old)
         {
-            need0 = Math.Min(need0, old.MinX);
-            need1 = Math.Max(need1, old.MaxX);
+            needLeft = Math.Min(needLeft, old.MinX);
+            needRight = Math.Max(needRight, old.MaxX);
             needBottom = Math.Max(needBottom, old.MaxY);
         }
         // Taking whole chunks instead of widening a hair keeps the refreshes
         // while the snow is spreading from each being its own surface rebuild.
-        need0 = Math.Max(Screen.MinX, need0 - Chunk);
-        need1 = Math.Min(Screen.MaxX, need1 + Chunk);
+        needLeft = Math.Max(Screen.MinX, needLeft - Chunk);
+        needRight = Math.Min(Screen.MaxX, needRight + Chunk);
         needBottom = Math.Min(Screen.MaxY, needBottom + Chunk);
-        Frame next = new(need0, Screen.MinY, need1 - need0, needBottom - Screen.MinY);
+        Frame next = new(needLeft, Screen.MinY, needRight - needLeft, needBottom - Screen.MinY);
         bool isNew = _area is null;
         _area = next;
 

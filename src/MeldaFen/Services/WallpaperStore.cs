@@ -17,7 +17,7 @@ public sealed class WallpaperStore
 
     private static readonly HttpClient Client = new() { Timeout = TimeSpan.FromMinutes(10) };
 
-    private static readonly string SavedList = Path.Combine(AppFolder.Url, "wallpapers.json");
+    private static readonly string SavedList = Path.Combine(AppFolder.Data, "wallpapers.json");
 
     private List<Entry> _entries = Entries();
 
@@ -301,7 +301,7 @@ public sealed class WallpaperStore
 
                 if (JsonSerializer.Deserialize<Listing>(body, Json) is { Wallpapers.Count: > 0 } newer)
                 {
-                    Directory.CreateDirectory(AppFolder.Url);
+                    Directory.CreateDirectory(AppFolder.Data);
 
                     await File.WriteAllTextAsync(SavedList + ".new", body);
 

@@ -91,8 +91,8 @@ internal sealed class SnowLoop
     public static double Rate(double fastest, double cap)
     {
         if (fastest <= 0) return Math.Min(SteadyRate, cap);
-        double doubled = fastest / Math.Ceiling(fastest / cap);
-        return doubled < SlowestRate ? Math.Min(fastest, cap) : doubled;
+        double divided = fastest / Math.Ceiling(fastest / cap);
+        return divided < SlowestRate ? Math.Min(fastest, cap) : divided;
     }
 
     public double FrameRate

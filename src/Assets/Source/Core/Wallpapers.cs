@@ -43,7 +43,7 @@ public static class Wallpapers {
 
     private const double WideScreen = 2;
 
-    public static string Folder => Path.Combine(AppFolder.Url, "Wallpapers");
+    public static string Folder => Path.Combine(AppFolder.Data, "Wallpapers");
 
     internal static void Update(IReadOnlyList<Paper> papers) => _all = papers;
 

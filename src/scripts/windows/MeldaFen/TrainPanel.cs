@@ -609,9 +609,9 @@ internal sealed class TrainPanel : SnowballWindow
             }
         }
 
-        private static Puff Emit(Point at, double speed, double speedRange, double longitude, double range, Vector pull, double life, double lifeRange, double scale, double scaleRange, double grow, double spinRange, double alpha, double fade, bool ember)
+        private static Puff Emit(Point at, double speed, double speedRange, double direction, double range, Vector pull, double life, double lifeRange, double scale, double scaleRange, double grow, double spinRange, double alpha, double fade, bool ember)
         {
-            var angle = longitude + SnowballRandom.In(-range / 2, range / 2);
+            var angle = direction + SnowballRandom.In(-range / 2, range / 2);
             var pace = speed + SnowballRandom.In(-speedRange, speedRange);
             return new Puff
             {
