@@ -15,7 +15,7 @@ internal static class FeatureScene
         {
             case Feature.DressUp:
             {
-                var tidy = new StackPanel { Orientation = Orientation.Horizontal };
+                var row = new StackPanel { Orientation = Orientation.Horizontal };
                 var man = PageCompany.Picture(TourArt.Snowman(new SnowmanLook(
                     SnowmanHat.Santa, SnowmanFace.Classic, SnowmanArms.CandyCane,
                     SnowmanOutfit.Scarf), bottom: 21, body: 15.5, head: 11.5), 130);
@@ -23,9 +23,9 @@ internal static class FeatureScene
                 var tree = PageCompany.Picture(DecorationIcons.Tree, 150);
                 tree.VerticalAlignment = VerticalAlignment.Bottom;
                 tree.Margin = new Thickness(8, 0, 0, 0);
-                tidy.Children.Add(man);
-                tidy.Children.Add(tree);
-                stage.Children.Add(PageCompany.Place(tidy, HorizontalAlignment.Right, VerticalAlignment.Bottom,
+                row.Children.Add(man);
+                row.Children.Add(tree);
+                stage.Children.Add(PageCompany.Place(row, HorizontalAlignment.Right, VerticalAlignment.Bottom,
                     new Thickness(0, 0, 36, 26)));
                 break;
             }
@@ -46,10 +46,10 @@ internal static class FeatureScene
             }
             case Feature.Yeti:
             {
-                var snowball = PageCompany.Picture(YetiPanel.Still, 100);
-                snowball.RenderTransformOrigin = new Point(0.5, 0.5);
-                snowball.RenderTransform = new ScaleTransform(-1, 1);
-                stage.Children.Add(PageCompany.Place(snowball, HorizontalAlignment.Right, VerticalAlignment.Bottom,
+                var yeti = PageCompany.Picture(YetiPanel.Still, 100);
+                yeti.RenderTransformOrigin = new Point(0.5, 0.5);
+                yeti.RenderTransform = new ScaleTransform(-1, 1);
+                stage.Children.Add(PageCompany.Place(yeti, HorizontalAlignment.Right, VerticalAlignment.Bottom,
                     new Thickness(0, 0, 110, 22)));
                 break;
             }
@@ -58,16 +58,16 @@ internal static class FeatureScene
                 // Santa up top, a gift tumbling down from him and fading out.
                 stage.Children.Add(PageCompany.Place(PageCompany.Santa(220, -8, 1.8), HorizontalAlignment.Right,
                     VerticalAlignment.Top, new Thickness(0, 50, 60, 0)));
-                var wish = PageCompany.Decoration(Decoration.Gift, 32);
+                var gift = PageCompany.Decoration(Decoration.Gift, 32);
                 var tumble = new RotateTransform(-10);
                 var drift = new TranslateTransform();
-                wish.RenderTransformOrigin = new Point(0.5, 0.5);
-                wish.RenderTransform = new TransformGroup { Children = { tumble, drift } };
+                gift.RenderTransformOrigin = new Point(0.5, 0.5);
+                gift.RenderTransform = new TransformGroup { Children = { tumble, drift } };
                 var ease = new QuadraticEase { EasingMode = EasingMode.EaseIn };
                 PageCompany.Forever(tumble, RotateTransform.AngleProperty, -10, 30, 2.2, back: false, ease);
                 PageCompany.Forever(drift, TranslateTransform.YProperty, 0, 170, 2.2, back: false, ease);
-                PageCompany.Forever(wish, UIElement.OpacityProperty, 1, 0, 2.2, back: false, ease);
-                stage.Children.Add(PageCompany.Place(wish, HorizontalAlignment.Right, VerticalAlignment.Top,
+                PageCompany.Forever(gift, UIElement.OpacityProperty, 1, 0, 2.2, back: false, ease);
+                stage.Children.Add(PageCompany.Place(gift, HorizontalAlignment.Right, VerticalAlignment.Top,
                     new Thickness(0, 104, 222, 0)));
                 break;
             }

@@ -206,19 +206,19 @@ internal sealed class TraySketch : Grid
         start.Children.Add(Part(App(Brand.Rgb(0.2, 0.6, 0.95)), 14));
         start.Children.Add(Part(App(Brand.Rgb(0.35, 0.75, 0.5)), 0));
 
-        var way = new StackPanel
+        var tray = new StackPanel
         {
             Orientation = Orientation.Horizontal, HorizontalAlignment = HorizontalAlignment.Right,
             VerticalAlignment = VerticalAlignment.Center, Margin = new Thickness(0, 0, 14, 0)
         };
-        way.Children.Add(Part(Overflow(), 10));
-        way.Children.Add(Part(Mark('\uE701'), 10));
-        way.Children.Add(Part(Mark('\uE767'), 10));
-        way.Children.Add(Part(Mark('\uE83F'), 14));
-        way.Children.Add(Clock());
+        tray.Children.Add(Part(Overflow(), 10));
+        tray.Children.Add(Part(Mark('\uE701'), 10));
+        tray.Children.Add(Part(Mark('\uE767'), 10));
+        tray.Children.Add(Part(Mark('\uE83F'), 14));
+        tray.Children.Add(Clock());
 
         bar.Children.Add(start);
-        bar.Children.Add(way);
+        bar.Children.Add(tray);
         return bar;
     }
 

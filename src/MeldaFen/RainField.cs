@@ -181,13 +181,13 @@ public sealed class RainField
             ledge.CornerRadius = (float)surface.CornerRadius;
             ledge.Blockers = surface.Blockers;
 
-            var origin = new Vector2((float)(MidX(surface.Frame) - MidX(old)), (float)(surface.Frame.MaxY - old.MaxY));
-            var flung = origin.Length() / MathF.Max(interval, 1 / 120f);
+            var moved = new Vector2((float)(MidX(surface.Frame) - MidX(old)), (float)(surface.Frame.MaxY - old.MaxY));
+            var flung = moved.Length() / MathF.Max(interval, 1 / 120f);
             if (SameSize(old, surface.Frame) && flung is > FlingSpeed and < JumpSpeed && ledge.Water > 0.5f)
             {
                 // The faster the move, the more of the water goes, but never less than 0.3 of it.
                 var share = MathF.Min(1, (flung - FlingSpeed) / 1500 + 0.3f);
-                Fling(share * ledge.Water, ledge, origin / MathF.Max(interval, 1 / 120f));
+                Fling(share * ledge.Water, ledge, moved / MathF.Max(interval, 1 / 120f));
                 ledge.Water *= 1 - share;
             }
 

@@ -497,7 +497,7 @@ internal static class SnowmanArt
                     Dot(context, f, -0.62 + i * 0.25, 1.16, 0.045, snow);
                 context.Pop();
                 Round(context, f.Rect(-0.96, 0.42, 0.96, 0.70), f.R * 0.12, SnowballPaint.Solid(0.14, 0.34, 0.70, 1.0));
-                var uv = SnowballPaint.Shape(path =>
+                var ribs = SnowballPaint.Shape(path =>
                 {
                     for (var i = 0; i < 9; i++)
                     {
@@ -506,7 +506,7 @@ internal static class SnowmanArt
                         To(path, f.P(x, 0.66));
                     }
                 });
-                context.DrawGeometry(null, Line(SnowballPaint.Solid(1, 1, 1, 0.25), Math.Max(0.6, f.R * 0.03)), uv);
+                context.DrawGeometry(null, Line(SnowballPaint.Solid(1, 1, 1, 0.25), Math.Max(0.6, f.R * 0.03)), ribs);
                 Dot(context, f, 0, 1.42, 0.22, White);
                 break;
             case SnowmanHat.Santa:
@@ -671,12 +671,12 @@ internal static class SnowmanArt
                 var cups = SnowballPaint.Solid(0.22, 0.22, 0.27, 1.0);
                 var strap = SnowballPaint.Shape(path => Arc(path, f.P(0, 0.30), f.R, 0.15, Math.PI - 0.15, false, true));
                 context.DrawGeometry(null, Line(cups, Math.Max(1.5, f.R * 0.11)), strap);
-                var green = SnowballPaint.Solid(0.96, 0.33, 0.40, 1.0);
+                var pads = SnowballPaint.Solid(0.96, 0.33, 0.40, 1.0);
                 var felt = SnowballPaint.Solid(1, 1, 1, 0.35);
                 foreach (var s in new[] { -1.0, 1.0 })
                 {
                     Round(context, f.Rect(s * 0.92 - 0.20, -0.02, s * 0.92 + 0.20, 0.62), f.R * 0.16, cups);
-                    Round(context, f.Rect(s * 1.00 - 0.16, 0.04, s * 1.00 + 0.16, 0.56), f.R * 0.14, green);
+                    Round(context, f.Rect(s * 1.00 - 0.16, 0.04, s * 1.00 + 0.16, 0.56), f.R * 0.14, pads);
                     Dot(context, f, s * 1.00 - 0.05, 0.42, 0.05, felt);
                 }
                 break;
@@ -717,7 +717,7 @@ internal static class SnowmanArt
     {
         var f = new Frame(center, radius);
         if (look.Outfit is SnowmanOutfit.Cape) Cape(context, f);
-        var wings = SnowballPaint.Shape(path =>
+        var arms = SnowballPaint.Shape(path =>
         {
             foreach (var side in new[] { -1.0, 1.0 })
             {
@@ -739,7 +739,7 @@ internal static class SnowmanArt
                 else To(path, new Point(elbow.X + side * f.R * 0.12, elbow.Y + f.R * 0.30));
             }
         });
-        context.DrawGeometry(null, Line(Wood, Math.Max(1.5, f.R * 0.06), PenLineCap.Round, PenLineJoin.Round), wings);
+        context.DrawGeometry(null, Line(Wood, Math.Max(1.5, f.R * 0.06), PenLineCap.Round, PenLineJoin.Round), arms);
     }
 
     private static void Cape(DrawingContext context, Frame f)

@@ -157,13 +157,13 @@ internal sealed partial class SnowmanFight
         var loop = ScreenTour.On ? ScreenTour.Rows(screens).SelectMany(row => row).ToList() : null;
         var screen = loop is not null
             ? (loop.Count == 0 ? null : loop[_turn % loop.Count])
-            : screens.FirstOrDefault(s => s.Shown && afk(s)) ?? screens.FirstOrDefault(s => s.Shown);
+            : screens.FirstOrDefault(s => s.Shown && HasWideDock(s)) ?? screens.FirstOrDefault(s => s.Shown);
         if (screen is null) return;
 
         // A screen with a dock has somewhere to stand and a floor to stand on - one
         // without waits rather than improvising in mid-air. The puppet can be floating
         // over any desktop, so the big screens get their turn.
-        var dock = afk(screen) ? screen.Dock : null;
+        var dock = HasWideDock(screen) ? screen.Dock : null;
 
         var middle = screen.Frame.MinX + screen.Frame.Width / 2;
         var minX = dock?.MinX ?? middle - GroundReach;
@@ -214,7 +214,7 @@ internal sealed partial class SnowmanFight
     }
 
     /// <summary>One to see - it is not a screen someone is sitting at.</summary>
-    internal static bool afk(Snowplough.Screen s) => s.Dock is { } d && d.MaxX - d.MinX >= NarrowestDock;
+    internal static bool HasWideDock(Snowplough.Screen s) => s.Dock is { } d && d.MaxX - d.MinX >= NarrowestDock;
 
     /// <summary>How a man winds up. He pulls back, throws through, and feels it for a little while after.</summary>
     private sealed record ThrowStyle(double PullBack, double Through, double WindLean, double FollowLean, double Speed, double HandHeight, double Arc)

@@ -57,16 +57,16 @@ public sealed class RainRenderer
             context.Draw(4, 0);
         }
 
-        int popovers = field.RippleCount;
-        if (popovers > 0)
+        int ripples = field.RippleCount;
+        if (ripples > 0)
         {
-            var rippleItems = EffectMath.Room(ref frames.RippleItems, popovers);
+            var rippleItems = EffectMath.Room(ref frames.RippleItems, ripples);
             field.WriteRipples(rippleItems);
             frames.Ripples.Write(rippleItems);
             context.VSSetShader(_rippleVertex);
             context.PSSetShader(_rippleFragment);
             context.VSSetShaderResource(1, frames.Ripples.View);
-            context.DrawInstanced(4, (uint)popovers, 0, 0);
+            context.DrawInstanced(4, (uint)ripples, 0, 0);
         }
 
         int strokes = field.StrokeCount;

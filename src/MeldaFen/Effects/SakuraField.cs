@@ -36,7 +36,7 @@ public sealed class SakuraField
         if (dt <= 0) return;
         _clock += dt;
 
-        var pointer = cursor is { } point && _cursor is { } was ? (point - was) / dt : (Vector2?)null;
+        var pointerVelocity = cursor is { } point && _cursor is { } was ? (point - was) / dt : (Vector2?)null;
         _blow.Step(dt, _clock);
         float wind = Wind + _blow.Speed;
 
@@ -47,9 +47,9 @@ public sealed class SakuraField
             if (petal.Rest is not null)
             {
                 liesTaken++;
-                if (!Lie(i, cursor, pointer)) EffectMath.Take(_petals, i);
+                if (!Lie(i, cursor, pointerVelocity)) EffectMath.Take(_petals, i);
             }
-            else if (!Fly(i, dt, wind, cursor, pointer, roomToRest: liesTaken < MostResting))
+            else if (!Fly(i, dt, wind, cursor, pointerVelocity, roomToRest: liesTaken < MostResting))
             {
                 EffectMath.Take(_petals, i);
             }

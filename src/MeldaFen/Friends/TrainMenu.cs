@@ -42,10 +42,10 @@ namespace MeldaFen
         public static void Show(FriendRequest request, Action<bool> answer)
         {
             if (open is not null) return;   // one request at a time
-            var train = new FriendRequestSnowman(TreeScreens.Primary().Item2, request, answer);
-            open = train;
-            train.OrderFront();
-            train.Perform();
+            var snowman = new FriendRequestSnowman(TreeScreens.Primary().Item2, request, answer);
+            open = snowman;
+            snowman.OrderFront();
+            snowman.Perform();
             Analytics.Capture("friend request shown");
         }
 

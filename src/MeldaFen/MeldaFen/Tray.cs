@@ -253,9 +253,9 @@ namespace MeldaFen
                 items.Add(decorate);
                 items.Add(new ToolStripSeparator());
                 var other = Item(Localized.L.Menu.OtherWeather, "rain", Gray, () => { });
-                foreach (var other2 in ScreenWeatherInfo.All)
-                    if (other2 != weather)
-                        foreach (var item in Variants(other2)) other.DropDownItems.Add(item);
+                foreach (var otherWeather in ScreenWeatherInfo.All)
+                    if (otherWeather != weather)
+                        foreach (var item in Variants(otherWeather)) other.DropDownItems.Add(item);
                 items.Add(other);
 
                 var teal = Brand.Rgb(0.45, 0.72, 0.85);

@@ -291,13 +291,13 @@ public sealed class WallpaperStore
     {
         try
         {
-            using var request = new CancellationTokenSource(TimeSpan.FromSeconds(15));
+            using var timeout = new CancellationTokenSource(TimeSpan.FromSeconds(15));
 
-            using var response = await Client.GetAsync(new Uri(License.Site, "api/wallpapers/windows"), request.Token);
+            using var response = await Client.GetAsync(new Uri(License.Site, "api/wallpapers/windows"), timeout.Token);
 
             if (response.IsSuccessStatusCode)
             {
-                var body = await response.Content.ReadAsStringAsync(request.Token);
+                var body = await response.Content.ReadAsStringAsync(timeout.Token);
 
                 if (JsonSerializer.Deserialize<Listing>(body, Json) is { Wallpapers.Count: > 0 } newer)
                 {

@@ -143,10 +143,10 @@ internal static class DecorationArt
         [
             // The glow first, behind the logs; then the flames, then the sparks.
             new(true, new(56, 36), DecorationMotion.Glow, 1.3, false, c => c.Halo(new(56, 36), 56, Rgb(1, .55, .15, .5))),
-            .. new (double X, double Head, double Size, double Phase)[]
+            .. new (double X, double Width, double Height, double Phase)[]
                 { (40, 22, 44, .35), (72, 22, 40, .7), (56, 32, 70, 0) }
                 .Select(f => new DecorationPart(false, new(f.X, 26), DecorationMotion.Blaze, f.Phase, true,
-                    c => Blaze(c, f.X, f.Head, f.Size))),
+                    c => Blaze(c, f.X, f.Width, f.Height))),
             .. new (double X, double Phase)[] { (50, 0), (62, .55), (56, 1.1) }.Select(e =>
                 new DecorationPart(false, new(e.X, 60), DecorationMotion.Spark, e.Phase, false, c =>
                 {
@@ -674,13 +674,13 @@ internal static class DecorationArt
             [(A(27, 52), A(10, 44), 14), (A(45, 52), A(62, 44), 14), (A(31, 34), A(23, 10), 15), (A(41, 34), A(49, 10), 15)];
         foreach (var (band, grow) in new[] { (bone, 3.0), (skin, 0) })
         {
-            foreach (var (end, pit, rest) in shoulders)
-                c.Stroke(new Trace().Move(end.X, end.Y).Line(pit.X, pit.Y).Done, band, rest + grow);
+            foreach (var (end, pit, width) in shoulders)
+                c.Stroke(new Trace().Move(end.X, end.Y).Line(pit.X, pit.Y).Done, band, width + grow);
             c.Fill(RoundRect(22 - grow / 2, 28 - grow / 2, 28 + grow, 30 + grow, Pad), band);
             c.Dot(36, 68, 14 + grow / 2, band); // the round head bulging out of the flat body top
         }
         // The icing: a zigzag across the end of each limb.
-        foreach (var (end, pit, rest) in shoulders)
+        foreach (var (end, pit, width) in shoulders)
         {
             var along = pit.X - end.X;
             var drop = pit.Y - end.Y;
@@ -744,8 +744,8 @@ internal static class DecorationArt
         {
             c.Ellipse(4, 20, 68, 24, Cream); // the snowy hill
             c.Box(36, 42, 4, 5, Rgb(.45, .28, .14)); // stump
-            foreach (var (above, below, width, colour) in new[] { (46.0, 14.0, 60.0, Rgb(.1, .42, .22)), (54.0, 11.0, 66.0, Rgb(.14, .5, .27)), (61.0, 8.0, 72.0, Rgb(.2, .58, .32)) })
-                c.Fill(new Trace().Lines([(38 - below, above), (38 + below, above), (38, width)]).Close().Done, colour);
+            foreach (var (above, reach, tip, colour) in new[] { (46.0, 14.0, 60.0, Rgb(.1, .42, .22)), (54.0, 11.0, 66.0, Rgb(.14, .5, .27)), (61.0, 8.0, 72.0, Rgb(.2, .58, .32)) })
+                c.Fill(new Trace().Lines([(38 - reach, above), (38 + reach, above), (38, tip)]).Close().Done, colour);
             c.Fill(StarPath(P(38, 73), 4, 1.8), Gold); // the topper, clear of the lid
             ulong seed = 7;
             for (var n = 0; n < 26; n++)
@@ -802,12 +802,12 @@ internal static class DecorationArt
     private static void Reindeer(Sketch c)
     {
         Color[] coat = [Rgb(.5, .3, .15), Rgb(.66, .43, .24), Rgb(.5, .3, .15)];
-        var antler = Rgb(.32, .18, .08);
+        var hoof = Rgb(.32, .18, .08);
         var muzzle = Rgb(.86, .7, .48);
         foreach (var (post, near) in new[] { (22.0, true), (60.0, true), (16.0, false), (54.0, false) })
         {
             c.Fill(RoundRect(post, 4, 9, 40, 4.5), near ? Rgb(.42, .24, .11) : Rgb(.56, .35, .18));
-            c.Fill(RoundRect(post - .5, 2, 10, 7, 3), antler);
+            c.Fill(RoundRect(post - .5, 2, 10, 7, 3), hoof);
         }
         // Tail, body, neck forward-left, head with its ear and muzzle.
         c.Fill(Oval(4, 52, Pad, 10), Cream);
@@ -818,10 +818,10 @@ internal static class DecorationArt
         c.Fill(RoundRect(60, 38, 7, 18, 3.5), Red);
         foreach (var side in new double[] { -1, 1 })
         {
-            var hoof = P(74 + side * 4, 88);
-            var overlap = new Trace().Move(hoof.X, hoof.Y).Curve(hoof.X - 10 + side * 6, 114, hoof.X - 2, 98, hoof.X - Pad + side * 6, 104)
-                .Move(hoof.X - 3, 99).Line(hoof.X + 6 + side * 2, 108).Move(hoof.X - 7 + side * 4, 106).Line(hoof.X - 16 + side * 4, 112);
-            c.Stroke(overlap.Done, side < 0 ? Rgb(.74, .58, .38) : muzzle, 4);
+            var root = P(74 + side * 4, 88);
+            var antler = new Trace().Move(root.X, root.Y).Curve(root.X - 10 + side * 6, 114, root.X - 2, 98, root.X - Pad + side * 6, 104)
+                .Move(root.X - 3, 99).Line(root.X + 6 + side * 2, 108).Move(root.X - 7 + side * 4, 106).Line(root.X - 16 + side * 4, 112);
+            c.Stroke(antler.Done, side < 0 ? Rgb(.74, .58, .38) : muzzle, 4);
         }
         c.Fill(Oval(66, 84, 10, 7), Rgb(.5, .3, .15));
         c.Across(Oval(68, 68, 30, 22), coat, null, P(0, 68), P(0, 90));
