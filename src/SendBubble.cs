@@ -175,9 +175,9 @@ internal sealed class SendBubble : SnowballWindow
         _closing = true;
         Model.Changed -= Build;       // nothing rebuilds underneath the fade
         IgnoresMouse = true;          // the next window may already be taking over this spot
-        var ease = new System.Windows.Media.Animation.DoubleAnimation(0, TimeSpan.FromSeconds(0.30));
-        ease.Completed += (_, _) => Close();
-        _stage.BeginAnimation(UIElement.OpacityProperty, ease);
+        var fade = new System.Windows.Media.Animation.DoubleAnimation(0, TimeSpan.FromSeconds(0.30));
+        fade.Completed += (_, _) => Close();
+        _stage.BeginAnimation(UIElement.OpacityProperty, fade);
     }
 
     // ------------------------------------------------------------- the steps

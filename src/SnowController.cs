@@ -438,8 +438,8 @@ public sealed class SnowController : IDisposable
             }
         }
         // How long to wait before reading the windows again.
-        var space = _dragging || now - _alertAt < AlertTime || _leaving.Count > 0 || now - _movedAt < WatchTime ? ClosePoll : _saving ? SavingPoll : CalmPoll;
-        if (!force && !(now - _polledAt >= space * 0.9))
+        var interval = _dragging || now - _alertAt < AlertTime || _leaving.Count > 0 || now - _movedAt < WatchTime ? ClosePoll : _saving ? SavingPoll : CalmPoll;
+        if (!force && !(now - _polledAt >= interval * 0.9))
         {
             return;
         }
@@ -488,8 +488,8 @@ public sealed class SnowController : IDisposable
                 placed[i] = screen.Map(_windows[i].Bounds);
             }
             // A window covering the whole screen hides it, so the screen is not drawn.
-            var desktop = placed.Any(frame => frame.Inset(-1, -1).Contains(screen.Frame));
-            screen.Shown = !desktop;
+            var covered = placed.Any(frame => frame.Inset(-1, -1).Contains(screen.Frame));
+            screen.Shown = !covered;
 
             var ground = !IsFilled(screen, placed);
             var surfaces = Surfaces(screen, placed, ground);

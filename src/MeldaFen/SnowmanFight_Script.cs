@@ -425,15 +425,15 @@ internal sealed partial class SnowmanFight
                     pose.Front = Mix(FrontRest, -2.9, down);
                     break;
                 case MoveKind.WindUp:
-                    var type = Ease(c / me.WindTime);
-                    pose.Lean = me.Style.WindLean * type;
-                    pose.Front = Mix(FrontRest, me.Style.PullBack, type);
+                    var wound = Ease(c / me.WindTime);
+                    pose.Lean = me.Style.WindLean * wound;
+                    pose.Front = Mix(FrontRest, me.Style.PullBack, wound);
                     pose.Look = move.Look ?? Face.Normal;
-                    if (me.Style == ThrowStyle.Hopping) pose.Squash = 1 - 0.14 * type;
-                    if (me.Style == ThrowStyle.Lob) pose.Squash = 1 - 0.06 * type;
+                    if (me.Style == ThrowStyle.Hopping) pose.Squash = 1 - 0.14 * wound;
+                    if (me.Style == ThrowStyle.Lob) pose.Squash = 1 - 0.06 * wound;
 
                     // A spin winds up a little way round - a throw without it is the flip it was.
-                    if (me.Style == ThrowStyle.Spin && type < 0.85 && Math.Sin(type * 19) < 0) pose.Way = -pose.Way;
+                    if (me.Style == ThrowStyle.Spin && wound < 0.85 && Math.Sin(wound * 19) < 0) pose.Way = -pose.Way;
                     break;
                 case MoveKind.Release:
                     if (c < 0.12)
@@ -577,8 +577,8 @@ internal sealed partial class SnowmanFight
                     pose.Look = Face.Sly;
                     break;
                 case MoveKind.Dive:
-                    var an = c / 0.38;
-                    pose.Lift = Arc(an * 2) * 14 * s - 70 * s * Clamped(an * 2 - 1);
+                    var progress = c / 0.38;
+                    pose.Lift = Arc(progress * 2) * 14 * s - 70 * s * Clamped(progress * 2 - 1);
                     pose.Look = Face.Shock;
                     pose.Front = -0.5;
                     pose.Back = 0.5;
@@ -648,10 +648,10 @@ internal sealed partial class SnowmanFight
             pose.Lean = Math.Sin(time * 9) * 0.07;
             pose.Lift = Math.Abs(Math.Sin(time * 9)) * 1.6 * s;
             if (flight is null) return;
-            var fight = flight.Progress;
+            var progress = flight.Progress;
             if (reaction == Reaction.Take)
             {
-                if (fight > 0.6) pose.Look = Face.Shock;
+                if (progress > 0.6) pose.Look = Face.Shock;
                 return;
             }
 
@@ -662,7 +662,7 @@ internal sealed partial class SnowmanFight
             pose.Look = Face.Shock;
 
             var flair = Men[i].Flair;
-            var passing = Ease((fight - at + 0.4) / 0.2) * (1 - Ease((fight - at - 0.05) / 0.15));
+            var passing = Ease((progress - at + 0.4) / 0.2) * (1 - Ease((progress - at - 0.05) / 0.15));
             switch (reaction)
             {
                 case Reaction.Duck:
@@ -671,7 +671,7 @@ internal sealed partial class SnowmanFight
                     pose.Back = Mix(BackRest, 0.6, passing);
                     break;
                 case Reaction.Hop:
-                    pose.Lift = Arc((fight - at + 0.34) / 0.68) * 38 * s * flair;
+                    pose.Lift = Arc((progress - at + 0.34) / 0.68) * 38 * s * flair;
                     pose.Front = -1.4;
                     pose.Back = 1.4;
                     break;
@@ -681,21 +681,21 @@ internal sealed partial class SnowmanFight
                     pose.Back = Mix(BackRest, 1.1, passing);
                     break;
                 case Reaction.Spin:
-                    if (passing > 0.05 && Math.Sin(fight * 46) < 0) pose.Way = -pose.Way;
+                    if (passing > 0.05 && Math.Sin(progress * 46) < 0) pose.Way = -pose.Way;
                     pose.Squash = 1 - 0.22 * passing * flair;
                     pose.Lift = passing * 5 * s;
                     break;
                 case Reaction.Watch:
-                    pose.Lean = -0.2 * flair * Ease(fight / 0.5);
-                    pose.Look = fight > 0.75 ? Face.Happy : Face.Normal;
-                    pose.Sign = fight > 0.45 ? Emote.Question : null;
+                    pose.Lean = -0.2 * flair * Ease(progress / 0.5);
+                    pose.Look = progress > 0.75 ? Face.Happy : Face.Normal;
+                    pose.Sign = progress > 0.45 ? Emote.Question : null;
                     break;
                 case Reaction.Flinch:
-                    var ears = Ease((fight - 0.55) / 0.2);
-                    pose.Squash = 1 - 0.14 * ears * flair;
-                    pose.Lean = -0.14 * ears;
-                    pose.Front = Mix(FrontRest, -0.5, ears);
-                    pose.Back = Mix(BackRest, 0.5, ears);
+                    var flinch = Ease((progress - 0.55) / 0.2);
+                    pose.Squash = 1 - 0.14 * flinch * flair;
+                    pose.Lean = -0.14 * flinch;
+                    pose.Front = Mix(FrontRest, -0.5, flinch);
+                    pose.Back = Mix(BackRest, 0.5, flinch);
                     break;
             }
         }

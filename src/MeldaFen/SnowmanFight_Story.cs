@@ -214,11 +214,11 @@ internal sealed partial class SnowmanFight
             var loser = 1 - winner;
             var gone = At[loser] < At[winner] ? MaxX - 24 : MinX + 24;
             var stepping = At[winner] - MinX < MaxX - At[winner] ? MinX + 24 : MaxX - 24;
-            var last = Pick(Enum.GetValues<Ending>().Where(e => e != avoiding).ToArray());
-            Picked = last;
+            var ending = Pick(Enum.GetValues<Ending>().Where(e => e != avoiding).ToArray());
+            Picked = ending;
 
             var rest = new List<Move>();
-            switch (last)
+            switch (ending)
             {
                 default:
                     // A little watching-his-back first, then he runs off the far side.

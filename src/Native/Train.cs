@@ -447,64 +447,64 @@ internal sealed partial class Train
     /// </summary>
     private void Act(Run run, ref TrainPanel.Moment pose, double now)
     {
-        var sooner = now - run.PhaseAt;
+        var elapsed = now - run.PhaseAt;
         var elf = new TrainPanel.ElfPose(108, 24, false, true, true, false);
-        if (sooner < HopOffAt)
+        if (elapsed < HopOffAt)
         {
         }
-        else if (sooner < WalkOutAt)
+        else if (elapsed < WalkOutAt)
         {
             elf = elf with
             {
-                X = Ease(108, -18, sooner, HopOffAt, WalkOutAt),
-                Y = Ease(24, 0, sooner, HopOffAt, WalkOutAt) + Hop(sooner, HopOffAt, WalkOutAt),
+                X = Ease(108, -18, elapsed, HopOffAt, WalkOutAt),
+                Y = Ease(24, 0, elapsed, HopOffAt, WalkOutAt) + Hop(elapsed, HopOffAt, WalkOutAt),
                 Hopping = true,
             };
         }
-        else if (sooner < PlaceAt)
+        else if (elapsed < PlaceAt)
         {
             elf = elf with
             {
-                X = Ease(-18, -96, sooner, WalkOutAt, PlaceAt),
+                X = Ease(-18, -96, elapsed, WalkOutAt, PlaceAt),
                 Y = 0,
                 Walking = true,
             };
         }
-        else if (sooner < WalkBackAt)
+        else if (elapsed < WalkBackAt)
         {
             elf = elf with
             {
                 X = -96,
-                Y = Hop(sooner, PlaceAt, PlaceAt + GrabFor),
-                Hopping = Hopping(sooner, PlaceAt, PlaceAt + GrabFor),
+                Y = Hop(elapsed, PlaceAt, PlaceAt + GrabFor),
+                Hopping = Hopping(elapsed, PlaceAt, PlaceAt + GrabFor),
                 Carrying = false,
             };
             if (!run.Placed)
             {
                 run.Placed = true;
                 var spot = new Placement(run.Screen, run.SpotX);
-                var seen = run.Cargo.Tree;
-                if (seen is not null)
+                var tree = run.Cargo.Tree;
+                if (tree is not null)
                 {
-                    PlaceTree?.Invoke(seen, spot);
+                    PlaceTree?.Invoke(tree, spot);
                 }
-                var cold = run.Cargo.Snowman;
-                if (cold is not null)
+                var snowman = run.Cargo.Snowman;
+                if (snowman is not null)
                 {
-                    PlaceSnowman?.Invoke(cold, new Placement(run.Screen, run.SpotX - run.Way * (run.Cargo.Tree is not null ? 70 : 0)));
+                    PlaceSnowman?.Invoke(snowman, new Placement(run.Screen, run.SpotX - run.Way * (run.Cargo.Tree is not null ? 70 : 0)));
                 }
             }
         }
-        else if (sooner < HopOnAt)
+        else if (elapsed < HopOnAt)
         {
-            elf = elf with { X = Ease(-96, -18, sooner, WalkBackAt, HopOnAt), Y = 0, Walking = true, Carrying = false, FacingOut = false };
+            elf = elf with { X = Ease(-96, -18, elapsed, WalkBackAt, HopOnAt), Y = 0, Walking = true, Carrying = false, FacingOut = false };
         }
-        else if (sooner < GoAt)
+        else if (elapsed < GoAt)
         {
             elf = elf with
             {
-                X = Ease(-18, 108, sooner, HopOnAt, GoAt),
-                Y = Ease(0, 24, sooner, HopOnAt, GoAt) + Hop(sooner, HopOnAt, GoAt),
+                X = Ease(-18, 108, elapsed, HopOnAt, GoAt),
+                Y = Ease(0, 24, elapsed, HopOnAt, GoAt) + Hop(elapsed, HopOnAt, GoAt),
                 Hopping = true,
                 Carrying = false,
                 FacingOut = false,
@@ -527,28 +527,28 @@ internal sealed partial class Train
     /// </summary>
     private void Station(Run run, ref TrainPanel.Moment pose, double now)
     {
-        var sooner = now - run.PhaseAt;
+        var elapsed = now - run.PhaseAt;
         var elf = new TrainPanel.ElfPose(TrainPanel.CarrierRest, TrainPanel.Deck, false, false, true, false);
         switch (run.Phase)
         {
             case Phase.Stopped:
                 var off = HopOffAt + HopFor;
                 var stood = off + (TrainPanel.Stand - 18) / WalkSpeed;
-                if (sooner < HopOffAt)
+                if (elapsed < HopOffAt)
                 {
                 }
-                else if (sooner < off)
+                else if (elapsed < off)
                 {
                     elf = elf with
                     {
-                        X = Ease(TrainPanel.CarrierRest, -18, sooner, HopOffAt, off),
-                        Y = Ease(TrainPanel.Deck, 0, sooner, HopOffAt, off) + Hop(sooner, HopOffAt, off),
+                        X = Ease(TrainPanel.CarrierRest, -18, elapsed, HopOffAt, off),
+                        Y = Ease(TrainPanel.Deck, 0, elapsed, HopOffAt, off) + Hop(elapsed, HopOffAt, off),
                         Hopping = true,
                     };
                 }
-                else if (sooner < stood)
+                else if (elapsed < stood)
                 {
-                    elf = elf with { X = Ease(-18, -TrainPanel.Stand, sooner, off, stood), Y = 0, Walking = true };
+                    elf = elf with { X = Ease(-18, -TrainPanel.Stand, elapsed, off, stood), Y = 0, Walking = true };
                 }
                 else
                 {
@@ -572,17 +572,17 @@ internal sealed partial class Train
                 var back = grabbed + Math.Abs(at + 18) / WalkSpeed;
                 var up = back + HopFor;
                 var set = up + SetFor;
-                if (sooner < reached)
+                if (elapsed < reached)
                 {
-                    elf = elf with { X = Ease(-TrainPanel.Stand, at, sooner, 0, reached), Y = 0, Walking = true, FacingOut = at < -TrainPanel.Stand };
+                    elf = elf with { X = Ease(-TrainPanel.Stand, at, elapsed, 0, reached), Y = 0, Walking = true, FacingOut = at < -TrainPanel.Stand };
                 }
-                else if (sooner < grabbed)
+                else if (elapsed < grabbed)
                 {
                     elf = elf with
                     {
                         X = at,
-                        Y = Hop(sooner, reached, grabbed),
-                        Hopping = Hopping(sooner, reached, grabbed),
+                        Y = Hop(elapsed, reached, grabbed),
+                        Hopping = Hopping(elapsed, reached, grabbed),
                         FacingOut = at < -TrainPanel.Stand,
                     };
                     if (!run.Took)
@@ -592,25 +592,25 @@ internal sealed partial class Train
                         Took?.Invoke();
                     }
                 }
-                else if (sooner < back)
+                else if (elapsed < back)
                 {
                     elf = elf with
                     {
-                        X = Ease(at, -18, sooner, grabbed, back),
+                        X = Ease(at, -18, elapsed, grabbed, back),
                         Y = 0,
                         Walking = true,
                         Carrying = true,
                         FacingOut = at > -18,
-                        Lift = Ease(0, 1, sooner, grabbed, grabbed + GrabFor),
+                        Lift = Ease(0, 1, elapsed, grabbed, grabbed + GrabFor),
                     };
                 }
-                else if (sooner < up)
+                else if (elapsed < up)
                 {
-                    elf = HopOn(elf, sooner, back, up) with { Carrying = true };
+                    elf = HopOn(elf, elapsed, back, up) with { Carrying = true };
                 }
-                else if (sooner < set)
+                else if (elapsed < set)
                 {
-                    elf = elf with { Carrying = true, Setting = Ease(0, 1, sooner, up, set) };
+                    elf = elf with { Carrying = true, Setting = Ease(0, 1, elapsed, up, set) };
                 }
                 else
                 {
@@ -621,13 +621,13 @@ internal sealed partial class Train
                 }
                 break;
             case Phase.Boarding:
-                if (sooner < BoardAt)
+                if (elapsed < BoardAt)
                 {
-                    elf = elf with { X = Ease(-TrainPanel.Stand, -18, sooner, 0, BoardAt), Y = 0, Walking = true, FacingOut = false };
+                    elf = elf with { X = Ease(-TrainPanel.Stand, -18, elapsed, 0, BoardAt), Y = 0, Walking = true, FacingOut = false };
                 }
-                else if (sooner < BoardedAt)
+                else if (elapsed < BoardedAt)
                 {
-                    elf = HopOn(elf, sooner, BoardAt, BoardedAt);
+                    elf = HopOn(elf, elapsed, BoardAt, BoardedAt);
                 }
                 else
                 {
@@ -711,11 +711,11 @@ internal sealed partial class Train
     {
         if (next is not { } lined
             || now < _nextAt
-            || screens.FirstOrDefault(screen => screen.Shown) is not { } who)
+            || screens.FirstOrDefault(screen => screen.Shown) is not { } first)
         {
             return;
         }
-        _run = Make(who.Frame, lined, lined.Cargo, now);
+        _run = Make(first.Frame, lined, lined.Cargo, now);
         Show();
         var cargo = lined.Cargo;
         Analytics.Capture("train arrived", new Dictionary<string, object>

@@ -75,7 +75,7 @@ internal sealed class GroundLife : Canvas
     const double FrameTime = 1 / 30d;
 
     readonly System.Diagnostics.Stopwatch _clock = new();
-    readonly List<(Canvas Body, RotateTransform Drum, TranslateTransform Bounce, RotateTransform Leg)> _deer = new();
+    readonly List<(Canvas Body, RotateTransform Head, TranslateTransform Bounce, RotateTransform Leg)> _deer = new();
     readonly (Snowman Pose, Snowman Stop, TranslateTransform Move, RotateTransform Turn, ScaleTransform Face)[] _snowmen = new (Snowman, Snowman, TranslateTransform, RotateTransform, ScaleTransform)[2];
     readonly Ellipse _ball = new() { Width = 10, Height = 10, Fill = Brushes.White, Visibility = Visibility.Collapsed };
     readonly bool _still = !SystemParameters.ClientAreaAnimation;
@@ -192,10 +192,10 @@ internal sealed class GroundLife : Canvas
         for (var d = 0; d < _deer.Count; d++)
         {
             var offset = d * 1.7;
-            var (_, drum, bounce, leg) = _deer[d];
+            var (_, head, bounce, leg) = _deer[d];
             leg.Angle = -Pulse(t + offset * 2, 5, 0.6) * 0.35 * 180 / Math.PI;
             bounce.Y = -Math.Sin(t * 1.6 + offset) * 0.6;
-            drum.Angle = -(Math.Sin(t * 0.9 + offset) * 0.035 + Pulse(t + offset * 3, 7, 1.2) * 0.16) * 180 / Math.PI;
+            head.Angle = -(Math.Sin(t * 0.9 + offset) * 0.035 + Pulse(t + offset * 3, 7, 1.2) * 0.16) * 180 / Math.PI;
         }
         for (var s = 0; s < 2; s++)
         {

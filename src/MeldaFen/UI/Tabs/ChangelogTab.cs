@@ -62,11 +62,11 @@ internal sealed class ChangelogTab : UserControl
         var color = Color(change.Kind);
 
         var label = new TextBlock { Text = Label(change.Kind), FontSize = 10, FontWeight = FontWeights.Bold, Foreground = Brand.Solid(color) };
-        var dot = new Border { Child = label, Padding = new Thickness(7, 3, 7, 3), CornerRadius = new CornerRadius(9),
+        var tag = new Border { Child = label, Padding = new Thickness(7, 3, 7, 3), CornerRadius = new CornerRadius(9),
             Background = Brand.Solid(color, 0.16), HorizontalAlignment = HorizontalAlignment.Left, VerticalAlignment = VerticalAlignment.Top };
 
         // A fixed column so the note's first words line up whatever the length of the tag reads.
-        var cell = new Border { Width = 92, Child = dot };
+        var cell = new Border { Width = 92, Child = tag };
         var text = Ui.Label(change.Text, 13, null, "InkBrush");
         text.TextWrapping = TextWrapping.Wrap;
         text.Margin = new Thickness(0, 1, 0, 0);

@@ -209,9 +209,9 @@ internal sealed class Decorations
     // Where it ends up is where it is left, pulled back onto a screen if it went off.
     private void Moved(DecorationPanel item)
     {
-        var guess = item.Center;
-        var landed = OnScreen(guess);
-        if (landed != guess) item.PlaceAt(landed);
+        var center = item.Center;
+        var landed = OnScreen(center);
+        if (landed != center) item.PlaceAt(landed);
         Settle(item);
         Save();
     }
@@ -283,13 +283,13 @@ internal sealed class Decorations
     {
         var list = _placed.Select(item =>
         {
-            var guess = item.Center;
+            var center = item.Center;
             var wire = item.Wire;
             return new Saved
             {
                 Kind = DecorationNames.Raw(item.Kind),
-                X = Math.Round(guess.X, 2),
-                Y = Math.Round(guess.Y, 2),
+                X = Math.Round(center.X, 2),
+                Y = Math.Round(center.Y, 2),
                 Length = wire?.Length,
                 Dip = wire?.Dip,
                 Rise = wire is { Rise: not 0 } ? wire.Value.Rise : null,
@@ -476,18 +476,18 @@ internal sealed class Decorations
             ladder.Add(above);
         }
         var last = -1;
-        var seen = true;
+        var inOrder = true;
         foreach (var item in wanted)
         {
             var at = ladder.IndexOf(item.Handle);
             if (at <= last)
             {
-                seen = false;
+                inOrder = false;
                 break;
             }
             last = at;
         }
-        if (seen) return;
+        if (inOrder) return;
         // Last of the set first, each slipped in just above the desktop host, so the
         // first of the list ends up lowest.
         for (var i = wanted.Count - 1; i >= 0; i--)
