@@ -166,14 +166,14 @@ internal sealed class SantaPanel : SnowballWindow
         var trim = SnowballPaint.Solid(0.95, 0.74, 0.25);
         var fur = SnowballPaint.Solid(0.98, 0.98, 1);
 
-        var wings = SnowballPaint.Shape(path =>
+        var reins = SnowballPaint.Shape(path =>
         {
             SnowballPaint.Begin(path, 80, 42, false);
             SnowballPaint.Line(path, 134, 32);
             SnowballPaint.Line(path, 190, 32);
             SnowballPaint.Line(path, 246, 32);
         });
-        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.72, 0.52, 0.2), 1.2), wings);
+        context.DrawGeometry(null, SnowballPaint.Stroke(SnowballPaint.Solid(0.72, 0.52, 0.2), 1.2), reins);
 
         // The sack, behind him.
         SnowballPaint.Oval(context, 24, 50, 15, 17, SnowballPaint.Solid(0.93, 0.95, 1));
@@ -208,7 +208,7 @@ internal sealed class SantaPanel : SnowballWindow
         }
 
         // The sleigh's body, curled up at both ends.
-        var runners = SnowballPaint.Shape(path =>
+        var body = SnowballPaint.Shape(path =>
         {
             SnowballPaint.Begin(path, 8, 40, true);
             SnowballPaint.Quad(path, 16, 12, 4, 18);
@@ -218,12 +218,12 @@ internal sealed class SantaPanel : SnowballWindow
             SnowballPaint.Line(path, 20, 34);
             SnowballPaint.Quad(path, 8, 40, 12, 34);
         });
-        context.DrawGeometry(suit, null, runners);
+        context.DrawGeometry(suit, null, body);
         // A darker band along its bottom.
-        context.PushClip(runners);
+        context.PushClip(body);
         SnowballPaint.Box(context, 0, 12, 90, 6, hem);
         context.Pop();
-        context.DrawGeometry(null, SnowballPaint.Stroke(trim, 1.6), runners);
+        context.DrawGeometry(null, SnowballPaint.Stroke(trim, 1.6), body);
 
         var runner = SnowballPaint.Shape(path =>
         {
@@ -320,7 +320,7 @@ internal sealed class SantaPanel : SnowballWindow
         {
             // The leader's tassled cap: a red point with a white ball at the end
             // and a white band.
-            var band = SnowballPaint.Solid(0.80, 0.13, 0.16);
+            var red = SnowballPaint.Solid(0.80, 0.13, 0.16);
             var ballFur = SnowballPaint.Solid(0.98, 0.98, 1);
             var point = SnowballPaint.Shape(path =>
             {
@@ -328,7 +328,7 @@ internal sealed class SantaPanel : SnowballWindow
                 SnowballPaint.Line(path, 54, 53);
                 SnowballPaint.Quad(path, 41, 64, 52, 62);
             });
-            context.DrawGeometry(band, null, point);
+            context.DrawGeometry(red, null, point);
             SnowballPaint.Oval(context, 40, 64, 3, 3, ballFur);
             SnowballPaint.Rounded(context, 39.5, 51.5, 16, 4, 2, ballFur);
         }

@@ -54,7 +54,7 @@ internal sealed class SantaRoute
             ( double minX, double maxX ) strip = dock is { } s
                 ? ( s.Item1, s.Item2 )
                 : ( frames[i].MinX, frames[i].MaxX );
-            double flow = strip.maxX - strip.minX;
+            double width = strip.maxX - strip.minX;
 
             var leg = new Leg
             {
@@ -64,8 +64,8 @@ internal sealed class SantaRoute
                 Route       = route,
                 Floor     = dock is { } u ? u.Item3 - 1 : frames[i].MinY,
                 Strip     = strip,
-                Touch   = ( strip.minX + flow * Touchdown,
-                            strip.maxX - flow * Touchdown ),
+                Touch   = ( strip.minX + width * Touchdown,
+                            strip.maxX - width * Touchdown ),
                 From      = i == 0                ? frames[i].MinX - half : ( frames[i - 1].MaxX + frames[i].MinX ) / 2,
                 To        = i == chain.Count - 1 ? frames[i].MaxX + half : ( frames[i].MaxX + frames[i + 1].MinX ) / 2,
             };

@@ -71,7 +71,7 @@ internal static class CardParts
     /// slot, so the layout never moves between pages.</summary>
     public static Border Round(string glyph, double size, System.Action clicked, bool enabled = true)
     {
-        Border product = new()
+        Border button = new()
         {
             Width = 22,
             Height = 22,
@@ -80,7 +80,7 @@ internal static class CardParts
             Opacity = enabled ? 1 : 0.4,
             Child = Symbol(glyph, size, Ink, 0.7),
         };
-        return enabled ? Clickable(product, clicked) : product;
+        return enabled ? Clickable(button, clicked) : button;
     }
 
     /// <summary>A thumbnail that cannot be worn yet. The tile keeps its place, so

@@ -107,8 +107,8 @@ internal sealed class DecoratePanel : Window
     private void ShowNearPointer()
     {
         var h = new WindowInteropHelper(this).EnsureHandle();
-        var poisition = DeskNative.Cursor();
-        DeskScreen deskScreen = DeskScreens.AtPixel(poisition.X, poisition.Y);
+        var position = DeskNative.Cursor();
+        DeskScreen deskScreen = DeskScreens.AtPixel(position.X, position.Y);
         double scale = deskScreen.Scale > 0 ? deskScreen.Scale : 1;
         ((FrameworkElement)Content).Measure(new(double.PositiveInfinity, double.PositiveInfinity));
         var size = ((FrameworkElement)Content).DesiredSize;
@@ -116,7 +116,7 @@ internal sealed class DecoratePanel : Window
         var work = deskScreen.Work;
         // Left of the pointer, kept within the work area.
         double margin = 18 * scale;
-        double x = Math.Min(Math.Max(poisition.X - (40 * scale) - margin, work.Left - margin + (8 * scale)), work.Right - width + margin - (8 * scale));
+        double x = Math.Min(Math.Max(position.X - (40 * scale) - margin, work.Left - margin + (8 * scale)), work.Right - width + margin - (8 * scale));
         // At the top of the work area when it starts below the screen's top, else at its bottom.
         double y = work.Top > deskScreen.Pixels.Top ? work.Top - margin + (6 * scale) : work.Bottom - height + margin - (6 * scale);
         SnowballNative.SetWindowPos(h, 0, (int)Math.Round(x), (int)Math.Round(y), 0, 0, SnowballNative.SWP_NOACTIVATE | SnowballNative.SWP_NOZORDER | SnowballNative.SWP_NOSIZE);

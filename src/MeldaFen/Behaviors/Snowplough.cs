@@ -147,19 +147,19 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
         }
 
         Run = run;
-        var fake = onScreen.Shown ? 1.0 : 0.0;
+        var alpha = onScreen.Shown ? 1.0 : 0.0;
         if (run.OnDock)
         {
             // On a dock it fades in once the panel is past the dock's edge, and out toward the far end
             var width = (run.Front - run.Start) * run.Way;
             var offset = SnowploughPanel.Length * run.Scale;
             var fade = Math.Min(width - offset - 4, (run.End - run.Front) * run.Way);
-            fake *= Math.Min(1, Math.Max(0, fade / 30));
+            alpha *= Math.Min(1, Math.Max(0, fade / 30));
         }
 
         // The screen is named beside it only while touring
         Frame? notice = _touring ? run.Screen : null;
-        if (Panel.Show(run.Front, run.Way, run.Bottom, run.Scale, notice, fake, advance, now) && !Panel.IsVisible)
+        if (Panel.Show(run.Front, run.Way, run.Bottom, run.Scale, notice, alpha, advance, now) && !Panel.IsVisible)
         {
             Order(Panel);
         }
@@ -232,19 +232,19 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
     private void Begin(double now, IReadOnlyList<Screen> screens)
     {
         var way = SnowballRandom.Coin() ? 1.0 : -1.0;
-        var goal = true;  // a run sent onto a dock never tours
+        var tours = true;  // a run sent onto a dock never tours
 
         if (_sent is { } onDock)
         {
             _sent = null;
-            goal = !onDock;
-            if (onDock && screens.FirstOrDefault(s => s.Dock is not null) is { Dock: { } dock } menu)
+            tours = !onDock;
+            if (onDock && screens.FirstOrDefault(s => s.Dock is not null) is { Dock: { } dock } docked)
             {
-                Run = new PloughRun(menu.Frame, dock.MinX, dock.MaxX, dock.Bottom - 1, true, DockScale, true, 0, way);
+                Run = new PloughRun(docked.Frame, dock.MinX, dock.MaxX, dock.Bottom - 1, true, DockScale, true, 0, way);
             }
-            else if (!onDock && screens.FirstOrDefault(s => s.Shown) is { } shelf)
+            else if (!onDock && screens.FirstOrDefault(s => s.Shown) is { } screen)
             {
-                Run = Ground(shelf, true, way);
+                Run = Ground(screen, true, way);
             }
         }
         else if (now >= _nextAt && VisitorInfo.Comes(Visitor.Plough)
@@ -258,7 +258,7 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
             return;
         }
 
-        var passes = ScreenTour.On && goal ? ScreenTour.Passes(screens, fresh.Way) : null;
+        var passes = ScreenTour.On && tours ? ScreenTour.Passes(screens, fresh.Way) : null;
 
         _touring = passes?.Count > 1;
         if (_touring)
@@ -274,7 +274,7 @@ internal sealed class Snowplough(SnowballFeed feed, AppSettings settings)
         {
             ["sent"] = fresh.Sent,
             ["on_dock"] = fresh.OnDock,
-            ["screens"] = goal && ScreenTour.On ? Math.Max(ScreenTour.Rows(screens).Sum(row => row.Count), 1) : 1,
+            ["screens"] = tours && ScreenTour.On ? Math.Max(ScreenTour.Rows(screens).Sum(row => row.Count), 1) : 1,
         });
 
         Order(Panel);

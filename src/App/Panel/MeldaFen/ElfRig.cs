@@ -85,7 +85,7 @@ internal sealed class ElfRig
     private static void DrawBody(DrawingContext context)
     {
         var skin = SnowballPaint.Solid(0.98, 0.84, 0.72);
-        var ground = SnowballPaint.Solid(0.98, 0.98, 1.00);
+        var fur = SnowballPaint.Solid(0.98, 0.98, 1.00);
 
         SnowballPaint.Rounded(context, 9, 0, 16, 19, 4, TrainPanel.Red);
         SnowballPaint.Box(context, 9, 6, 16, 3, TrainPanel.Gold);
@@ -93,7 +93,7 @@ internal sealed class ElfRig
         TrainPanel.SnowLine(context, 10, 24, 18, 2.5);
 
         SnowballPaint.Oval(context, 17, 26, 7.5, 7.0, skin);
-        var leadingFoot = SnowballPaint.Shape(path =>
+        var ears = SnowballPaint.Shape(path =>
         {
             SnowballPaint.Begin(path, 10, 27, true);
             SnowballPaint.Line(path, 5, 30);
@@ -102,21 +102,21 @@ internal sealed class ElfRig
             SnowballPaint.Line(path, 29, 30);
             SnowballPaint.Line(path, 23, 30);
         });
-        context.DrawGeometry(skin, null, leadingFoot);
+        context.DrawGeometry(skin, null, ears);
         SnowballPaint.Oval(context, 14.5, 27, 1.0, 1.1, TrainPanel.Iron);
         SnowballPaint.Oval(context, 19.5, 27, 1.0, 1.1, TrainPanel.Iron);
         SnowballPaint.Oval(context, 20.5, 24.5, 1.4, 0.9, SnowballPaint.Solid(0.95, 0.50, 0.45));
 
-        var boot = SnowballPaint.Shape(path =>
+        var hat = SnowballPaint.Shape(path =>
         {
             SnowballPaint.Begin(path, 8, 30, true);
             SnowballPaint.Line(path, 26, 30);
             SnowballPaint.Quad(path, 30, 38, 24, 36);
             SnowballPaint.Quad(path, 8, 30, 15, 38);
         });
-        context.DrawGeometry(TrainPanel.Green, null, boot);
-        SnowballPaint.Rounded(context, 7, 29, 20, 3.5, 1.5, ground);
-        SnowballPaint.Oval(context, 30, 38, 2.4, 2.4, ground);
+        context.DrawGeometry(TrainPanel.Green, null, hat);
+        SnowballPaint.Rounded(context, 7, 29, 20, 3.5, 1.5, fur);
+        SnowballPaint.Oval(context, 30, 38, 2.4, 2.4, fur);
     }
 
     private static void DrawLeg(DrawingContext context)
