@@ -360,7 +360,7 @@ public sealed class WallpaperStore
             Prefs.Set(ChecksumsKey, known);
         }
 
-        _queue = [.. missing.OrderBy(item => _rush.Contains(item.Name) ? 0 : 1)];
+        _queue = [.. missing.OrderBy(order)];
 
         Measure();
     }
